@@ -8,19 +8,20 @@ namespace Example
     /// The game's scenes, built in code as the host would load them: the objects the scripts reference, by the names
     /// they look up, with the values a scene file would give their fields.
     /// </summary>
-    public static class Scenes
+    public static partial class Scenes
     {
         public static readonly string[] Sounds =
         {
             "ButtonClick", "ButtonClickCar", "BuyItem", "ChangePageEnd", "EndGetCoin", "EnemyCarBigDead", "EnemyCarMiddleDead",
             "EnemyCarSmallDead", "GetGoldCoin", "GetSilverCoin", "InGameBonusCoin", "InGameGetCoin", "LianTiao", "MissionComplete",
             "OpenBox", "OpenBoxGetGold", "OpenBoxGetItem", "OpenBoxGetSilver", "PlainSlide", "TitleBegin", "UFOApr", "UITextSlider",
-            "YunShiAlert", "YunShiExplode", "YunShiPassBy",
+            "YunShiAlert", "YunShiExplode", "YunShiPassBy", "InGameGetCoin1",
         };
 
         public static void Register()
         {
             Host.Scenes["Store"] = Store;
+            Host.Scenes["Game"] = Game;
         }
 
         static Camera MainCamera()
@@ -32,7 +33,7 @@ namespace Example
         }
 
         /// <summary>The sound player: a child AudioSource per sound name, the music, and its two radio buttons.</summary>
-        static AudioManager Audio()
+        static AudioBtnController Audio()
         {
             UIRadioBtn music = Add<UIRadioBtn>("MusicBtn", null, b => b.gameObject.AddComponent<MusicBtnInit>());
             UIRadioBtn sound = Add<UIRadioBtn>("AudioBtn", null, b => b.gameObject.AddComponent<AudioBtnInit>());
@@ -45,13 +46,12 @@ namespace Example
                 a.AudioRadioBtn = sound;
                 foreach (string s in Sounds) Obj(s, a.transform).AddComponent<AudioSource>();
             });
-            Add<AudioBtnController>("AudioBtnController", null, c =>
+            return Add<AudioBtnController>("AudioBtnController", null, c =>
             {
                 c.MusicRadioBtn = music;
                 c.AudioRadioBtn = sound;
                 c.TheAudioManager = audio;
             });
-            return audio;
         }
 
         static CoinTextChange CoinText(string name)
@@ -114,7 +114,7 @@ namespace Example
         public static void Store()
         {
             MainCamera().gameObject.AddComponent<CameraControlPortrait>();
-            AudioManager audio = Audio();
+            Audio();
             CoinTextChange coin = CoinText("TotalCoinText");
             CoinTextChange gold = CoinText("TotalGoldCoinText");
             Persistent();
@@ -171,6 +171,10 @@ namespace Example
                 b.gameLifePrice = new[] { 10, 25, 40, 75, 140 };
             });
             Add<GameLifeTimeCounter>("LifeCounter", null, l => l.iconLife = Enumerable.Range(0, 6).Select(i => Obj("Life" + i, l.transform)).ToArray());
+            Hide("Title/BlackMask", "Title/MoreGameDlg", "Title/LoadingPage", "Title/LoadingPageText", "Store/BlackMask", "Store/DayReward",
+                "Store/PageItems", "Store/PageGetCoins", "Store/PageGetGameLife", "Store/LoadingPageText", "Store/GuideObj", "Store/Guide_Focus",
+                "Coins/JFQDesc", "Coins/JFQAddCoin", "Coins/PleaseWaitDialog", "Coins/BlackMask");
+            foreach (GameObject g in store.LoadingPage.Concat(store.Guide_DialogStep).Concat(store.UpgradeItems.Select(u => u.InfoPage))) g.SetActiveRecursively(false);
         }
     }
 }

@@ -14,6 +14,10 @@ namespace Example
     {
         public const int DefaultArrayLength = 5;
 
+        /// <summary>Parts a placeholder may carry besides the engine's: the plug-ins' widgets and the game's data holders.
+        /// Any other script of the game is placed by the scene itself.</summary>
+        static readonly Type[] Parts = { typeof(SpriteText), typeof(PackedSprite), typeof(UIButton), typeof(UIRadioBtn), typeof(UIScrollList), typeof(StarLogic), typeof(UpgradeBtnLogic) };
+
         /// <summary>A placeholder object with a blank Renderer.</summary>
         public static GameObject Obj(string name, Transform parent = null)
         {
@@ -81,16 +85,22 @@ namespace Example
         {
             if (type == typeof(GameObject)) return Obj(name, parent);
             if (type == typeof(Transform)) return Obj(name, parent).transform;
-            if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+            if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && (type.Namespace == "UnityEngine" || Parts.Contains(type)))
                 return Add(type, name, parent, x => { }, new string[0], depth + 1);
             if (type == typeof(string)) return string.Empty;
             return type.IsValueType ? Activator.CreateInstance(type) : null;
         }
 
-        /// <summary>The first object with this name, active or not, in the scene.</summary>
+        /// <summary>Panels a scene starts with hidden, by name or path.</summary>
+        public static void Hide(params string[] names)
+        {
+            foreach (string n in names) Find(n).SetActiveRecursively(false);
+        }
+
+        /// <summary>The first object with this name (or path), active or not, in the scene.</summary>
         public static GameObject Find(string name)
         {
-            return GameObject.Find(name) ?? Host.Objects().FirstOrDefault(g => g.name == name);
+            return GameObject.Find(name) ?? Host.Objects().FirstOrDefault(g => g.name == name || g.transform.Path().EndsWith("/" + name));
         }
     }
 }

@@ -1,7 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's car.
+/// The player's car. It drives forward between MinSpeedX and MaxSpeedX, boosts while the screen is held, steers by tilt
+/// or the arrow keys, hits traffic for coins and combos, burns fuel with distance and ends the run when HP or fuel runs
+/// out. One sits on each player car; CameraSmoothFollow turns on the chosen one and hands it its upgrades.
 /// </summary>
 public class CarControl : MonoBehaviour
 {
@@ -20,28 +22,571 @@ public class CarControl : MonoBehaviour
     public int theCoinAdd;
     public int theRecoverAdd;
 
-    public void SetHP(int hp, float fuelCapacity) { }
-    public void SetMP(int mp) { }
+    public float Accelerate = 2.0f;
+    public float Decelerate = 1.0f;
+    public float SteerSpeed = 1.5f;
+    public float MaxZ = 0.4f;
+    public float DashSpeedScale = 1.5f;
+    public int DamageBigCar = 50;
+    public int DamageBoxCar = 30;
+    public int DamageYunShi = 50;
+    public int DamageLuZhang = 25;
+
+    public GameObject[] LuZhangDown;
+    public GameObject GasCar;
+    public GameObject EndMenu;
+    public UIControl TheUIControl;
+    public SpeedParticleControl SpeedParticle;
+    public GameObject WakeFlowEffect;
+    public GameObject DashEffect;
+    public GameObject DeadEffect;
+
+    private int HP;
+    private int HPMax;
+    private float MP;
+    private float MPMax;
+    private int combo;
+    private float dashTime;
+    private float boostStartX;
+    private float openDashEndX;
+    private bool isStarted;
+
+    void Start()
+    {
+        GlobalGameData.ResetValue();
+        GlobalGameData.currentDistanceIndex = 1;
+        GlobalGameData.addFuelDistanceNext = GlobalGameData.addFuelDistanceFirst;
+        GlobalGameData.addFuelDistanceLast = 0;
+        GlobalGameData.isMeteorNormal = false;
+        GlobalGameData.isCarDashing = false;
+        GlobalGameData.IsWakeFlowDashing = false;
+        GlobalGameData.TotalSmallTime = 0;
+        GlobalGameData.TotalSmallSpeed = 0;
+
+        SetSpeedRange();
+        isStarted = true;
+        if (WakeFlowEffect != null)
+        {
+            WakeFlowEffect.SetActiveRecursively(false);
+        }
+        if (DashEffect != null)
+        {
+            DashEffect.SetActiveRecursively(false);
+        }
+    }
+
+    /// <summary>
+    /// The car's own range from GlobalGameData, its top speed raised by the speed it has bought in the store.
+    /// </summary>
+    void SetSpeedRange()
+    {
+        float bought = 0;
+        switch (GlobalGameData.CurrentCarType)
+        {
+            case CarType.Car7:
+                MinSpeedX = GlobalGameData.MinSpeedXCar7; MaxSpeedX = GlobalGameData.MaxSpeedXCar7; bought = GlobalGameData.addSpeedCar7;
+                break;
+            case CarType.PiLi:
+                MinSpeedX = GlobalGameData.MinSpeedXPiLi; MaxSpeedX = GlobalGameData.MaxSpeedXPiLi; bought = GlobalGameData.addSpeedPiLi;
+                break;
+            case CarType.Muscle:
+                MinSpeedX = GlobalGameData.MinSpeedXMuscle; MaxSpeedX = GlobalGameData.MaxSpeedXMuscle; bought = GlobalGameData.addSpeedMuscle;
+                break;
+            case CarType.Fly:
+                MinSpeedX = GlobalGameData.MinSpeedXFly; MaxSpeedX = GlobalGameData.MaxSpeedXFly; bought = GlobalGameData.addSpeedFly;
+                break;
+            case CarType.End:
+                MinSpeedX = GlobalGameData.MinSpeedXEnd; MaxSpeedX = GlobalGameData.MaxSpeedXEnd; bought = GlobalGameData.addSpeedEnd;
+                break;
+            case CarType.LBJN:
+                MinSpeedX = GlobalGameData.MinSpeedXLBJN; MaxSpeedX = GlobalGameData.MaxSpeedXLBJN; bought = GlobalGameData.addSpeedLBJN;
+                break;
+            case CarType.Bat:
+                MinSpeedX = GlobalGameData.MinSpeedXBat; MaxSpeedX = GlobalGameData.MaxSpeedXBat; bought = GlobalGameData.addSpeedBat;
+                break;
+            case CarType.Tank:
+                MinSpeedX = GlobalGameData.MinSpeedXTank; MaxSpeedX = GlobalGameData.MaxSpeedXTank; bought = GlobalGameData.addSpeedTank;
+                break;
+            case CarType.Last:
+                MinSpeedX = GlobalGameData.MinSpeedXLast; MaxSpeedX = GlobalGameData.MaxSpeedXLast; bought = GlobalGameData.addSpeedLast;
+                break;
+        }
+        MaxSpeedX += bought * GlobalGameData.addSpeedRatio;
+        orignMaxSpeedX = MaxSpeedX;
+    }
+
+    /// <summary>
+    /// One of the four steps from the starting speed to the top speed, every 200 units of the run.
+    /// </summary>
+    public void SetMinSpeed()
+    {
+        MinSpeedX = Mathf.Min(MinSpeedX + (orignMaxSpeedX - MinSpeedX) / 4f + 0.01f, orignMaxSpeedX);
+    }
+
+    public void SetHP(int hp, float fuelCapacity)
+    {
+        HP = HPMax = hp;
+        GlobalGameData.fuelCapacityMax = GlobalGameData.fuelCapacityCurrent = fuelCapacity;
+    }
+
+    public void SetMP(int mp)
+    {
+        MP = MPMax = mp;
+        IsHaveMP = GlobalGameData.CurrentCarType == CarType.Fly;
+    }
+
     public void SetDashAdd(int add) { theDashAdd = add; }
     public void SetCoinAdd(int add) { theCoinAdd = add; }
     public void SetRecoverAdd(int add) { theRecoverAdd = add; }
     public void SetPressLargeCar(int level) { }
-    public void SetMinSpeed() { }
-    public void Dash() { }
-    public void SetWakeFlowAceEffect() { }
-    public void StopWakeFlowEffect() { }
-    public void CheckCombo(bool hit) { }
-    public void AddCoin(int count, Vector3 pos, bool isHitByOther, bool isFly) { }
-    public void PlayLuZhangDown(Vector3 pos) { }
-    public void InitHitEffect(Vector3 pos) { }
-    public void OnGetItem(eItemType item) { }
+
+    void Update()
+    {
+        if (IsDead || !isStarted)
+        {
+            return;
+        }
+        float dt = Time.deltaTime;
+
+        bool holding = Input.GetMouseButton(0);
+        if (holding && !IsBoosting)
+        {
+            boostStartX = transform.position.x;
+        }
+        else if (!holding && IsBoosting)
+        {
+            GlobalGameData.RefreshOneTimeBoost(transform.position.x - boostStartX);
+        }
+        IsBoosting = holding;
+
+        if (GlobalGameData.isCarDashing)
+        {
+            Speed.x = orignMaxSpeedX * DashSpeedScale;
+        }
+        else if (IsBoosting)
+        {
+            Speed.x = Mathf.Min(Speed.x + Accelerate * dt, MaxSpeedX);
+        }
+        else if (Speed.x < MinSpeedX)
+        {
+            Speed.x = Mathf.Min(Speed.x + Accelerate * dt, MinSpeedX);
+        }
+        else
+        {
+            Speed.x = Mathf.Max(Speed.x - Decelerate * dt, MinSpeedX);
+        }
+
+        float steer = -Input.acceleration.x / GlobalGameData.Sensitivity;
+        if (Input.GetKey(KeyCode.LeftArrow))
+        {
+            steer = 1;
+        }
+        else if (Input.GetKey(KeyCode.RightArrow))
+        {
+            steer = -1;
+        }
+        Speed.z = Mathf.Max(-1, Mathf.Min(1, steer)) * SteerSpeed;
+
+        Vector3 pos = transform.position + Speed * dt;
+        pos.z = Mathf.Max(-MaxZ, Mathf.Min(MaxZ, pos.z));
+        transform.position = pos;
+        transform.localEulerAngles = new Vector3(0, -10f * Speed.z, 0);
+
+        UpdateDash(dt);
+        UpdateWakeFlow(dt);
+        if (HaveCoinCollectionTime > 0)
+        {
+            HaveCoinCollectionTime -= dt;
+        }
+        UpdateFuel();
+
+        if (SpeedParticle != null)
+        {
+            SpeedParticle.SetSpeed(Mathf.Max(0, (Speed.x - MinSpeedX) / Mathf.Max(0.01f, MaxSpeedX - MinSpeedX)));
+        }
+        ShowBars();
+    }
+
+    void UpdateDash(float dt)
+    {
+        if (OpenDashDistance > 0 && transform.position.x >= openDashEndX)
+        {
+            OpenDashDistance = 0;
+            IsOpening = false;
+            EndDash();
+        }
+        if (dashTime > 0)
+        {
+            dashTime -= dt;
+            if (dashTime <= 0)
+            {
+                EndDash();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Slipstream: each grant lasts its time; when the time runs out the extra top speed goes.
+    /// </summary>
+    void UpdateWakeFlow(float dt)
+    {
+        if (GlobalGameData.TotalSmallTime <= 0)
+        {
+            return;
+        }
+        GlobalGameData.TotalSmallTime -= dt;
+        if (GlobalGameData.TotalSmallTime <= 0)
+        {
+            GlobalGameData.TotalSmallTime = 0;
+            GlobalGameData.TotalSmallSpeed = 0;
+            MaxSpeedX = orignMaxSpeedX;
+            StopWakeFlowEffect();
+        }
+    }
+
+    /// <summary>
+    /// Fuel burns with the displayed distance. A gas car comes at each addFuelDistance mark, and each mark starts the
+    /// next stage of the road.
+    /// </summary>
+    void UpdateFuel()
+    {
+        if (GlobalGameData.IsInGuide)
+        {
+            return;
+        }
+        GlobalGameData.fuelCapacityCurrent -= GlobalGameData.DeltaDistance * 10 * GlobalGameData.fuelCapacityReduceRatio;
+        if (GlobalGameData.distanceCurrent >= GlobalGameData.addFuelDistanceNext)
+        {
+            GlobalGameData.addFuelDistanceLast = GlobalGameData.addFuelDistanceNext;
+            GlobalGameData.addFuelDistanceNext += GlobalGameData.addFuelDistanceFirst;
+            GlobalGameData.currentDistanceIndex++;
+            GlobalGameData.isMeteorNormal = true;
+            if (GasCar != null)
+            {
+                Instantiate(GasCar, new Vector3(Camera.main.transform.position.x + 8, 0, Random.Range(-MaxZ, MaxZ)), Quaternion.identity);
+            }
+        }
+        if (GlobalGameData.fuelCapacityCurrent <= 0)
+        {
+            GlobalGameData.fuelCapacityCurrent = 0;
+            Crash();
+        }
+    }
+
+    void ShowBars()
+    {
+        if (GameUIManager.instance == null)
+        {
+            return;
+        }
+        GameUIManager.instance.HPObject.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(1.0f - (float)HP / Mathf.Max(1, HPMax), 0);
+        GameUIManager.instance.MPObject.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(1.0f - GlobalGameData.fuelCapacityCurrent / Mathf.Max(1, GlobalGameData.fuelCapacityMax), 0);
+        if (TheUIControl != null)
+        {
+            TheUIControl.testFuelCapacity.Text = ((int)GlobalGameData.fuelCapacityCurrent).ToString();
+            TheUIControl.signAddFuel.SetActiveRecursively(GlobalGameData.fuelCapacityCurrent < GlobalGameData.fuelCapacityMax * GlobalGameData.fuelCapacityAlert);
+        }
+    }
+
+    void OnCollisionEnter(Collision collision)
+    {
+        if (IsDead)
+        {
+            return;
+        }
+        ContactPoint contact = collision.contacts[0];
+        GameObject other = contact.otherCollider.gameObject;
+        bool isDashing = GlobalGameData.isCarDashing || IsOpening;
+
+        if (other.tag == "Car" || other.tag == "BigCar" || other.tag == "BoxCar")
+        {
+            CarEnemyControl enemy = other.GetComponent<CarEnemyControl>();
+            if (enemy == null || enemy.IsDead)
+            {
+                return;
+            }
+            GlobalGameData.IsInNoHitState = false;
+            InitHitEffect(contact.point);
+            if (isDashing)
+            {
+                CheckCombo(true);
+                enemy.DirectDestroy(true, true);
+            }
+            else if (other.tag == "Car")
+            {
+                CheckCombo(true);
+                AddCoin(Random.Range(enemy.CoinCountMin_1, enemy.CoinCountMax_1) + theCoinAdd, other.transform.position, false, true);
+                enemy.OnHit(transform.position, 1.0f, true);
+            }
+            else if (other.tag == "BoxCar")
+            {
+                CheckCombo(true);
+                enemy.CheckBoxCarReduceHP(DamageBoxCar, true);
+                Hurt(DamageBoxCar);
+            }
+            else
+            {
+                Hurt(DamageBigCar);
+            }
+        }
+        else if (other.tag == "YunShi" || other.tag == "YunShiBlue")
+        {
+            if (isDashing)
+            {
+                return;
+            }
+            GlobalGameData.IsInNoHitState = false;
+            GlobalGameData.ThisTimeHitByYunShiCount++;
+            contact.otherCollider.enabled = false;
+            Hurt(DamageYunShi);
+        }
+        else if (other.tag == "LuZhang")
+        {
+            GlobalGameData.IsInNoHitState = false;
+            GlobalGameData.ThisTimeHitLuZhangCount++;
+            InitHitEffect(contact.point);
+            PlayLuZhangDown(other.transform.position);
+            Destroy(other);
+            if (!isDashing)
+            {
+                Hurt(DamageLuZhang);
+            }
+        }
+    }
+
+    void Hurt(int damage)
+    {
+        HP -= damage;
+        Speed.x = Mathf.Max(Speed.x * 0.5f, 1);
+        CheckCombo(false);
+        if (Camera.main != null && Camera.main.transform.parent != null)
+        {
+            CameraSmoothFollow follow = Camera.main.transform.parent.GetComponent<CameraSmoothFollow>();
+            if (follow != null)
+            {
+                follow.Shake();
+            }
+        }
+        if (HP <= 0)
+        {
+            HP = 0;
+            Crash();
+        }
+    }
+
+    public void CheckCombo(bool hit)
+    {
+        if (hit)
+        {
+            combo++;
+            GlobalGameData.RefreshCombo(combo);
+            GameUIManager.instance.SetCombo(combo);
+        }
+        else if (combo > 0)
+        {
+            combo = 0;
+            GameUIManager.instance.SetCombo(0);
+        }
+    }
+
+    /// <summary>
+    /// Coins from the pool fly up and then home in on the car, where GoldControl counts them. Coins that do not fly are
+    /// left on the road for the car to pick up.
+    /// </summary>
+    public void AddCoin(int count, Vector3 pos, bool isChainHit, bool isFlyToCar)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            GameObject coin = RecycleAllResources.Instance.GetAPrefabResource(isFlyToCar ? "CoinGold" : "CoinSilver", pos + new Vector3(0, 0.1f, 0));
+            if (coin == null)
+            {
+                return;
+            }
+            if (isFlyToCar)
+            {
+                GoldControl gold = coin.GetComponent<GoldControl>();
+                gold.Target = transform;
+                gold.ResetCoin_1();
+            }
+        }
+    }
+
+    public void PlayLuZhangDown(Vector3 pos)
+    {
+        Instantiate(LuZhangDown[Random.Range(0, LuZhangDown.Length)], pos, Quaternion.identity);
+    }
+
+    public void InitHitEffect(Vector3 pos)
+    {
+        RecycleAllResources.Instance.GetAPrefabResource("HitEffect", pos);
+    }
+
+    public void OnGetItem(eItemType item)
+    {
+        switch (item)
+        {
+            case eItemType.Magnet:
+                HaveCoinCollectionTime = GlobalGameData.MagnetLastTime[Mathf.Min(PlayerPrefs.GetInt("MagnetUpgradeLevel", 1), GlobalGameData.MagnetLastTime.Length) - 1];
+                break;
+            case eItemType.Fuel:
+                GlobalGameData.fuelCapacityCurrent = GlobalGameData.fuelCapacityMax;
+                break;
+            case eItemType.MP:
+                MP = MPMax;
+                break;
+        }
+        AudioManager.Instance.PlaySound("BuyItem");
+    }
+
+    /// <summary>
+    /// A short dash: top speed and more for a while, cars in the way destroyed.
+    /// </summary>
+    public void Dash()
+    {
+        dashTime = Mathf.Max(GlobalGameData.TotalSmallTime, GlobalGameData.AddSmallTime_Car);
+        StartDash();
+    }
+
+    void StartDash()
+    {
+        GlobalGameData.isCarDashing = true;
+        if (DashEffect != null)
+        {
+            DashEffect.SetActiveRecursively(true);
+        }
+    }
+
+    void EndDash()
+    {
+        if (dashTime > 0 || OpenDashDistance > 0)
+        {
+            return;
+        }
+        GlobalGameData.isCarDashing = false;
+        if (DashEffect != null)
+        {
+            DashEffect.SetActiveRecursively(false);
+        }
+    }
+
+    public void SetWakeFlowAceEffect()
+    {
+        GlobalGameData.IsWakeFlowDashing = true;
+        if (WakeFlowEffect != null)
+        {
+            WakeFlowEffect.SetActiveRecursively(true);
+        }
+    }
+
+    public void StopWakeFlowEffect()
+    {
+        GlobalGameData.IsWakeFlowDashing = false;
+        if (WakeFlowEffect != null)
+        {
+            WakeFlowEffect.SetActiveRecursively(false);
+        }
+    }
+
+    /// <summary>
+    /// The dash items: a dash over the given displayed distance from here.
+    /// </summary>
+    public void SetOpenDash(float distance)
+    {
+        OpenDashDistance = distance;
+        openDashEndX = transform.position.x + distance / 10f;
+        IsOpening = true;
+        StartDash();
+    }
+
     public void OnComboFull(float round) { }
     public void ShortDashOver() { }
-    public void UFODestroy() { }
+
+    public void UFODestroy()
+    {
+        Crash();
+    }
+
+    /// <summary>
+    /// The UFO is behind the car but has not caught it: the run goes on.
+    /// </summary>
     public void UFOAway() { }
-    public void Recover() { }
-    public void Dead() { }
-    public void SetOpenDash(float distance) { }
-    public void EndGuide() { }
-    public void ReloadScene(float delay) { }
+
+    /// <summary>
+    /// The car is wrecked: the revive dialog when revive items are left, else the run ends.
+    /// </summary>
+    void Crash()
+    {
+        if (IsDead)
+        {
+            return;
+        }
+        IsDead = true;
+        IsBoosting = false;
+        Speed = Vector3.zero;
+        dashTime = 0;
+        OpenDashDistance = 0;
+        IsOpening = false;
+        EndDash();
+        CheckCombo(false);
+        if (DeadEffect != null)
+        {
+            Instantiate(DeadEffect, transform.position, Quaternion.identity);
+        }
+        gameObject.SetActiveRecursively(false);
+        if (GlobalGameData.ItemLifeCount > 0 && !GlobalGameData.IsInGuide)
+        {
+            GameUIManager.instance.ShowAskRecoverDialog();
+        }
+        else
+        {
+            Dead();
+        }
+    }
+
+    public void Recover()
+    {
+        IsDead = false;
+        HP = HPMax;
+        if (GlobalGameData.fuelCapacityCurrent <= 0)
+        {
+            GlobalGameData.fuelCapacityCurrent = GlobalGameData.fuelCapacityMax;
+        }
+        Speed = new Vector3(MinSpeedX, 0, 0);
+        SetOpenDash(300);
+    }
+
+    /// <summary>
+    /// The end of the run: records, this run's coins into the saved totals, and the end menu.
+    /// </summary>
+    public void Dead()
+    {
+        IsDead = true;
+        gameObject.SetActiveRecursively(false);
+        if (GlobalGameData.IsInGuide)
+        {
+            TheUIControl.DelayLaterOverGuide();
+            return;
+        }
+        GlobalGameData.UpdateBestRecord();
+        GlobalGameData.TotalCoin = PlayerPrefs.GetInt("TotalCoin", 0) + GlobalGameData.ThisTimeCoin;
+        GlobalGameData.TotalGoldCoin = PlayerPrefs.GetInt("TotalGoldCoin", 0) + GlobalGameData.thisTimeCoinGold;
+        PlayerPrefs.SetInt("TotalCoin", GlobalGameData.TotalCoin);
+        PlayerPrefs.SetInt("TotalGoldCoin", GlobalGameData.TotalGoldCoin);
+        EndMenu.SetActiveRecursively(true);
+    }
+
+    public void EndGuide()
+    {
+        GlobalGameData.CurGamingState = GamingState.Normal;
+    }
+
+    public void ReloadScene(float delay)
+    {
+        Invoke("LaterReloadScene", delay);
+    }
+
+    void LaterReloadScene()
+    {
+        Application.LoadLevel("Game");
+    }
 }

@@ -120,7 +120,6 @@ public class CarEnemyControl : MonoBehaviour {
 		CoinCountMax_1 = CoinCountMax;
 		IsOnFire = false;
         IsCoinBeCollected = false;
-		TheEnemyCarType = EnemyCarType.Normal;
 		HP = 100;
 
 		ChangeDirCD = 1.0f;

@@ -455,7 +455,7 @@ public class TitleUIControl : MonoBehaviour
                 PlayerPrefs.SetInt("TotalGoldCoin", GlobalGameData.TotalGoldCoin);
 
                 GlobalGameData.ItemLifeCount = 3;
-                PlayerPrefs.SetInt("LifeCurrent", GlobalGameData.lifeCurrent);
+                PlayerPrefs.SetInt("ItemLifeCount", GlobalGameData.ItemLifeCount);
                 
             }
         }

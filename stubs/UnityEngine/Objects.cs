@@ -315,7 +315,7 @@ namespace UnityEngine
             foreach (Transform c in children.ToList())
                 foreach (Transform d in c.SelfAndDescendants()) yield return d;
         }
-        internal string Path() { return parentT == null ? name : parentT.Path() + "/" + name; }
+        public string Path() { return parentT == null ? name : parentT.Path() + "/" + name; }
     }
 
     /// <summary>Calls a method by name, as SendMessage, Invoke and iTween's callbacks do.</summary>
@@ -343,7 +343,12 @@ namespace UnityEngine
             if (m == null) return false;
             object result;
             try { result = m.Invoke(target, m.GetParameters().Length == 1 ? new[] { arg } : null); }
-            catch (TargetInvocationException e) { throw new Exception(target.GetType().Name + "." + name + ": " + e.InnerException.Message, e.InnerException); }
+            catch (TargetInvocationException e)
+            {
+                // As in Unity: the exception is logged and the frame goes on.
+                Debug.LogError("exception in " + target.GetType().Name + "." + name + ": " + e.InnerException);
+                return true;
+            }
             if (result is IEnumerator && target is MonoBehaviour) ((MonoBehaviour)target).StartCoroutine((IEnumerator)result);
             return true;
         }
