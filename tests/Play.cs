@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -10,10 +11,16 @@ public static class Play
 {
     public static StringWriter Log;
 
+    /// <summary>The session's data as the game starts, put back before each test.</summary>
+    static readonly System.Collections.Generic.Dictionary<System.Reflection.FieldInfo, object> initial =
+        typeof(GlobalGameData).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public)
+            .Where(f => !f.IsLiteral && !f.IsInitOnly)
+            .ToDictionary(f => f, f => f.GetValue(null) is Array ? ((Array)f.GetValue(null)).Clone() : f.GetValue(null));
+
     public static void Start(string scene, Action<Action<string, int>> prefs = null)
     {
         Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "race-tests-" + Guid.NewGuid().ToString("N") + ".txt"));
-        typeof(GlobalGameData).TypeInitializer.Invoke(null, null);
+        foreach (var f in initial) f.Key.SetValue(null, f.Value is Array ? ((Array)f.Value).Clone() : f.Value);
         Time.timeScale = 1;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         UnityEngine.Random.InitState(7);
@@ -28,9 +35,22 @@ public static class Play
     public static void Tap(string obj, string method)
     {
         Example.Program.Run("tap " + obj + " " + method);
+        NoExceptions();
     }
 
-    public static void Wait(float seconds) { Host.Run(seconds); }
+    public static void Wait(float seconds)
+    {
+        Host.Run(seconds);
+        NoExceptions();
+    }
+
+    /// <summary>A script that threw is logged and the game goes on, as in Unity; a test fails on it.</summary>
+    static void NoExceptions()
+    {
+        string log = Log.ToString();
+        int at = log.IndexOf("exception in ");
+        if (at >= 0) throw new Exception(log.Substring(at, Math.Min(600, log.Length - at)));
+    }
 
     public static T Get<T>(string obj) where T : class { return Example.Stage.Find(obj).GetComponent<T>(); }
 

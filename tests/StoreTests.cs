@@ -1,20 +1,27 @@
+using System;
 using UnityEngine;
 using Xunit;
 
 public class StoreTests
 {
-    static void OpenStore(int gold)
+    /// <summary>The store after the title, both guides passed and today's reward box already taken.</summary>
+    static StoreMenuControl OpenStore(Action<Action<string, int>> more = null)
     {
-        Play.Start("Store", set => { set("IsGuidePass", 1); set("StoreGuideOver", 1); set("TotalGoldCoin", gold); set("LastOpenDay", System.DateTime.Now.DayOfYear); });
+        Play.Start("Store", set =>
+        {
+            set("IsGuidePass", 1); set("StoreGuideOver", 1); set("LastOpenDay", DateTime.Now.DayOfYear);
+            if (more != null) more(set);
+        });
         Play.Wait(1);
         Play.Tap("Title", "OnTitleStore");
         Play.Wait(2);
+        return Play.Get<StoreMenuControl>("Store");
     }
 
     [Fact]
     public void UpgradePaysThePriceAndSavesTheLevelOrShakesTheCounter()
     {
-        OpenStore(25);
+        OpenStore(set => set("TotalGoldCoin", 25));
         Play.Tap("UpgradeCar7", "DoUpgrade1");
         Assert.Equal(15, GlobalGameData.TotalGoldCoin);
         Assert.Equal(15, PlayerPrefs.GetInt("TotalGoldCoin"));
@@ -25,11 +32,176 @@ public class StoreTests
         Play.Tap("UpgradeCar7", "DoUpgrade1");
         Assert.Equal(0, GlobalGameData.TotalGoldCoin);
         Assert.Equal(3, PlayerPrefs.GetInt("Car7_Upgrade1"));
+        Assert.Equal(string.Empty, Play.Text("UpgradeCar7/Upgrade1Btn/UpgradeBuyText"));
 
-        OpenStore(5);
+        OpenStore(set => set("TotalGoldCoin", 5));
         Play.Tap("UpgradeCar7", "DoUpgrade1");
         Assert.Equal(5, GlobalGameData.TotalGoldCoin);
         Assert.False(PlayerPrefs.HasKey("Car7_Upgrade1"));
         Assert.True(Play.Get<Animation>("TotalGoldCoinText").isPlaying);
+    }
+
+    [Fact]
+    public void TheStoreGuideWalksANewPlayerToHisFirstRun()
+    {
+        Play.Start("Store", set => set("IsGuidePass", 1));
+        Play.Wait(1);
+        Play.Tap("Title", "OnTitleStore");
+        Play.Wait(2);
+        Assert.True(GlobalGameData.IsStoreInGuide);
+        Assert.True(Example.Stage.Find("Guide_DialogStep0").activeInHierarchy);
+        Play.Tap("Store", "OnItems");
+        Assert.Equal(StoreMenuControl.PageState.Page_Root, Play.Get<StoreMenuControl>("Store").CurState);
+        foreach (string step in new[] { "OnGuideNext", "OnGuideNext", "OnPageLeft", "OnPlay" })
+        {
+            Play.Tap("Store", step);
+            Play.Wait(1.5f);
+        }
+        Assert.True(Example.Stage.Find("Guide_DialogStep4").activeInHierarchy);
+        Play.Tap("Store", "OnPlay");
+        Assert.Equal(1, PlayerPrefs.GetInt("StoreGuideOver"));
+        Play.Wait(2);
+        Assert.Equal("Game", Host.LoadedLevel);
+        Assert.Equal(5, PlayerPrefs.GetInt("LifeCurrent"));
+    }
+
+    [Fact]
+    public void TheDailyBoxOpensOncePerDay()
+    {
+        Play.Start("Store", set => { set("IsGuidePass", 1); set("StoreGuideOver", 1); });
+        Play.Wait(1);
+        Play.Tap("Title", "OnTitleStore");
+        Play.Wait(4);
+        Assert.Equal(DateTime.Now.DayOfYear, PlayerPrefs.GetInt("LastOpenDay"));
+        int coins = PlayerPrefs.GetInt("TotalCoin") + PlayerPrefs.GetInt("TotalGoldCoin");
+        Assert.True(coins > 0);
+        Assert.Equal(PlayerPrefs.GetInt("TotalCoin"), GlobalGameData.TotalCoin);
+        Assert.False(GlobalGameData.StorePageBlockUI);
+
+        Example.Scenes.Register();
+        Host.Start("Store");
+        Play.Wait(1);
+        Play.Tap("Title", "OnTitleStore");
+        Play.Wait(4);
+        Assert.Equal(coins, PlayerPrefs.GetInt("TotalCoin") + PlayerPrefs.GetInt("TotalGoldCoin"));
+    }
+
+    [Fact]
+    public void VehiclesPageBySwipeAndArrowsAndWrapAround()
+    {
+        StoreMenuControl store = OpenStore();
+        Play.Tap("Store", "OnVehicles");
+        Play.Wait(1.2f);
+        FingerGestures.Swipe(FingerGestures.SwipeDirection.Left);
+        Play.Wait(1);
+        Assert.Equal(1, store.CurVehiclePageIndex);
+        Assert.True(Example.Stage.Find("PagePiLi").activeInHierarchy);
+        Assert.False(Example.Stage.Find("PageCar7").activeInHierarchy);
+        Play.Tap("Store", "OnPageRight");
+        Play.Wait(1);
+        Play.Tap("Store", "OnPageRight");
+        Play.Wait(1);
+        Assert.Equal(8, store.CurVehiclePageIndex);
+        Assert.True(Example.Stage.Find("PageLast").activeInHierarchy);
+    }
+
+    [Fact]
+    public void PagesOpenAndBackReturnsToTheVehicles()
+    {
+        StoreMenuControl store = OpenStore();
+        Play.Tap("Store", "OnVehicles");
+        Play.Wait(1.2f);
+        foreach (string page in new[] { "OnItems", "OnGetCoins", "OnGetGameLife" })
+        {
+            Play.Tap("Store", page);
+            Assert.NotEqual(StoreMenuControl.PageState.Page_Vehicles, store.CurState);
+            Play.Wait(1.6f);
+            Play.Tap("Store", "OnBack");
+            Assert.Equal(StoreMenuControl.PageState.Page_Vehicles, store.CurState);
+            Play.Wait(1.2f);
+        }
+        Play.Tap("Store", "OnMission");
+        Assert.True(Example.Stage.Find("TaskManager").activeInHierarchy);
+        Assert.Equal(3, Play.Get<TaskManager>("TaskManager").Tasks.Length);
+        Assert.Contains("一次游戏跑1000米", Play.Get<TaskManager>("TaskManager").Tasks[0].DescSingle.Text);
+        Play.Tap("Store", "OnBack");
+        Assert.False(Example.Stage.Find("TaskManager").activeInHierarchy);
+        Assert.Equal(StoreMenuControl.PageState.Page_Vehicles, store.CurState);
+    }
+
+    [Fact]
+    public void ALockedCarIsUnlockedWithCoinsSelectedAndResetRelocksIt()
+    {
+        OpenStore(set => set("TotalCoin", 6000));
+        Play.Tap("Store", "OnVehicles");
+        Play.Wait(1.2f);
+        Play.Tap("Store", "OnPageLeft");
+        Play.Wait(1);
+        UpgradeItemLogic pili = Play.Get<UpgradeItemLogic>("UpgradePiLi");
+        Assert.False(pili.IsUnlocked);
+        Play.Tap("UpgradePiLi", "DoSelectCar");
+        Assert.Equal(1000, PlayerPrefs.GetInt("TotalCoin"));
+        Assert.Equal(1, PlayerPrefs.GetInt("PiLi_Unlocked"));
+        Assert.Equal((int)CarType.PiLi, PlayerPrefs.GetInt("UsingCar"));
+        Assert.Equal(-0.31f, pili.Using.transform.localPosition.z, 3);
+
+        Play.Tap("Store", "OnPageLeft");
+        Play.Wait(1);
+        Play.Tap("UpgradeMuscle", "DoSelectCar");
+        Assert.Equal(1000, PlayerPrefs.GetInt("TotalCoin"));
+        Assert.Equal((int)CarType.PiLi, PlayerPrefs.GetInt("UsingCar"));
+        Play.Tap("Store", "OnPageRight");
+        Play.Wait(1);
+
+        Play.Tap("UpgradePiLi", "DoReset");
+        Assert.Equal(0, PlayerPrefs.GetInt("PiLi_Unlocked"));
+        Assert.Equal(0, PlayerPrefs.GetInt("PiLi_Upgrade1", -1));
+    }
+
+    [Fact]
+    public void TheInfoPageBlocksTheStoreUntilTouched()
+    {
+        OpenStore(set => set("TotalGoldCoin", 100));
+        Play.Tap("UpgradeCar7", "OnClickInfo");
+        Assert.True(GlobalGameData.StorePageBlockUI);
+        Assert.Equal(1, PlayerPrefs.GetInt("Car7_Info"));
+        Play.Tap("UpgradeCar7", "DoUpgrade1");
+        Assert.Equal(100, GlobalGameData.TotalGoldCoin);
+        Input.Touch(true);
+        Play.Wait(1);
+        Input.Touch(false);
+        Assert.False(GlobalGameData.StorePageBlockUI);
+        Assert.False(Play.Get<UpgradeItemLogic>("UpgradeCar7").InfoPage.activeInHierarchy);
+    }
+
+    [Fact]
+    public void PlaySpendsALifeAndWithNoneLeftOpensTheLivesPage()
+    {
+        StoreMenuControl store = OpenStore(set => set("LifeCurrent", 0));
+        Play.Tap("Store", "OnPlay");
+        Assert.Equal(StoreMenuControl.PageState.Page_GetGameLife, store.CurState);
+        Play.Wait(2);
+        Assert.Equal("Store", Host.LoadedLevel);
+
+        store = OpenStore(set => set("LifeCurrent", 3));
+        Play.Tap("Store", "OnPlay");
+        Assert.Equal(2, PlayerPrefs.GetInt("LifeCurrent"));
+        Play.Wait(2);
+        Assert.Equal("Game", Host.LoadedLevel);
+    }
+
+    [Fact]
+    public void PlayOnALockedCarOffersItForUnlock()
+    {
+        StoreMenuControl store = OpenStore(set => set("TotalCoin", 100));
+        Play.Tap("Store", "OnVehicles");
+        Play.Wait(1.2f);
+        Play.Tap("Store", "OnPageLeft");
+        Play.Wait(1);
+        Play.Tap("Store", "OnPlay");
+        Assert.True(Play.Get<Animation>("TotalCoinText").isPlaying);
+        Play.Wait(2);
+        Assert.Equal("Store", Host.LoadedLevel);
+        Assert.Equal(6, PlayerPrefs.GetInt("LifeCurrent", 6));
     }
 }

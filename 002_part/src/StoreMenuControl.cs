@@ -619,6 +619,7 @@ public class StoreMenuControl : MonoBehaviour {
 			if(GuideStep == 3)
 			{
 				OnGuideNext();	
+				return;
 			}
 			else if(GuideStep == 4)
 			{
