@@ -9,7 +9,7 @@ namespace Example
     /// <summary>The "Game" scene: the road, the traffic and its pools, the player's cars, the HUD and the end menu.</summary>
     public static partial class Scenes
     {
-        static readonly Dictionary<string, GameObject> pool = new Dictionary<string, GameObject>();
+        public static readonly Dictionary<string, GameObject> pool = new Dictionary<string, GameObject>();
 
         /// <summary>A one-shot effect: pooled ones go back to their pool after a while, others remove themselves.</summary>
         static GameObject Effect(string name, bool pooled)
@@ -244,6 +244,7 @@ namespace Example
                     c.DeadEffect = Effect("CarExplode", false);
                 }, "DeadEffect");
                 playerCars[i] = car.transform;
+                car.gameObject.SetActive(false);
             }
             Add<CameraSmoothFollow>("CameraRig", null, f =>
             {

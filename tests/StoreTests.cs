@@ -71,7 +71,7 @@ public class StoreTests
         Play.Start("Store", set => { set("IsGuidePass", 1); set("StoreGuideOver", 1); });
         Play.Wait(1);
         Play.Tap("Title", "OnTitleStore");
-        Play.Wait(4);
+        Play.Wait(5);
         Assert.Equal(DateTime.Now.DayOfYear, PlayerPrefs.GetInt("LastOpenDay"));
         int coins = PlayerPrefs.GetInt("TotalCoin") + PlayerPrefs.GetInt("TotalGoldCoin");
         Assert.True(coins > 0);

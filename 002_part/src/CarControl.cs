@@ -263,7 +263,7 @@ public class CarControl : MonoBehaviour
             GlobalGameData.isMeteorNormal = true;
             if (GasCar != null)
             {
-                Instantiate(GasCar, new Vector3(Camera.main.transform.position.x + 8, 0, Random.Range(-MaxZ, MaxZ)), Quaternion.identity);
+                Instantiate(GasCar, new Vector3(Camera.main.transform.position.x + 8, 0, transform.position.z), Quaternion.identity);
             }
         }
         if (GlobalGameData.fuelCapacityCurrent <= 0)

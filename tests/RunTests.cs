@@ -1,0 +1,251 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+    static CarControl Car { get { return GlobalGameData.CurrentCarObject; } }
+
+    /// <summary>A run after its opening, the road's generators off unless wanted, so what a test places is all there is.</summary>
+    static CarControl StartRun(bool traffic = false, Action<Action<string, int>> more = null)
+    {
+        Play.Start("Game", set => { set("IsGuidePass", 1); set("StoreGuideOver", 1); if (more != null) more(set); });
+        if (!traffic)
+            foreach (GameObject g in Host.Objects().Where(g => g.name.StartsWith("Gen_") || g.name == "MeteorShower")) g.SetActive(false);
+        Play.Wait(3);
+        return Car;
+    }
+
+    static GameObject Spawn(string key, float ahead, float z = 0)
+    {
+        return RecycleAllResources.Instance.GetAPrefabResource(key, new Vector3(Car.transform.position.x + ahead, 0, z));
+    }
+
+    [Fact]
+    public void TheChosenCarOpensThenDrivesBoostsAndSteers()
+    {
+        StartRun(more: set => { set("UsingCar", (int)CarType.PiLi); GlobalGameData.addSpeedPiLi = 2; });
+        Assert.Equal("Player_PiLi", Car.name);
+        Assert.True(Car.gameObject.activeInHierarchy);
+        Assert.Equal(GlobalGameData.MaxSpeedXPiLi + 2 * GlobalGameData.addSpeedRatio, Car.MaxSpeedX, 3);
+        Play.Wait(2);
+        Assert.Equal(Car.MinSpeedX, Car.Speed.x, 3);
+
+        Input.Touch(true);
+        Play.Wait(2);
+        Assert.True(Car.IsBoosting);
+        Assert.Equal(Car.MaxSpeedX, Car.Speed.x, 3);
+        Input.Touch(false);
+        Play.Wait(0.1f);
+        Assert.True(GlobalGameData.ThisTimeOneTimeBoostRunDistance > 10);
+        Assert.True(GlobalGameData.ThisTimeBoostRunDistance > 10);
+
+        Input.Press(KeyCode.LeftArrow);
+        Play.Wait(1);
+        Input.Release(KeyCode.LeftArrow);
+        Assert.Equal(Car.MaxZ, Car.transform.position.z, 3);
+        Assert.InRange(int.Parse(Play.Text("UI/Distance")), (int)(GlobalGameData.CurrentRunDistance * 10) - 5, (int)(GlobalGameData.CurrentRunDistance * 10));
+    }
+
+    [Fact]
+    public void TheRoadLoopsTrafficComesAndTheSpeedStepsUp()
+    {
+        StartRun(traffic: true);
+        float min = Car.MinSpeedX;
+        Play.Wait(40);
+        Assert.True(Example.Stage.Find("Road0").transform.position.x > 100);
+        Assert.True(GlobalGameData.ThisTimeHitCarCount > 0 || Car.IsDead);
+        Assert.True(Car.MinSpeedX > min || GlobalGameData.CurrentRunDistance < 200);
+    }
+
+    [Fact]
+    public void HittingAPooledPoliceCarCountsItComboAndCoins()
+    {
+        StartRun();
+        GameObject police = Spawn("Car_JingChe", 1.5f);
+        Play.Wait(1);
+        Assert.Equal(1, GlobalGameData.ThisTimeHitCarCount);
+        Assert.Equal(1, GlobalGameData.ThisTimeHitJingCheCount);
+        Assert.Equal(1, GlobalGameData.ThisTimeCombo);
+        Assert.False(GlobalGameData.IsInNoHitState);
+        Play.Wait(2);
+        Assert.True(GlobalGameData.ThisTimeCoin >= 2);
+        Assert.Equal(GlobalGameData.ThisTimeCoin.ToString(), Play.Text("UI/CoinCountText"));
+
+        Spawn("Car_Normal_A", 1.5f);
+        Play.Wait(1);
+        Assert.Equal(2, GlobalGameData.ThisTimeCombo);
+        Assert.Equal("2", Play.Text("ComboCount"));
+    }
+
+    [Fact]
+    public void SlipstreamBehindABigCarRaisesTheTopSpeedAndTheThirdDashes()
+    {
+        StartRun();
+        float top = Car.orignMaxSpeedX;
+        Spawn("Car_Bus", 2.5f);
+        Play.Wait(0.6f);
+        Assert.Equal(top + GlobalGameData.AddSmallSpeed_Car, Car.MaxSpeedX, 3);
+        Assert.True(GlobalGameData.IsWakeFlowDashing);
+
+        GlobalGameData.TotalSmallSpeed = 2 * GlobalGameData.AddSmallSpeed_Car;
+        GlobalGameData.TotalSmallTime = 2;
+        Spawn("Car_HuoChe", 2.5f, 0.3f);
+        Car.transform.position = new Vector3(Car.transform.position.x, 0, 0.3f);
+        Play.Wait(0.6f);
+        Assert.True(GlobalGameData.isCarDashing);
+        Assert.Equal(0, GlobalGameData.TotalSmallSpeed);
+        Assert.Equal(top, Car.MaxSpeedX, 3);
+    }
+
+    [Fact]
+    public void BigCarsMeteorsAndRoadblocksHurtAndAreCounted()
+    {
+        StartRun();
+        Renderer hp = Play.Get<Renderer>("GameUI/HPObject");
+        Spawn("Car_Bus", 0.6f);
+        Play.Wait(0.2f);
+        Assert.True(hp.material.mainTextureOffset.x > 0);
+        Assert.False(GlobalGameData.IsInNoHitState);
+
+        Car.transform.position += new Vector3(3, 0, 0);
+        Spawn("YunShi", 0).transform.GetChild(0).position = Car.transform.position;
+        Play.Wait(0.1f);
+        Assert.Equal(1, GlobalGameData.ThisTimeHitByYunShiCount);
+
+        UnityEngine.Object.Instantiate(Example.Scenes.pool["LuZhang_A"], Car.transform.position + new Vector3(0.5f, 0, 0), Quaternion.identity);
+        Play.Wait(0.3f);
+        Assert.Equal(1, GlobalGameData.ThisTimeHitLuZhangCount);
+    }
+
+    [Fact]
+    public void FuelBurnsAGasCarRefillsItAndTheStageAdvances()
+    {
+        StartRun(more: set => GlobalGameData.addFuelDistanceFirst = 50);
+        Play.Wait(0.5f);
+        Assert.True(GlobalGameData.fuelCapacityCurrent < GlobalGameData.fuelCapacityMax);
+        Assert.Equal(2, GlobalGameData.currentDistanceIndex);
+        Assert.True(GlobalGameData.isMeteorNormal);
+        float low = GlobalGameData.fuelCapacityCurrent;
+        Play.Wait(3);
+        Assert.True(GlobalGameData.fuelCapacityCurrent > low - 1 || GlobalGameData.currentDistanceIndex > 2);
+
+        GlobalGameData.addFuelDistanceNext = int.MaxValue;
+        GlobalGameData.fuelCapacityCurrent = 0.01f;
+        Play.Wait(0.2f);
+        Assert.True(Car.IsDead);
+        Assert.True(Example.Stage.Find("EndMenu").activeInHierarchy);
+    }
+
+    [Fact]
+    public void TheHudPausesResumesAndPaysTheDistanceBonus()
+    {
+        StartRun();
+        Car.transform.position += new Vector3(19.5f, 0, 0);
+        Play.Wait(2);
+        Assert.True(GlobalGameData.ThisTimeCoin >= 100);
+
+        Play.Tap("GameUI", "OnPause");
+        Play.Wait(0.2f);
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Example.Stage.Find("ResumeDlg").activeInHierarchy);
+        float x = Car.transform.position.x;
+        Play.Wait(1);
+        Assert.Equal(x, Car.transform.position.x);
+        Play.Tap("GameUI", "OnResume");
+        Assert.Equal(1, Time.timeScale);
+        Play.Wait(0.5f);
+        Assert.True(Car.transform.position.x > x);
+    }
+
+    [Fact]
+    public void DashItemsDashAndAreSpent()
+    {
+        StartRun(more: set => { set("ItemOpenDashCount", 1); set("ItemMegaOpenDashCount", 1); });
+        Play.Tap("GameUI", "OnUseDash");
+        Assert.True(Car.IsOpening);
+        Assert.True(GlobalGameData.isCarDashing);
+        Assert.Equal(0, PlayerPrefs.GetInt("ItemOpenDashCount"));
+        Play.Tap("GameUI", "OnUseMegaDash");
+        Assert.Equal(1, PlayerPrefs.GetInt("ItemMegaOpenDashCount"));
+        Spawn("Car_Bus", 1);
+        Play.Wait(0.5f);
+        Assert.Equal(1, GlobalGameData.ThisTimeHitCarCount);
+        Assert.False(Car.IsDead);
+        Play.Wait(25);
+        Assert.False(Car.IsOpening);
+        Assert.False(GlobalGameData.isCarDashing);
+    }
+
+    [Fact]
+    public void ACrashWithRevivesAsksAndUseRecovers()
+    {
+        StartRun(more: set => set("ItemLifeCount", 1));
+        GlobalGameData.fuelCapacityCurrent = 0.01f;
+        Play.Wait(0.2f);
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Example.Stage.Find("AskRecoverDialog").activeInHierarchy);
+        Play.Tap("GameUI", "OnUseRecover");
+        Assert.False(Car.IsDead);
+        Assert.True(Car.gameObject.activeInHierarchy);
+        Assert.Equal(0, PlayerPrefs.GetInt("ItemLifeCount"));
+        Assert.True(GlobalGameData.IsUsedFuHuo);
+        Play.Wait(1);
+        Assert.False(Car.IsDead);
+    }
+
+    [Fact]
+    public void TheEndOfTheRunSavesRecordsAndCoinsAndChecksMissions()
+    {
+        StartRun(more: set => set("TotalCoin", 1000));
+        Car.transform.position += new Vector3(10, 0, 0);
+        Play.Wait(0.1f);
+        GlobalGameData.ThisTimeCoin = 25;
+        GlobalGameData.fuelCapacityCurrent = 0.01f;
+        Play.Wait(0.5f);
+        Assert.Equal(GlobalGameData.CurrentRunDistance, PlayerPrefs.GetFloat("BestRunDistance"), 3);
+        Assert.Equal(1025, PlayerPrefs.GetInt("TotalCoin"));
+        Assert.True(Example.Stage.Find("EndMenu").activeInHierarchy);
+        Assert.Equal(((int)(GlobalGameData.CurrentRunDistance * 10)).ToString(), Play.Text("EndMenu/CurDistanceText"));
+        Play.Wait(8);
+        Assert.Equal(0, PlayerPrefs.GetInt("CurTask1"));
+        Assert.Equal(3, PlayerPrefs.GetInt("CurTask2"));
+        Assert.True(PlayerPrefs.GetInt("TotalCoin") + PlayerPrefs.GetInt("TotalGoldCoin") + PlayerPrefs.GetInt("ItemOpenDashCount") > 1025);
+
+        Play.Tap("EndMenu", "OnPlayAgain");
+        Play.Wait(1.5f);
+        Assert.Equal("Game", Host.LoadedLevel);
+        Assert.Equal(5, PlayerPrefs.GetInt("LifeCurrent"));
+    }
+
+    [Fact]
+    public void AMissionDoneDuringTheRunShowsItsBanner()
+    {
+        StartRun();
+        GlobalGameData.ThisTimeCoin = 25;
+        Play.Wait(3.5f);
+        Assert.Equal((string)AllTaskInfo.AllTasks[1, 2], Play.Text("CompleteTaskShow/DescSingle"));
+        Assert.Equal(1, PlayerPrefs.GetInt("CurTaskState2"));
+    }
+
+    [Fact]
+    public void RestartSpendsALifeAndQuitGoesToTheStore()
+    {
+        StartRun(more: set => set("LifeCurrent", 6));
+        Play.Tap("GameUI", "OnPause");
+        Play.Wait(0.2f);
+        Play.Tap("GameUI", "OnRestart");
+        Assert.Equal("Game", Host.LoadedLevel);
+        Assert.Equal(5, PlayerPrefs.GetInt("LifeCurrent"));
+        Play.Wait(3);
+        Play.Tap("GameUI", "OnPause");
+        Play.Wait(0.2f);
+        Play.Tap("GameUI", "OnQuit");
+        Play.Wait(1);
+        Assert.Equal("Store", Host.LoadedLevel);
+        Assert.True(GlobalGameData.IsGoToStore);
+        Play.Wait(2);
+        Assert.False(Example.Stage.Find("TitleAll").activeInHierarchy);
+    }
+}
