@@ -197,6 +197,20 @@ namespace Example
             ufo.GenPositonXForwardMax = -2;
             ufo.GenPositionY = 0.3f;
             Generator("Gen_ShiXiChe", GamingState.ShiXiChe, 3, cars, "Car_ShiXiChe");
+            // The tutorial's road has no distance, so its generators count time.
+            GeneratePrefabLogic[] guide =
+            {
+                Generator("Gen_GuideNormal", GamingState.Normal, 1, cars, "Car_Normal_A", "Car_Normal_B", "Car_Normal_C", "Car_Normal_D"),
+                Generator("Gen_GuideFly", GamingState.Guide_FlyPress, 1, cars, "Car_Normal_A", "Car_Normal_B"),
+                Generator("Gen_GuideUFO", GamingState.Guide_UFO, 1000, null, "FeiDie"),
+            };
+            foreach (GeneratePrefabLogic g in guide) g.IsGuidMode = g.IsGenByTime = true;
+            guide[1].IsGenPositionZFixed = true;
+            guide[1].GenPositionZArrow = new[] { 0f };
+            GeneratePrefabLogic guideUfo = guide[2];
+            guideUfo.GenCD = guideUfo.GenCDFloat = 1;
+            guideUfo.GenPositonXForward = -3;
+            guideUfo.GenPositonXForwardMax = -2;
             Add<GenerateLiuXingYu>("MeteorShower", null, g => g.usePrefab = pool["YunShi"]);
 
             // HUD, end menu
@@ -228,7 +242,19 @@ namespace Example
                 foreach (CoinTextChange c in new[] { e.TotalCoinText, e.ThisTimeCoinText, e.totalCoinTextGold, e.thisTimeCoinTextGold }) c.transform.parent = e.transform;
             });
 
-            // The player's cars and the camera that follows them
+            // The player's cars, their shells and blades, and the camera that follows them
+            GameObject shell = Prefab<TankBulletControl>("TankBullet", t =>
+            {
+                t.BulletObj = Obj("Shell", t.transform).AddComponent<Rigidbody>();
+                t.BulletObj.useGravity = true;
+                Box(Obj("ShellCollider", t.BulletObj.transform), "Bullet", new Vector3(0.1f, 0.1f, 0.1f), true);
+                t.BulletExplode = Effect("BulletExplode", false);
+            }).gameObject;
+            GameObject laser = Prefab("Laser", l =>
+            {
+                Box(l, "Laser", new Vector3(0.3f, 0.2f, 0.1f)).GetComponent<Rigidbody>().velocity = new Vector3(12, 0, 0);
+                l.AddComponent<AutoDestroyTime>().LastTime = 1.5f;
+            });
             Transform[] playerCars = new Transform[9];
             for (int i = 0; i < 9; i++)
             {
@@ -242,6 +268,8 @@ namespace Example
                     c.TheUIControl = ui;
                     c.SpeedParticle = Add<SpeedParticleControl>("SpeedParticle", c.transform);
                     c.DeadEffect = Effect("CarExplode", false);
+                    c.TankBullet = shell;
+                    c.Laser = laser;
                 }, "DeadEffect");
                 playerCars[i] = car.transform;
                 car.gameObject.SetActive(false);

@@ -31,6 +31,15 @@ public class CarControl : MonoBehaviour
     public int DamageBoxCar = 30;
     public int DamageYunShi = 50;
     public int DamageLuZhang = 25;
+    public float JumpSpeed = 3.0f;
+    public float Gravity = 9.8f;
+    public float FlyHeight = 0.25f;
+    public float FlyMPCost = 40f;
+    public float LaserMPCost = 50f;
+    public float PhantomTime = 2.0f;
+    public float ShellCD = 0.5f;
+    public Vector3 ShellForce = new Vector3(600, 150, 0);
+    public int GuideHitCount = 5;
 
     public GameObject[] LuZhangDown;
     public GameObject GasCar;
@@ -40,6 +49,8 @@ public class CarControl : MonoBehaviour
     public GameObject WakeFlowEffect;
     public GameObject DashEffect;
     public GameObject DeadEffect;
+    public GameObject TankBullet;
+    public GameObject Laser;
 
     private int HP;
     private int HPMax;
@@ -50,6 +61,12 @@ public class CarControl : MonoBehaviour
     private float boostStartX;
     private float openDashEndX;
     private bool isStarted;
+    private int pressLargeCar;
+    private float speedY;
+    private bool isUsingMP;
+    private float phantomTime;
+    private float shellCD;
+    private Vector3 colliderSize;
 
     void Start()
     {
@@ -64,6 +81,12 @@ public class CarControl : MonoBehaviour
         GlobalGameData.TotalSmallSpeed = 0;
 
         SetSpeedRange();
+        colliderSize = (GetComponent<Collider>() as BoxCollider).size;
+        if (GlobalGameData.IsInGuide)
+        {
+            GlobalGameData.CurGamingState = GlobalGameData.GuideCarStep == 1 ? GamingState.Guide_FlyPress
+                : GlobalGameData.GuideCarStep == 2 ? GamingState.Guide_UFO : GamingState.Normal;
+        }
         isStarted = true;
         if (WakeFlowEffect != null)
         {
@@ -132,13 +155,63 @@ public class CarControl : MonoBehaviour
     public void SetMP(int mp)
     {
         MP = MPMax = mp;
-        IsHaveMP = GlobalGameData.CurrentCarType == CarType.Fly;
+        IsHaveMP = GlobalGameData.CurrentCarType == CarType.Fly || GlobalGameData.CurrentCarType == CarType.Last;
     }
 
     public void SetDashAdd(int add) { theDashAdd = add; }
     public void SetCoinAdd(int add) { theCoinAdd = add; }
     public void SetRecoverAdd(int add) { theRecoverAdd = add; }
-    public void SetPressLargeCar(int level) { }
+    public void SetPressLargeCar(int level) { pressLargeCar = level; }
+
+    void OnEnable()
+    {
+        FingerGestures.OnFingerSwipe += OnSwipe;
+    }
+
+    void OnDisable()
+    {
+        FingerGestures.OnFingerSwipe -= OnSwipe;
+    }
+
+    /// <summary>
+    /// A swipe forward: Muscle jumps, Fly takes off while it has MP.
+    /// </summary>
+    void OnSwipe(int fingerIndex, Vector2 startPos, FingerGestures.SwipeDirection direction, float velocity)
+    {
+        if (IsDead || isFlying || direction != FingerGestures.SwipeDirection.Up || Time.timeScale == 0)
+        {
+            return;
+        }
+        if (GlobalGameData.CurrentCarType == CarType.Muscle)
+        {
+            isFlying = true;
+            speedY = JumpSpeed;
+            GlobalGameData.ThisTimeJumpTime++;
+        }
+        else if (GlobalGameData.CurrentCarType == CarType.Fly && MP > 0)
+        {
+            isFlying = true;
+            isUsingMP = true;
+            speedY = JumpSpeed;
+            GlobalGameData.ThisTimeJumpTime++;
+        }
+    }
+
+    /// <summary>
+    /// Last's two skill buttons: a light blade from the left or the right side of the car, paid in MP.
+    /// </summary>
+    public void OnSkillLeft() { FireLaser(0.15f); }
+    public void OnSkillRight() { FireLaser(-0.15f); }
+
+    void FireLaser(float side)
+    {
+        if (IsDead || MP < LaserMPCost || Time.timeScale == 0)
+        {
+            return;
+        }
+        MP -= LaserMPCost;
+        Instantiate(Laser, transform.position + new Vector3(0.4f, 0.1f, side), Quaternion.identity);
+    }
 
     void Update()
     {
@@ -189,8 +262,33 @@ public class CarControl : MonoBehaviour
 
         Vector3 pos = transform.position + Speed * dt;
         pos.z = Mathf.Max(-MaxZ, Mathf.Min(MaxZ, pos.z));
+        pos.y = UpdateFlying(pos.y, dt);
         transform.position = pos;
-        transform.localEulerAngles = new Vector3(0, -10f * Speed.z, 0);
+        bool onTwoWheels = GlobalGameData.CurrentCarType == CarType.PiLi && IsBoosting;
+        transform.localEulerAngles = new Vector3(onTwoWheels ? 30 : 0, -10f * Speed.z, 0);
+        (GetComponent<Collider>() as BoxCollider).size = onTwoWheels ? new Vector3(colliderSize.x, colliderSize.y, colliderSize.z * 0.5f) : colliderSize;
+
+        if (GlobalGameData.CurrentCarType == CarType.Tank)
+        {
+            shellCD -= dt;
+            if (Input.GetMouseButtonDown(0) && shellCD <= 0)
+            {
+                shellCD = ShellCD;
+                GameObject shell = (GameObject)Instantiate(TankBullet, transform.position + new Vector3(0.4f, 0.3f, 0), Quaternion.identity);
+                shell.GetComponent<TankBulletControl>().SetForce(ShellForce);
+            }
+        }
+        if (phantomTime > 0)
+        {
+            phantomTime -= dt;
+        }
+        if (GlobalGameData.IsInGuide && GlobalGameData.GuideCarStep == 0 && GlobalGameData.ThisTimeHitCarCount >= GuideHitCount
+            && GlobalGameData.CurGamingState == GamingState.Normal && !IsInvoking("LaterReloadScene"))
+        {
+            EndGuide();
+            GlobalGameData.GuideCarStep = 1;
+            ReloadScene(3.0f);
+        }
 
         UpdateDash(dt);
         UpdateWakeFlow(dt);
@@ -205,6 +303,40 @@ public class CarControl : MonoBehaviour
             SpeedParticle.SetSpeed(Mathf.Max(0, (Speed.x - MinSpeedX) / Mathf.Max(0.01f, MaxSpeedX - MinSpeedX)));
         }
         ShowBars();
+    }
+
+    /// <summary>
+    /// A jump rises and falls; a flight climbs to FlyHeight, low over the traffic, and stays while MP lasts.
+    /// </summary>
+    float UpdateFlying(float y, float dt)
+    {
+        if (!isFlying)
+        {
+            return 0;
+        }
+        if (isUsingMP)
+        {
+            MP -= FlyMPCost * dt;
+            if (MP <= 0)
+            {
+                MP = 0;
+                isUsingMP = false;
+            }
+            else if (y >= FlyHeight)
+            {
+                speedY = 0;
+                return FlyHeight;
+            }
+        }
+        speedY -= isUsingMP ? 0 : Gravity * dt;
+        y += speedY * dt;
+        if (y <= 0)
+        {
+            isFlying = false;
+            speedY = 0;
+            return 0;
+        }
+        return y;
     }
 
     void UpdateDash(float dt)
@@ -280,7 +412,7 @@ public class CarControl : MonoBehaviour
             return;
         }
         GameUIManager.instance.HPObject.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(1.0f - (float)HP / Mathf.Max(1, HPMax), 0);
-        GameUIManager.instance.MPObject.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(1.0f - GlobalGameData.fuelCapacityCurrent / Mathf.Max(1, GlobalGameData.fuelCapacityMax), 0);
+        GameUIManager.instance.MPObject.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(1.0f - MP / Mathf.Max(1, MPMax), 0);
         if (TheUIControl != null)
         {
             TheUIControl.testFuelCapacity.Text = ((int)GlobalGameData.fuelCapacityCurrent).ToString();
@@ -297,6 +429,11 @@ public class CarControl : MonoBehaviour
         ContactPoint contact = collision.contacts[0];
         GameObject other = contact.otherCollider.gameObject;
         bool isDashing = GlobalGameData.isCarDashing || IsOpening;
+        bool isTank = GlobalGameData.CurrentCarType == CarType.Tank;
+        if (phantomTime > 0)
+        {
+            return;
+        }
 
         if (other.tag == "Car" || other.tag == "BigCar" || other.tag == "BoxCar")
         {
@@ -307,7 +444,13 @@ public class CarControl : MonoBehaviour
             }
             GlobalGameData.IsInNoHitState = false;
             InitHitEffect(contact.point);
-            if (isDashing)
+            if (isFlying && (other.tag == "Car" || pressLargeCar > 0))
+            {
+                CheckCombo(true);
+                AddCoin(Random.Range(enemy.CoinCountMin_1, enemy.CoinCountMax_1) + theCoinAdd, other.transform.position, false, true);
+                enemy.OnUpPress();
+            }
+            else if (isDashing || isTank || (other.tag == "Car" && GlobalGameData.CurrentCarType == CarType.End))
             {
                 CheckCombo(true);
                 enemy.DirectDestroy(true, true);
@@ -347,7 +490,7 @@ public class CarControl : MonoBehaviour
             InitHitEffect(contact.point);
             PlayLuZhangDown(other.transform.position);
             Destroy(other);
-            if (!isDashing)
+            if (!isDashing && !isTank)
             {
                 Hurt(DamageLuZhang);
             }
@@ -498,8 +641,28 @@ public class CarControl : MonoBehaviour
         StartDash();
     }
 
-    public void OnComboFull(float round) { }
-    public void ShortDashOver() { }
+    /// <summary>
+    /// The combo line is full: LBJN dashes until the line runs down (ShortDashOver); Bat turns phantom for a while,
+    /// longer each round, and recovers HP by its upgrade.
+    /// </summary>
+    public void OnComboFull(float round)
+    {
+        if (GlobalGameData.CurrentCarType == CarType.LBJN)
+        {
+            dashTime = 0;
+            StartDash();
+        }
+        else if (GlobalGameData.CurrentCarType == CarType.Bat)
+        {
+            phantomTime = PhantomTime * Mathf.Max(1, round);
+            HP = Mathf.Min(HPMax, HP + theRecoverAdd * 10);
+        }
+    }
+
+    public void ShortDashOver()
+    {
+        EndDash();
+    }
 
     public void UFODestroy()
     {
@@ -521,6 +684,7 @@ public class CarControl : MonoBehaviour
             return;
         }
         IsDead = true;
+        GlobalGameData.FlyDead = isFlying;
         IsBoosting = false;
         Speed = Vector3.zero;
         dashTime = 0;
@@ -546,6 +710,9 @@ public class CarControl : MonoBehaviour
     public void Recover()
     {
         IsDead = false;
+        isFlying = false;
+        isUsingMP = false;
+        transform.position = new Vector3(transform.position.x, 0, transform.position.z);
         HP = HPMax;
         if (GlobalGameData.fuelCapacityCurrent <= 0)
         {

@@ -154,7 +154,7 @@ public class GameUIManager : MonoBehaviour
 					}
 					else if (GlobalGameData.CurrentCarType == CarType.Bat && GlobalGameData.CurrentCarObject.theRecoverAdd > 0)
 					{
-						ComboLine.AddExtLine(0f);
+						ComboLine.AddExtLine(0.3f);
 					}
 				}
 			}
