@@ -242,6 +242,9 @@ namespace Example
                 foreach (CoinTextChange c in new[] { e.TotalCoinText, e.ThisTimeCoinText, e.totalCoinTextGold, e.thisTimeCoinTextGold }) c.transform.parent = e.transform;
             });
 
+            Add<HighScoreController>("RankPanel", null, h => h.pgRankPanel = Obj("pgRankPanel", h.transform));
+            Hide("RankPanel/pgRankPanel");
+
             // The player's cars, their shells and blades, and the camera that follows them
             GameObject shell = Prefab<TankBulletControl>("TankBullet", t =>
             {

@@ -24,7 +24,7 @@ namespace Example
             string line;
             while ((line = Console.ReadLine()) != null)
             {
-                line = line.Trim();
+                line = line.TrimStart().TrimEnd('\r');
                 if (line.Length == 0 || line.StartsWith("#")) continue;
                 Console.WriteLine("> " + line);
                 if (line == "quit") break;
@@ -53,8 +53,9 @@ namespace Example
                 case "click": GUI.Click(rest); break;
                 case "type":
                     {
-                        int split = rest.IndexOf(' ');
-                        GUI.Type(split < 0 ? string.Empty : rest.Substring(0, split), split < 0 ? rest : rest.Substring(split + 1));
+                        string text = w.Length > 1 ? w[1].TrimStart() : string.Empty;
+                        int split = text.IndexOf(' ');
+                        GUI.Type(split < 0 ? text : text.Substring(0, split), split < 0 ? string.Empty : text.Substring(split + 1));
                         break;
                     }
                 case "show": Show(rest); return;

@@ -22,6 +22,8 @@ namespace Example
         {
             Host.Scenes["Store"] = Store;
             Host.Scenes["Game"] = Game;
+            Host.Scenes["GameLoading"] = GameLoading;
+            Host.Scenes["HighScoreDemo"] = HighScoreDemo;
         }
 
         static Camera MainCamera()
@@ -106,6 +108,22 @@ namespace Example
             if (Object.FindObjectOfType(typeof(PGHighScoreBinding)) == null)
                 Object.DontDestroyOnLoad(Add<PGHighScoreBinding>("HighScore").gameObject);
             if (Object.FindObjectOfType(typeof(ShowGameCenter)) == null) Add<ShowGameCenter>("GameCenter");
+        }
+
+        /// <summary>The first scene: the player's registration with the high-score service, then the store.</summary>
+        public static void GameLoading()
+        {
+            MainCamera();
+            Persistent();
+            Add<GameLoading>("GameLoading", null, g => g.loadingObj = Obj("Loading", g.transform).AddComponent<Animation>().gameObject);
+        }
+
+        /// <summary>The high-score plug-in's demo panel, an OnGUI panel of its own.</summary>
+        public static void HighScoreDemo()
+        {
+            MainCamera();
+            Persistent();
+            Add<HighScoreDisplay>("HighScoreDisplay");
         }
 
         static readonly int[] UnlockPrices = { 0, 5000, 10000, 20000, 30000, 200, 300, 500, 800 };

@@ -723,7 +723,7 @@ public class CarControl : MonoBehaviour
     }
 
     /// <summary>
-    /// The end of the run: records, this run's coins into the saved totals, and the end menu.
+    /// The end of the run: records, this run's coins into the saved totals, the end menu and the distance sent for the ranks.
     /// </summary>
     public void Dead()
     {
@@ -740,6 +740,10 @@ public class CarControl : MonoBehaviour
         PlayerPrefs.SetInt("TotalCoin", GlobalGameData.TotalCoin);
         PlayerPrefs.SetInt("TotalGoldCoin", GlobalGameData.TotalGoldCoin);
         EndMenu.SetActiveRecursively(true);
+        if (HighScoreController.instance != null)
+        {
+            HighScoreController.instance.SubmitScore(GlobalGameData.CurrentRunDistance, GlobalGameData.BestRunDistance);
+        }
     }
 
     public void EndGuide()

@@ -87,12 +87,14 @@ public class HighScoreController : MonoBehaviour
 	
 	public void SubmitScore(float scoreCurrent,float scoreBest)
 	{
-		int scoreCurrentInt = (int)scoreCurrent*10;
-		int scoreBestInt = (int)scoreBest*10;
+		int scoreCurrentInt = (int)(scoreCurrent*10);
+		int scoreBestInt = (int)(scoreBest*10);
 		
 		// Shows the waiting icon until a new rank arrives.
 		isGetRank = false;
 		DisplayRankOut();
+		StartCoroutine( usingIn.postPlayerScore(GlobalGameData.userName, scoreCurrentInt.ToString(), usingIn.getModeID(HS_MODE.BASIC)));
+		ApplyUserRank();
 	}
 	
 	public void ApplyUserRank()

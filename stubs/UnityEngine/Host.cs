@@ -68,10 +68,15 @@ namespace UnityEngine
         /// <summary>Runs frames for the given seconds of unscaled time.</summary>
         public static void Run(float seconds) { Frames(Math.Max(1, (int)Math.Round(seconds / Step))); }
 
-        /// <summary>Drops every object, persistent ones too, and builds the named scene now.</summary>
+        /// <summary>A new start of the app: drops every object, persistent ones too, sets the clock to 0 and builds the named scene now.</summary>
         public static void Start(string scene)
         {
             foreach (GameObject go in GameObject.all.ToList()) go.keepOnLoad = false;
+            invokes.Clear();
+            coroutines.Clear();
+            timedDestroy.Clear();
+            Time.time = Time.realtimeSinceStartup = 0;
+            Time.frameCount = 0;
             pendingLevel = scene;
             LoadNow();
         }
@@ -256,6 +261,7 @@ namespace UnityEngine
                 Coroutine c = pair.Value;
                 if (!coroutines.Contains(pair)) continue;
                 object w = c.waiting;
+                if (c.frame == Time.frameCount) continue;
                 if (w is WaitForSeconds && ((WaitForSeconds)w).seconds > Time.time) continue;
                 if (w is WWW && !((WWW)w).isDone) continue;
                 if (w is Coroutine && !((Coroutine)w).done) continue;
@@ -266,6 +272,7 @@ namespace UnityEngine
 
         static void Advance(Coroutine c)
         {
+            c.frame = Time.frameCount;
             while (c.stack.Count > 0)
             {
                 IEnumerator top = c.stack.Peek();

@@ -208,6 +208,7 @@ namespace UnityEngine
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waiting;
         internal bool done;
+        internal int frame;
     }
 
     public class YieldInstruction { }
