@@ -24,6 +24,7 @@ public static class Play
         Time.timeScale = 1;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         UnityEngine.Random.InitState(7);
+        Billing.SetPaidAnswer(false);
         if (prefs != null) prefs(PlayerPrefs.SetInt);
         Host.Log = Log = new StringWriter();
         Example.Scenes.Register();

@@ -225,6 +225,7 @@ public class BuyCoinLogic : MonoBehaviour
 		iTween.ColorTo(BlackMask, iTween.Hash("a", 0.8f, "time", 0.1f));
 		PleaseWaitDialog.SetActiveRecursively(true);
 		GlobalGameData.StorePageBlockUI = true;
+		Billing.Purchase(CurrentBuy, isPaid => SetBuyCoinEnd(isPaid, index));
 	}
 	
 	void GetWeiBoCoin()

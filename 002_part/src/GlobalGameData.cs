@@ -339,8 +339,8 @@ public static class GlobalGameData
     public static string AdWall = "AdWall";
     public static string AdWallAdId = "YOUR_ADWALL_APP_ID";//应用墙 绿色大按钮
 
-    public static string[] IAP_GetCoinIDs = new string[7] { "DoubleCoins", "BuySilver1", "BuySilver2",
-                                                            "BuySilver3", "BuyGold1", "BuyGold1", "UltimatePack" };
+    public static string[] IAP_GetCoinIDs = new string[8] { "DoubleCoins", "BuySilver1", "BuySilver2",
+                                                            "BuySilver3", "BuyGold1", "BuyGold2", "BuyGold3", "UltimatePack" };
 
     public static string LBID_BestRunDistance = "TheEndEscape_BestRunDistance";
     public static string LBID_BestCombo = "TheEndEscape_BestCombo";
