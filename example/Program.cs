@@ -16,6 +16,8 @@ namespace Example
         public static int Main(string[] args)
         {
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            // The game's web requests go to the time server stand-in on this machine, never to the hosts it names.
+            if (Environment.GetEnvironmentVariable("http_proxy") == null) Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:8079");
             Scenes.Register();
             string scene = args.Length > 0 ? args[0] : "GameLoading";
             Console.WriteLine("scenes: " + string.Join(", ", Host.Scenes.Keys) + "\n" + Help);

@@ -24,6 +24,7 @@ namespace Example
             Host.Scenes["Game"] = Game;
             Host.Scenes["GameLoading"] = GameLoading;
             Host.Scenes["HighScoreDemo"] = HighScoreDemo;
+            Host.Scenes["TimeTest"] = () => Add<Test>("Test");
         }
 
         static Camera MainCamera()
@@ -108,6 +109,7 @@ namespace Example
             if (Object.FindObjectOfType(typeof(PGHighScoreBinding)) == null)
                 Object.DontDestroyOnLoad(Add<PGHighScoreBinding>("HighScore").gameObject);
             if (Object.FindObjectOfType(typeof(ShowGameCenter)) == null) Add<ShowGameCenter>("GameCenter");
+            if (Object.FindObjectOfType(typeof(GameRunningData)) == null) Add<GameRunningData>("GameRunningData");
         }
 
         /// <summary>The first scene: the player's registration with the high-score service, then the store.</summary>

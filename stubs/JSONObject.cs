@@ -17,7 +17,7 @@ public class JSONObject
             for (int i = 0; i < data.Count; i++) list.Add(new JSONObject(data[i]));
     }
 
-    public bool HasField(string name) { return data != null && data.IsObject && ((IDictionary<string, JsonData>)data).ContainsKey(name); }
+    public bool HasField(string name) { return data != null && data.IsObject && ((System.Collections.IDictionary)data).Contains(name); }
 
     public JSONObject GetField(string name) { return HasField(name) ? new JSONObject(data[name]) : null; }
 

@@ -17,8 +17,13 @@ public static class Play
             .Where(f => !f.IsLiteral && !f.IsInitOnly)
             .ToDictionary(f => f, f => f.GetValue(null) is Array ? ((Array)f.GetValue(null)).Clone() : f.GetValue(null));
 
+    /// <summary>The time services' stand-in, reached as the proxy of the game's web requests.</summary>
+    static readonly int timePort = TimeServer.Start(0, TimeSpan.Zero);
+
     public static void Start(string scene, Action<Action<string, int>> prefs = null)
     {
+        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + timePort);
+        System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "race-tests-" + Guid.NewGuid().ToString("N") + ".txt"));
         foreach (var f in initial) f.Key.SetValue(null, f.Value is Array ? ((Array)f.Value).Clone() : f.Value);
         Time.timeScale = 1;

@@ -10,6 +10,7 @@ public class StoreTests
         Play.Start("Store", set =>
         {
             set("IsGuidePass", 1); set("StoreGuideOver", 1); set("LastOpenDay", DateTime.Now.DayOfYear);
+            PlayerPrefs.SetString("LastTime", DateTime.Now.ToString());
             if (more != null) more(set);
         });
         Play.Wait(1);

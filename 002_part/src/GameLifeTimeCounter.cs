@@ -76,7 +76,38 @@ public class GameLifeTimeCounter : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		
+		lifeCurrent.Text = GlobalGameData.lifeCurrent.ToString();
+		if(GlobalGameData.lifeCurrent >= GlobalGameData.lifeMax)
+		{
+			timeCountDown.Text = string.Empty;
+			return;
+		}
+		// Below the cap the server's time is fetched once; until it is known no life comes back.
+		if(www == null && Application.internetReachability != NetworkReachability.NotReachable)
+		{
+			StartCoroutine(GetWebTime());
+		}
+		if(www == null || !www.isDone || www.error != null || !isGetNetTimeOver)
+		{
+			return;
+		}
+		if(!PlayerPrefs.HasKey("LastTime"))
+		{
+			SetLastTime();
+		}
+		// One life every timeSpanGetLife minutes from the saved start, which then moves on by one period.
+		System.TimeSpan period = System.TimeSpan.FromMinutes(GlobalGameData.timeSpanGetLife);
+		timeSpan = timeNow.AddSeconds(Time.time - timeUnity) - timeLast;
+		if(timeSpan >= period)
+		{
+			timeUnity += (float)(timeLast.Add(period) - timeNow).TotalSeconds;
+			timeNow = timeLast.Add(period);
+			SetGameLife(1);
+			SetLastTime();
+			return;
+		}
+		System.TimeSpan left = period - timeSpan;
+		timeCountDown.Text = ((int)left.TotalMinutes).ToString("00") + ":" + left.Seconds.ToString("00");
 	}
 	
 	

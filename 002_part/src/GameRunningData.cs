@@ -21,6 +21,7 @@ public class GameRunningData : MonoBehaviour
 		
 		// Seeds local time before any network time exists.
 		GlobalGameData.curLocalTime = System.DateTime.Now;
+		StartCoroutine(GetWebTime());
 	}
 	
 	void OnApplicationFocus(bool focus) 

@@ -263,7 +263,8 @@ namespace UnityEngine
                 object w = c.waiting;
                 if (c.frame == Time.frameCount) continue;
                 if (w is WaitForSeconds && ((WaitForSeconds)w).seconds > Time.time) continue;
-                if (w is WWW && !((WWW)w).isDone) continue;
+                // A frame takes its real time while a request is on its way, as it would on a device.
+                if (w is WWW && !((WWW)w).Wait(Step)) continue;
                 if (w is Coroutine && !((Coroutine)w).done) continue;
                 Advance(c);
                 if (c.done) coroutines.Remove(pair);
@@ -276,7 +277,16 @@ namespace UnityEngine
             while (c.stack.Count > 0)
             {
                 IEnumerator top = c.stack.Peek();
-                if (!top.MoveNext()) { c.stack.Pop(); continue; }
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception e)
+                {
+                    // As in Unity: the exception is logged and the coroutine ends.
+                    Debug.LogError("exception in coroutine " + top.GetType().Name + ": " + e);
+                    c.stack.Clear();
+                    break;
+                }
+                if (!more) { c.stack.Pop(); continue; }
                 object y = top.Current;
                 if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }
                 if (y is WaitForSeconds) y = new WaitForSeconds(Time.time + ((WaitForSeconds)y).seconds);

@@ -59,7 +59,6 @@ namespace UnityEngine
     /// </summary>
     public class WWW
     {
-        static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = true, Proxy = System.Net.WebRequest.DefaultWebProxy }) { Timeout = TimeSpan.FromSeconds(10) };
         readonly System.Threading.Tasks.Task task;
         string body, failure;
         public readonly string url;
@@ -67,6 +66,8 @@ namespace UnityEngine
         public WWW(string url)
         {
             this.url = url;
+            string proxy = Environment.GetEnvironmentVariable("http_proxy") ?? Environment.GetEnvironmentVariable("HTTP_PROXY");
+            HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = proxy != null, Proxy = proxy == null ? null : new System.Net.WebProxy(proxy) }) { Timeout = TimeSpan.FromSeconds(10) };
             task = System.Threading.Tasks.Task.Run(async () =>
             {
                 try
@@ -80,6 +81,7 @@ namespace UnityEngine
         }
 
         public bool isDone { get { return task.IsCompleted; } }
+        internal bool Wait(float seconds) { return task.Wait(TimeSpan.FromSeconds(seconds)); }
         public string error { get { return isDone ? failure : null; } }
         public string text { get { return isDone ? body : string.Empty; } }
     }
