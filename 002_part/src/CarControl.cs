@@ -60,7 +60,6 @@ public class CarControl : MonoBehaviour
     private float dashTime;
     private float boostStartX;
     private float openDashEndX;
-    private bool isStarted;
     private int pressLargeCar;
     private float speedY;
     private bool isUsingMP;
@@ -87,7 +86,6 @@ public class CarControl : MonoBehaviour
             GlobalGameData.CurGamingState = GlobalGameData.GuideCarStep == 1 ? GamingState.Guide_FlyPress
                 : GlobalGameData.GuideCarStep == 2 ? GamingState.Guide_UFO : GamingState.Normal;
         }
-        isStarted = true;
         if (WakeFlowEffect != null)
         {
             WakeFlowEffect.SetActiveRecursively(false);
@@ -103,37 +101,13 @@ public class CarControl : MonoBehaviour
     /// </summary>
     void SetSpeedRange()
     {
-        float bought = 0;
-        switch (GlobalGameData.CurrentCarType)
-        {
-            case CarType.Car7:
-                MinSpeedX = GlobalGameData.MinSpeedXCar7; MaxSpeedX = GlobalGameData.MaxSpeedXCar7; bought = GlobalGameData.addSpeedCar7;
-                break;
-            case CarType.PiLi:
-                MinSpeedX = GlobalGameData.MinSpeedXPiLi; MaxSpeedX = GlobalGameData.MaxSpeedXPiLi; bought = GlobalGameData.addSpeedPiLi;
-                break;
-            case CarType.Muscle:
-                MinSpeedX = GlobalGameData.MinSpeedXMuscle; MaxSpeedX = GlobalGameData.MaxSpeedXMuscle; bought = GlobalGameData.addSpeedMuscle;
-                break;
-            case CarType.Fly:
-                MinSpeedX = GlobalGameData.MinSpeedXFly; MaxSpeedX = GlobalGameData.MaxSpeedXFly; bought = GlobalGameData.addSpeedFly;
-                break;
-            case CarType.End:
-                MinSpeedX = GlobalGameData.MinSpeedXEnd; MaxSpeedX = GlobalGameData.MaxSpeedXEnd; bought = GlobalGameData.addSpeedEnd;
-                break;
-            case CarType.LBJN:
-                MinSpeedX = GlobalGameData.MinSpeedXLBJN; MaxSpeedX = GlobalGameData.MaxSpeedXLBJN; bought = GlobalGameData.addSpeedLBJN;
-                break;
-            case CarType.Bat:
-                MinSpeedX = GlobalGameData.MinSpeedXBat; MaxSpeedX = GlobalGameData.MaxSpeedXBat; bought = GlobalGameData.addSpeedBat;
-                break;
-            case CarType.Tank:
-                MinSpeedX = GlobalGameData.MinSpeedXTank; MaxSpeedX = GlobalGameData.MaxSpeedXTank; bought = GlobalGameData.addSpeedTank;
-                break;
-            case CarType.Last:
-                MinSpeedX = GlobalGameData.MinSpeedXLast; MaxSpeedX = GlobalGameData.MaxSpeedXLast; bought = GlobalGameData.addSpeedLast;
-                break;
-        }
+        int car = (int)GlobalGameData.CurrentCarType;
+        MinSpeedX = new[] { GlobalGameData.MinSpeedXCar7, GlobalGameData.MinSpeedXPiLi, GlobalGameData.MinSpeedXMuscle, GlobalGameData.MinSpeedXFly,
+            GlobalGameData.MinSpeedXEnd, GlobalGameData.MinSpeedXLBJN, GlobalGameData.MinSpeedXBat, GlobalGameData.MinSpeedXTank, GlobalGameData.MinSpeedXLast }[car];
+        MaxSpeedX = new[] { GlobalGameData.MaxSpeedXCar7, GlobalGameData.MaxSpeedXPiLi, GlobalGameData.MaxSpeedXMuscle, GlobalGameData.MaxSpeedXFly,
+            GlobalGameData.MaxSpeedXEnd, GlobalGameData.MaxSpeedXLBJN, GlobalGameData.MaxSpeedXBat, GlobalGameData.MaxSpeedXTank, GlobalGameData.MaxSpeedXLast }[car];
+        float bought = new[] { GlobalGameData.addSpeedCar7, GlobalGameData.addSpeedPiLi, GlobalGameData.addSpeedMuscle, GlobalGameData.addSpeedFly,
+            GlobalGameData.addSpeedEnd, GlobalGameData.addSpeedLBJN, GlobalGameData.addSpeedBat, GlobalGameData.addSpeedTank, GlobalGameData.addSpeedLast }[car];
         MaxSpeedX += bought * GlobalGameData.addSpeedRatio;
         orignMaxSpeedX = MaxSpeedX;
     }
@@ -215,7 +189,7 @@ public class CarControl : MonoBehaviour
 
     void Update()
     {
-        if (IsDead || !isStarted)
+        if (IsDead)
         {
             return;
         }

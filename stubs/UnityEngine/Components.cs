@@ -72,7 +72,6 @@ namespace UnityEngine
     public struct ContactPoint
     {
         public Vector3 point;
-        public Collider thisCollider;
         public Collider otherCollider;
     }
 
@@ -80,8 +79,6 @@ namespace UnityEngine
     {
         public ContactPoint[] contacts;
         public Collider collider;
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics
@@ -152,7 +149,7 @@ namespace UnityEngine
         static void Send(Collider self, Collider other, Vector3 point)
         {
             if (self.destroyed || !self.gameObject.activeInHierarchy) return;
-            Collision c = new Collision { collider = other, contacts = new[] { new ContactPoint { point = point, thisCollider = self, otherCollider = other } } };
+            Collision c = new Collision { collider = other, contacts = new[] { new ContactPoint { point = point, otherCollider = other } } };
             self.gameObject.SendMessage("OnCollisionEnter", c, SendMessageOptions.DontRequireReceiver);
             Rigidbody body = BodyOf(self);
             if (body != null && body.gameObject != self.gameObject)
@@ -210,9 +207,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public float volume = 1;
-        public int playCount;
         public bool isPlaying;
-        public void Play() { playCount++; isPlaying = true; }
+        public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
     }
 

@@ -39,7 +39,6 @@ namespace UnityEngine
             float dt = Step * Time.timeScale;
             Time.deltaTime = dt;
             Time.time += dt;
-            Time.realtimeSinceStartup += Step;
             Time.frameCount++;
             Physics.Simulate(dt);
             foreach (Behaviour b in behaviours.ToList())
@@ -75,14 +74,11 @@ namespace UnityEngine
             invokes.Clear();
             coroutines.Clear();
             timedDestroy.Clear();
-            Time.time = Time.realtimeSinceStartup = 0;
+            Time.time = 0;
             Time.frameCount = 0;
             pendingLevel = scene;
             LoadNow();
         }
-
-        /// <summary>Builds objects as a scene load does: Awake and OnEnable run once the builder has set every field.</summary>
-        public static void Build(Action builder) { Deferred(builder); }
 
         /// <summary>Makes a root object a prefab: an asset outside the scene that only Instantiate copies, as active objects.</summary>
         public static GameObject Prefab(GameObject root)
@@ -221,17 +217,14 @@ namespace UnityEngine
             timedDestroy.RemoveAll(d => d.Value.destroyed);
             pendingDestroy.RemoveAll(d => d.destroyed);
             LoadedLevel = name;
-            Build(builder);
+            // As a scene load does: Awake and OnEnable run once the builder has set every field.
+            Deferred(builder);
             Application.isLoadingLevel = false;
         }
 
         internal static void ScheduleInvoke(MonoBehaviour target, string method, float time)
         {
             invokes.Add(new Invocation { target = target, method = method, due = Time.time + time });
-        }
-        internal static void CancelInvoke(MonoBehaviour target, string method)
-        {
-            invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
         }
         internal static bool IsInvoking(MonoBehaviour target, string method)
         {
@@ -252,7 +245,6 @@ namespace UnityEngine
             if (!c.done) coroutines.Add(new KeyValuePair<MonoBehaviour, Coroutine>(owner, c));
             return c;
         }
-        internal static void StopCoroutines(MonoBehaviour owner) { coroutines.RemoveAll(c => c.Key == owner); }
 
         static void RunCoroutines()
         {
@@ -262,7 +254,6 @@ namespace UnityEngine
                 if (!coroutines.Contains(pair)) continue;
                 object w = c.waiting;
                 if (c.frame == Time.frameCount) continue;
-                if (w is WaitForSeconds && ((WaitForSeconds)w).seconds > Time.time) continue;
                 // A frame takes its real time while a request is on its way, as it would on a device.
                 if (w is WWW && !((WWW)w).Wait(Step)) continue;
                 if (w is Coroutine && !((Coroutine)w).done) continue;
@@ -289,7 +280,6 @@ namespace UnityEngine
                 if (!more) { c.stack.Pop(); continue; }
                 object y = top.Current;
                 if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }
-                if (y is WaitForSeconds) y = new WaitForSeconds(Time.time + ((WaitForSeconds)y).seconds);
                 c.waiting = y;
                 return;
             }

@@ -131,7 +131,6 @@ namespace UnityEngine
         public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int f) { return Math.Abs(f); }
-        public static float Clamp01(float f) { return f < 0 ? 0 : f > 1 ? 1 : f; }
     }
 
     public static class Random
@@ -148,7 +147,6 @@ namespace UnityEngine
         public static float deltaTime;
         public static float time;
         public static float timeScale = 1;
-        public static float realtimeSinceStartup;
         public static int frameCount;
     }
 }

@@ -74,7 +74,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -211,21 +210,11 @@ namespace UnityEngine
         internal int frame;
     }
 
-    public class YieldInstruction { }
-
-    public class WaitForSeconds : YieldInstruction
-    {
-        internal float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-
     public class MonoBehaviour : Behaviour
     {
         public static void print(object message) { Debug.Log(message); }
 
         public void Invoke(string methodName, float time) { Host.ScheduleInvoke(this, methodName, time); }
-        public void CancelInvoke() { Host.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { Host.CancelInvoke(this, methodName); }
         public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
@@ -236,7 +225,6 @@ namespace UnityEngine
             object[] args = m.GetParameters().Length == 1 ? new[] { value } : null;
             return StartCoroutine((IEnumerator)m.Invoke(this, args));
         }
-        public void StopAllCoroutines() { Host.StopCoroutines(this); }
     }
 
     public class Transform : Component, IEnumerable
@@ -261,7 +249,6 @@ namespace UnityEngine
                 localScale = new Vector3(s.x / NonZero(ps.x), s.y / NonZero(ps.y), s.z / NonZero(ps.z));
             }
         }
-        public void SetParent(Transform p) { parent = p; }
         internal void SetParentLocal(Transform p) { if (parentT != null) parentT.children.Remove(this); parentT = p; if (p != null) p.children.Add(this); }
         static float NonZero(float f) { return f == 0 ? 1 : f; }
 
@@ -306,9 +293,7 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
-        public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
         public void Translate(Vector3 t) { position += rotation * t; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
         internal IEnumerable<Transform> SelfAndDescendants()
         {
