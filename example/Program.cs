@@ -76,7 +76,7 @@ namespace Example
             return go;
         }
 
-        /// <summary>Without a name: every active text and the OnGUI controls. With one: that object's state.</summary>
+        /// <summary>Without a name: every active text, the OnGUI controls and, in a run, its counters. With one: that object's state.</summary>
         static void Show(string name)
         {
             if (name.Length == 0)
@@ -84,9 +84,13 @@ namespace Example
                 foreach (GameObject go in Host.Objects().Where(g => g.activeInHierarchy))
                 {
                     SpriteText t = go.GetComponent<SpriteText>();
-                    if (t != null && t.Text.Length > 0) Console.WriteLine("  " + Path(go.transform) + ": " + t.Text);
+                    if (t != null && !string.IsNullOrEmpty(t.Text)) Console.WriteLine("  " + Path(go.transform) + ": " + t.Text);
                 }
                 foreach (string s in GUI.Shown) Console.WriteLine("  gui " + s);
+                if (Host.LoadedLevel == "Game")
+                    Console.WriteLine("  run: " + string.Join(", ", typeof(GlobalGameData).GetFields(BindingFlags.Public | BindingFlags.Static)
+                        .Where(f => f.Name.StartsWith("ThisTime") || f.Name == "CurrentRunDistance" || f.Name == "IsInNoHitState" || f.Name == "CurGamingState")
+                        .Select(f => f.Name + "=" + f.GetValue(null))));
                 return;
             }
             GameObject o = Object(name);
