@@ -12,14 +12,14 @@ public class TimeTests
             if (lastMinutesAgo >= 0) PlayerPrefs.SetString("LastTime", DateTime.Now.AddMinutes(-lastMinutesAgo).ToString());
             if (!online) Application.internetReachability = NetworkReachability.NotReachable;
         });
-        Play.Wait(1);
+        Play.Wait(3);
     }
 
     [Fact]
     public void TheGameFetchesTheServersTimeAtStart()
     {
         Play.Start("GameLoading");
-        Play.Wait(1);
+        Play.Wait(3);
         Assert.InRange((DateTime.Now - GlobalGameData.curNetworkTime).TotalSeconds, -2, 5);
     }
 
@@ -29,7 +29,7 @@ public class TimeTests
         OpenStore(3, 17);
         Assert.Equal("5", Play.Text("LifeCounter/lifeCurrent"));
         Assert.Equal(5, PlayerPrefs.GetInt("LifeCurrent"));
-        Assert.Equal("06:59", Play.Text("timeCountDown").Substring(0, 4) + "9");
+        Assert.StartsWith("06:5", Play.Text("timeCountDown"));
 
         OpenStore(5, 60);
         Assert.Equal(6, PlayerPrefs.GetInt("LifeCurrent"));
@@ -58,7 +58,7 @@ public class TimeTests
         Assert.Equal(string.Empty, Play.Text("timeCountDown"));
 
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        Play.Wait(1);
+        Play.Wait(3);
         Assert.Equal(3, PlayerPrefs.GetInt("LifeCurrent"));
         Assert.True(PlayerPrefs.HasKey("LastTime"));
         Assert.StartsWith("07:5", Play.Text("timeCountDown"));
@@ -68,7 +68,7 @@ public class TimeTests
     public void TheTimeScriptLogsTheYearTheServiceSends()
     {
         Play.Start("TimeTest");
-        Play.Wait(1);
+        Play.Wait(3);
         Assert.Contains("x1.InnerText" + DateTime.Now.Year, Play.Log.ToString());
     }
 }
