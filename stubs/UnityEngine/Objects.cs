@@ -227,7 +227,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -252,8 +252,8 @@ namespace UnityEngine
         internal void SetParentLocal(Transform p) { if (parentT != null) parentT.children.Remove(this); parentT = p; if (p != null) p.children.Add(this); }
         static float NonZero(float f) { return f == 0 ? 1 : f; }
 
-        public Transform root { get { return parentT == null ? this : parentT.root; } }
-        public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
+        internal Transform root { get { return parentT == null ? this : parentT.root; } }
+        internal Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
 
         public Vector3 position
         {
@@ -268,8 +268,8 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
-        public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
-        public Vector3 InverseTransformPoint(Vector3 p)
+        internal Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+        internal Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 l = Quaternion.Inverse(rotation) * (p - position);
             Vector3 s = lossyScale;
@@ -290,7 +290,6 @@ namespace UnityEngine
             return cur;
         }
         public Transform FindChild(string n) { return Find(n); }
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
         public void Translate(Vector3 t) { position += rotation * t; }
