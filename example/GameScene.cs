@@ -189,7 +189,8 @@ namespace Example
             Generator("Gen_LuZhang", GamingState.LuZhang, 1.5f, null, "LuZhang_A", "LuZhang_B", "LuZhang_C", "LuZhang_D");
             Generator("Gen_JingChe", GamingState.JingChe, 2, cars, "Car_JingChe");
             Generator("Gen_JingCheSmart", GamingState.JingCheSmart, 2, cars, "Car_JingCheSmart");
-            Generator("Gen_YunShi", GamingState.YunShi, 1, null, "YunShi", "YunShi_Blue").YunShiWarning = Obj("YunShiWarning");
+            // A meteor comes after its warning's 1 s slide, so they come no closer than that.
+            Generator("Gen_YunShi", GamingState.YunShi, 5, null, "YunShi", "YunShi_Blue").YunShiWarning = Obj("YunShiWarning");
             Generator("Gen_Tank", GamingState.Tank, 3, cars, "Car_EnemyTank");
             GeneratePrefabLogic ufo = Generator("Gen_FeiDie", GamingState.FeiDie, 1000, null, "FeiDie");
             ufo.GenCD = ufo.GenCDFloat = 0.5f;

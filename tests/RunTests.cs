@@ -248,4 +248,22 @@ public class RunTests
         Play.Wait(2);
         Assert.False(Example.Stage.Find("TitleAll").activeInHierarchy);
     }
+
+    [Fact]
+    public void EachPhaseSpawnsItsKindAndMeteorsFallFromTheSecondStage()
+    {
+        StartRun();
+        Example.Stage.Find("Gen_JingChe").SetActive(true);
+        Example.Stage.Find("Gen_YunShi").SetActive(true);
+        GlobalGameData.CurGamingState = GamingState.JingChe;
+        Play.Wait(1);
+        Assert.Contains(Play.Get<EnemyManager>("EnemyManager").EnemyCarList, c => c.name == "Car_JingChe(Clone)");
+
+        GlobalGameData.CurGamingState = GamingState.YunShi;
+        Play.Wait(1);
+        Assert.DoesNotContain(Host.Objects(), g => g.name.StartsWith("YunShi") && g.name.EndsWith("(Clone)") && g.activeInHierarchy);
+        GlobalGameData.isMeteorNormal = true;
+        Play.Wait(2.5f);
+        Assert.Contains(Host.Objects(), g => g.name.StartsWith("YunShi") && g.name.EndsWith("(Clone)") && g.activeInHierarchy);
+    }
 }
