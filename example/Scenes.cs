@@ -144,6 +144,7 @@ namespace Example
             StoreMenuControl store = Add<StoreMenuControl>("Store", null, s =>
             {
                 s.isNeedAP = true;
+                s.CurState = StoreMenuControl.PageState.Page_Vehicles;
                 s.PageVehicles = new GameObject[9];
                 s.UpgradeItems = new UpgradeItemLogic[9];
                 s.LoadingPage = new GameObject[9];
@@ -155,6 +156,7 @@ namespace Example
                     s.UpgradeItems[i] = Add<UpgradeItemLogic>("Upgrade" + car, s.PageVehicles[i].transform, u =>
                     {
                         u.UpgradeCarType = car;
+                        u.UpgradeCarName = GlobalGameData.GetCarName(car);
                         u.IsGold = car >= CarType.LBJN;
                         u.UnlockPrice = UnlockPrices[i];
                     }, "TotalCoinText", "TotalGoldCoinText");

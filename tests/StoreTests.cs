@@ -43,33 +43,54 @@ public class StoreTests
     }
 
     [Fact]
-    public void TheStoreGuideWalksANewPlayerToHisFirstRun()
+    public void TheStoreGuideWalksANewPlayerToHisFirstCarAndRun()
     {
-        Play.Start("Store", set => set("IsGuidePass", 1));
+        Play.Start("Store", set => { set("IsGuidePass", 1); set("TotalCoin", 10000); });
         Play.Wait(1);
         Play.Tap("Title", "OnTitleStore");
         Play.Wait(2);
         Assert.True(GlobalGameData.IsStoreInGuide);
         Assert.True(Example.Stage.Find("Guide_DialogStep0").activeInHierarchy);
         Play.Tap("Store", "OnItems");
-        Assert.Equal(StoreMenuControl.PageState.Page_Root, Play.Get<StoreMenuControl>("Store").CurState);
-        foreach (string step in new[] { "OnGuideNext", "OnGuideNext", "OnPageLeft", "OnPlay" })
-        {
-            Play.Tap("Store", step);
-            Play.Wait(1.5f);
-        }
+        Assert.Equal(StoreMenuControl.PageState.Page_Vehicles, Play.Get<StoreMenuControl>("Store").CurState);
+        Play.Tap("Store", "OnGuideNext");
+        Play.Wait(1.5f);
+        Play.Tap("Store", "OnGuideNext");
+        Play.Wait(1.5f);
+        FingerGestures.Swipe(FingerGestures.SwipeDirection.Left);
+        Play.Wait(1.5f);
+        Assert.True(Example.Stage.Find("PagePiLi").activeInHierarchy);
+        Play.Tap("Store", "OnPlay");
+        Play.Wait(1.5f);
+        Assert.Equal(1, PlayerPrefs.GetInt("PiLi_Unlocked"));
+        Assert.Equal(5000, PlayerPrefs.GetInt("TotalCoin"));
+        Assert.Equal("Store", Host.LoadedLevel);
         Assert.True(Example.Stage.Find("Guide_DialogStep4").activeInHierarchy);
         Play.Tap("Store", "OnPlay");
         Assert.Equal(1, PlayerPrefs.GetInt("StoreGuideOver"));
         Play.Wait(2);
         Assert.Equal("Game", Host.LoadedLevel);
+        Assert.Equal(CarType.PiLi, GlobalGameData.CurrentCarType);
         Assert.Equal(5, PlayerPrefs.GetInt("LifeCurrent"));
     }
 
     [Fact]
-    public void TheDailyBoxOpensOncePerDay()
+    public void ABoughtCarIsUpgradedAndDrivenOnALaterStart()
     {
-        Play.Start("Store", set => { set("IsGuidePass", 1); set("StoreGuideOver", 1); });
+        OpenStore(set => { set("PiLi_Unlocked", 1); set("UsingCar", 1); set("TotalCoin", 1000); });
+        Play.Tap("UpgradePiLi", "DoUpgrade2");
+        Assert.Equal(2, PlayerPrefs.GetInt("PiLi_Upgrade2"));
+        Assert.Equal(0, PlayerPrefs.GetInt("TotalCoin"));
+        Play.Tap("Store", "OnPlay");
+        Play.Wait(2);
+        Assert.Equal("Game", Host.LoadedLevel);
+        Assert.Equal(CarType.PiLi, GlobalGameData.CurrentCarType);
+    }
+
+    [Fact]
+    public void TheDailyBoxOpensOncePerDayAfterOneFromLateLastYear()
+    {
+        Play.Start("Store", set => { set("IsGuidePass", 1); set("StoreGuideOver", 1); set("LastOpenDay", DateTime.Now.DayOfYear % 366 + 1); });
         Play.Wait(1);
         Play.Tap("Title", "OnTitleStore");
         Play.Wait(5);
@@ -128,6 +149,16 @@ public class StoreTests
         Play.Tap("Store", "OnBack");
         Assert.False(Example.Stage.Find("TaskManager").activeInHierarchy);
         Assert.Equal(StoreMenuControl.PageState.Page_Vehicles, store.CurState);
+    }
+
+    [Fact]
+    public void BackOnTheFirstVehiclePageReturnsToTheTitle()
+    {
+        StoreMenuControl store = OpenStore();
+        Example.Program.Run("key Escape");
+        Play.Wait(2);
+        Assert.True(Example.Stage.Find("TitleAll").activeInHierarchy);
+        Assert.False(store.BlackMask.activeInHierarchy);
     }
 
     [Fact]

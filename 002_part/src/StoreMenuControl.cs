@@ -134,7 +134,7 @@ public class StoreMenuControl : MonoBehaviour {
 		// The box is granted at most once per day of year. LastOpenDay is only written when a box
 		// is queued, and never while the store guide runs. On the special day the gold boxes
 		// replace the normal box, and only until IsGet2012Gift is set.
-		if( day > PlayerPrefs.GetInt("LastOpenDay", 0) && !GlobalGameData.IsStoreInGuide)
+		if( day != PlayerPrefs.GetInt("LastOpenDay", 0) && !GlobalGameData.IsStoreInGuide)
 		{
 			if(dayDis == 0)
 			{
@@ -619,7 +619,6 @@ public class StoreMenuControl : MonoBehaviour {
 			if(GuideStep == 3)
 			{
 				OnGuideNext();	
-				return;
 			}
 			else if(GuideStep == 4)
 			{
