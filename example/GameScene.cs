@@ -98,6 +98,7 @@ namespace Example
         public static void Game()
         {
             Persistent();
+            if (Switched("DebugPlayerCarSpeed")) Add<DebugPlayerCarSpeed>("DebugPlayerCarSpeed");
             AudioBtnController audio = Audio();
             OpenBox box = BoxPrefab();
             TaskManager missions = Missions(box);

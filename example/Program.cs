@@ -11,7 +11,7 @@ namespace Example
     /// </summary>
     public static class Program
     {
-        const string Help = "commands: load <scene> | tap <object> <method> | send <object> <method> [arg] | swipe <Left|Right|Up|Down> | key <KeyCode> | hold | release | tilt <x> | wait <seconds> | click <button text> | type <old text> <new text> | show [object] | prefs | quit";
+        const string Help = "commands: load <scene> | tap <object> <method> | send <object> <method> [arg] | swipe <Left|Right|Up> | key <KeyCode> | hold | release | tilt <x> | wait <seconds> | click <button text> | type <old text> <new text> | show [object] | prefs | quit";
 
         public static int Main(string[] args)
         {

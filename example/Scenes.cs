@@ -103,9 +103,20 @@ namespace Example
             });
         }
 
+        /// <summary>The debug boxes ticked in the editor: those the setting DEBUG_SWITCHES names, e.g. isDebugSkipGuide,isDebugAddCoin.</summary>
+        static bool Switched(string name)
+        {
+            return (System.Environment.GetEnvironmentVariable("DEBUG_SWITCHES") ?? string.Empty).Split(',').Select(s => s.Trim()).Contains(name);
+        }
+
         /// <summary>Objects the first scene keeps for the whole session; made here when a run starts elsewhere.</summary>
         static void Persistent()
         {
+            if (Object.FindObjectOfType(typeof(DebugLogic)) == null)
+                Add<DebugLogic>("DebugLogic", null, d =>
+                {
+                    foreach (System.Reflection.FieldInfo f in typeof(DebugLogic).GetFields().Where(f => f.FieldType == typeof(bool))) f.SetValue(d, Switched(f.Name));
+                });
             if (Object.FindObjectOfType(typeof(PGHighScoreBinding)) == null)
                 Object.DontDestroyOnLoad(Add<PGHighScoreBinding>("HighScore").gameObject);
             if (Object.FindObjectOfType(typeof(ShowGameCenter)) == null) Add<ShowGameCenter>("GameCenter");

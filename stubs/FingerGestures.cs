@@ -3,7 +3,7 @@ using UnityEngine;
 
 public static class FingerGestures
 {
-    public enum SwipeDirection { Right, Left, Up, Down }
+    public enum SwipeDirection { Right, Left, Up }
 
     public delegate void SwipeEventHandler(int fingerIndex, Vector2 startPos, SwipeDirection direction, float velocity);
 

@@ -5,19 +5,11 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public enum GameCenterLeaderboardTimeScope { Today, Week, AllTime }
+public enum GameCenterLeaderboardTimeScope { AllTime }
 
-public class GameCenterLeaderboard
-{
-    public string leaderboardId;
-    public string title;
-}
+public class GameCenterLeaderboard { }
 
-public class GameCenterAchievementMetadata
-{
-    public string identifier;
-    public string title;
-}
+public class GameCenterAchievementMetadata { }
 
 public static class GameCenterManager
 {
@@ -36,14 +28,10 @@ public static class GameCenterBinding
     /// <summary>Best score per leaderboard, and percent per achievement, as reported.</summary>
     public static readonly Dictionary<string, long> Scores = new Dictionary<string, long>();
     public static readonly Dictionary<string, float> Achievements = new Dictionary<string, float>();
-    public static bool Authenticated;
-    public static bool BannersOn;
 
     public static void authenticateLocalPlayer()
     {
-        Authenticated = true;
-        GameCenterManager.Loaded(Scores.Keys.Select(k => new GameCenterLeaderboard { leaderboardId = k, title = k }).ToList(),
-            Achievements.Keys.Select(k => new GameCenterAchievementMetadata { identifier = k, title = k }).ToList());
+        GameCenterManager.Loaded(Scores.Keys.Select(k => new GameCenterLeaderboard()).ToList(), Achievements.Keys.Select(k => new GameCenterAchievementMetadata()).ToList());
     }
 
     public static void reportScore(long score, string leaderboardId)
@@ -75,5 +63,5 @@ public static class GameCenterBinding
         if (!Achievements.TryGetValue(identifier, out old) || percentComplete > old) Achievements[identifier] = percentComplete;
     }
 
-    public static void showCompletionBannerForAchievements() { BannersOn = true; }
+    public static void showCompletionBannerForAchievements() { }
 }

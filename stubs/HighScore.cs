@@ -1,10 +1,12 @@
-// Stand-in for the high-score plug-in and its server (a game's server, not rebuilt): an in-memory server with players,
-// scores per mode, ranks and top X. Answers are JSON strings that HighscoreTools parses into Score rows; results reach the
+// Stand-in for the high-score plug-in and its server (a game's server, not rebuilt): a server with players, scores per
+// mode, ranks and top X, its data kept in a file (the setting HIGHSCORE_DATA names it, else <PlayerPrefs file>.scores.json
+// beside the saved data), read on first use and written after each change. Answers are JSON strings that HighscoreTools parses into Score rows; results reach the
 // scripts' handlers (RegisterSuccessfull / RegisterFailed, GetUserRank / GetUserRankFaild) as Unity messages. Offline
 // (Application.internetReachability NotReachable) every request fails.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using LitJson;
 using UnityEngine;
@@ -50,12 +52,35 @@ public static class HighscoreTools
 
 public class PGHighScoreBinding : MonoBehaviour
 {
-    class Entry { public string player; public int best, today, last; public DateTime day, date; }
+    public class Entry { public string player, day, date; public int best, today, last; }
 
-    // The server's data, kept for the whole process as a server would keep it.
-    static readonly Dictionary<string, string> playersByDevice = new Dictionary<string, string>();
-    static readonly HashSet<string> players = new HashSet<string>();
-    static readonly Dictionary<int, List<Entry>> scores = new Dictionary<int, List<Entry>>();
+    /// <summary>The server's data: device to player, the players, and each mode's board.</summary>
+    public class Data
+    {
+        public Dictionary<string, string> playersByDevice = new Dictionary<string, string>();
+        public List<string> players = new List<string>();
+        public Dictionary<string, List<Entry>> scores = new Dictionary<string, List<Entry>>();
+    }
+
+    static Data data;
+    static string loadedFrom;
+
+    static Data Server
+    {
+        get
+        {
+            string path = Environment.GetEnvironmentVariable("HIGHSCORE_DATA") ?? Path.ChangeExtension(PlayerPrefs.FilePath, ".scores.json");
+            if (data != null && loadedFrom == path) return data;
+            loadedFrom = path;
+            return data = File.Exists(path) ? JsonMapper.ToObject<Data>(File.ReadAllText(path)) : new Data();
+        }
+    }
+
+    static void Save()
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(loadedFrom)));
+        File.WriteAllText(loadedFrom, JsonMapper.ToJson(data));
+    }
 
     public int iMaxTOP = 10;
     string result = string.Empty;
@@ -78,11 +103,12 @@ public class PGHighScoreBinding : MonoBehaviour
         yield return null;
         if (!Online) { result = string.Empty; Broadcast("RegisterFailed", null); yield break; }
         string name;
-        if (!playersByDevice.TryGetValue(uniqueId, out name))
+        if (!Server.playersByDevice.TryGetValue(uniqueId, out name))
         {
-            name = "Player" + (10000 + players.Count);
-            playersByDevice[uniqueId] = name;
-            players.Add(name);
+            name = "Player" + (10000 + data.players.Count);
+            data.playersByDevice[uniqueId] = name;
+            data.players.Add(name);
+            Save();
         }
         result = JsonMapper.ToJson(new Dictionary<string, string> { { "playerName", name } });
         Broadcast("RegisterSuccessfull", name);
@@ -93,7 +119,7 @@ public class PGHighScoreBinding : MonoBehaviour
     {
         yield return null;
         if (!Online || string.IsNullOrEmpty(playerName)) { result = string.Empty; Broadcast("RegisterFailed", null); yield break; }
-        players.Add(playerName);
+        if (!Server.players.Contains(playerName)) { data.players.Add(playerName); Save(); }
         result = JsonMapper.ToJson(new Dictionary<string, string> { { "playerName", playerName } });
         Broadcast("RegisterSuccessfull", playerName);
     }
@@ -102,16 +128,18 @@ public class PGHighScoreBinding : MonoBehaviour
     {
         yield return null;
         int value;
-        if (!Online || !players.Contains(playerName) || !int.TryParse(score, out value)) { result = string.Empty; yield break; }
+        if (!Online || !Server.players.Contains(playerName) || !int.TryParse(score, out value)) { result = string.Empty; yield break; }
         List<Entry> board;
-        if (!scores.TryGetValue(modeId, out board)) scores[modeId] = board = new List<Entry>();
+        if (!data.scores.TryGetValue(modeId.ToString(), out board)) data.scores[modeId.ToString()] = board = new List<Entry>();
+        string today = DateTime.Today.ToString("yyyy-MM-dd");
         Entry e = board.FirstOrDefault(x => x.player == playerName);
-        if (e == null) board.Add(e = new Entry { player = playerName, best = value, today = value, day = DateTime.Today });
-        if (e.day != DateTime.Today) { e.day = DateTime.Today; e.today = value; }
+        if (e == null) board.Add(e = new Entry { player = playerName, best = value, today = value, day = today });
+        if (e.day != today) { e.day = today; e.today = value; }
         e.best = Math.Max(e.best, value);
         e.today = Math.Max(e.today, value);
         e.last = value;
-        e.date = DateTime.Now;
+        e.date = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+        Save();
         result = Rows(new[] { Row(board, e, modeId, HS_SCORETYPE.BEST) });
     }
 
@@ -121,10 +149,10 @@ public class PGHighScoreBinding : MonoBehaviour
     public IEnumerator getActualPlayerRank(string playerName, int modeId, HS_SCORETYPE type)
     {
         yield return null;
-        List<Entry> board;
-        Entry e = Online && scores.TryGetValue(modeId, out board) ? board.FirstOrDefault(x => x.player == playerName) : null;
+        List<Entry> board = null;
+        Entry e = Online && Server.scores.TryGetValue(modeId.ToString(), out board) ? board.FirstOrDefault(x => x.player == playerName) : null;
         if (e == null) { result = string.Empty; Broadcast("GetUserRankFaild", null); yield break; }
-        result = Rows(new[] { Row(scores[modeId], e, modeId, type) });
+        result = Rows(new[] { Row(board, e, modeId, type) });
         Broadcast("GetUserRank", HighscoreTools.getDataScoreTransform(result, 1));
     }
 
@@ -132,7 +160,7 @@ public class PGHighScoreBinding : MonoBehaviour
     {
         yield return null;
         List<Entry> board;
-        if (!Online || !scores.TryGetValue(modeId, out board)) { result = "[]"; yield break; }
+        if (!Online || !Server.scores.TryGetValue(modeId.ToString(), out board)) { result = "[]"; yield break; }
         result = Rows(board.OrderByDescending(x => x.best).Take(iMaxTOP).Select(x => Row(board, x, modeId, HS_SCORETYPE.BEST)));
     }
 
@@ -143,7 +171,7 @@ public class PGHighScoreBinding : MonoBehaviour
         return new Dictionary<string, object>
         {
             { "position", position }, { "playerName", e.player }, { "mode", modeId.ToString() }, { "allHighScore", e.best },
-            { "dayHighScore", e.today }, { "score", e.last }, { "date", e.date.ToString("yyyy-MM-dd HH:mm:ss") }, { "scoreType", type.ToString() },
+            { "dayHighScore", e.today }, { "score", e.last }, { "date", e.date }, { "scoreType", type.ToString() },
         };
     }
 

@@ -70,9 +70,6 @@ public class iTween
     /// <summary>Ends every tween on the object where it stands.</summary>
     public static void Stop(GameObject target) { running.RemoveAll(t => t.target == target); }
 
-    /// <summary>How many tweens run or wait on the object.</summary>
-    public static int Count(GameObject target) { return running.Count(t => t.target == target); }
-
     static void Launch(GameObject target, Kind kind, bool reverse, Hashtable args)
     {
         if (!hooked) { hooked = true; Host.Ticks.Add(Tick); }
@@ -156,9 +153,8 @@ public class iTween
     {
         float[] g = (float[])now.Clone();
         string[] keys = kind == Kind.Color ? new[] { "r", "g", "b", "a" } : new[] { "x", "y", "z" };
-        object whole = args[kind == Kind.Move ? "position" : kind == Kind.Scale ? "scale" : kind == Kind.Color ? "color" : "rotation"];
+        object whole = args[kind == Kind.Move ? "position" : "scale"];
         if (whole is Vector3) { Vector3 w = (Vector3)whole; g = new[] { w.x, w.y, w.z }; }
-        if (whole is Color) { Color w = (Color)whole; g = new[] { w.r, w.g, w.b, w.a }; }
         if (kind == Kind.Value) return new[] { Number("to", 0) };
         for (int i = 0; i < keys.Length; i++)
             if (args[keys[i]] != null) g[i] = Number(keys[i], 0);

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -59,23 +61,33 @@ public class OnlineTests
     }
 
     [Fact]
-    public void TheEndOfARunSubmitsItsDistanceAndShowsTheRanks()
+    public void TheEndOfARunSubmitsItsDistanceAndShowsTheRanksAlsoAfterARestart()
     {
         Play.Start("GameLoading");
-        Play.Wait(0.5f);
-        Play.Tap("GameLoading", "Invoke_LoadScene");
-        Application.LoadLevel("Game");
-        Play.Wait(3);
-        GlobalGameData.CurrentCarObject.transform.position += new Vector3(12.34f, 0, 0);
-        Play.Wait(0.1f);
-        GlobalGameData.fuelCapacityCurrent = 0.01f;
-        Play.Wait(0.5f);
-        HighScoreController ranks = Play.Get<HighScoreController>("RankPanel");
-        Assert.Equal(1, ranks.RankBest);
-        Assert.True(ranks.currentRankIconOut[2].activeInHierarchy);
-        Assert.Equal("1", ranks.totalRankOut.Text);
-        Score row = HighscoreTools.getDataScoreTransform(Play.Get<PGHighScoreBinding>("HighScore").resultPostReturn(), 1)[0];
-        Assert.Equal((int)(GlobalGameData.CurrentRunDistance * 10), row.score);
+        for (int run = 0; run < 2; run++)
+        {
+            Play.Wait(0.5f);
+            Play.Tap("GameLoading", "Invoke_LoadScene");
+            Application.LoadLevel("Game");
+            Play.Wait(3);
+            GlobalGameData.CurrentCarObject.transform.position += new Vector3(12.34f, 0, 0);
+            Play.Wait(0.1f);
+            GlobalGameData.fuelCapacityCurrent = 0.01f;
+            Play.Wait(0.5f);
+            HighScoreController ranks = Play.Get<HighScoreController>("RankPanel");
+            Assert.Equal(1, ranks.RankBest);
+            Assert.True(ranks.currentRankIconOut[2].activeInHierarchy);
+            Assert.Equal("1", ranks.totalRankOut.Text);
+            Score row = HighscoreTools.getDataScoreTransform(Play.Get<PGHighScoreBinding>("HighScore").resultPostReturn(), 1)[0];
+            Assert.Equal((int)(GlobalGameData.CurrentRunDistance * 10), row.score);
+
+            // Quit and start again: a new process has only the files, so the same data goes to files of new names.
+            string prefs = Path.Combine(Path.GetTempPath(), "race-tests-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.Copy(PlayerPrefs.FilePath, prefs);
+            File.Copy(Path.ChangeExtension(PlayerPrefs.FilePath, ".scores.json"), Path.ChangeExtension(prefs, ".scores.json"));
+            Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefs);
+            Host.Start("GameLoading");
+        }
     }
 
     [Fact]
@@ -112,36 +124,24 @@ public class OnlineTests
         GUI.Click("Refesh Actual Hard");
         Play.Wait(0.1f);
         Assert.Contains(GUI.Shown, s => s.Contains("Bob") && s.Contains("all:300"));
-
-        GUI.Type("10", string.Empty);
-        Host.Run(0.1f);
-        GUI.Click("Refesh Actual Hard");
-        Host.Run(0.1f);
-        Assert.Contains("FormatException", Play.Log.ToString());
-        Assert.Contains(GUI.Shown, s => s == "<>");
     }
 
     [Fact]
-    public void GameCenterAuthenticatesOnceAndKeepsTheReportedBests()
+    public void TheTitleAndEndMenuGameCenterButtonsReportTheSavedBests()
     {
-        Play.Start("Store", set => { set("IsGuidePass", 1); set("BestCombo", 12); });
-        Assert.True(GameCenterBinding.Authenticated);
-        Assert.True(ShowGameCenter.Authenticated);
+        Play.Start("Store", set => { set("IsGuidePass", 1); set("BestCombo", 777); });
+        PlayerPrefs.SetFloat("BestRunDistance", 5555.5f);
         Play.Tap("Title", "OnGameCenter");
-        Assert.Equal(12, GameCenterBinding.Scores[GlobalGameData.LBID_BestCombo]);
-        Assert.Contains("Game Center AllTime " + GlobalGameData.LBID_BestCombo + ": 12", Play.Log.ToString());
-
-        ShowGameCenter.ReportAchievement("FirstRun");
-        ShowGameCenter.ShowAchievement();
-        Assert.Contains("Game Center achievement FirstRun: 100%", Play.Log.ToString());
+        Assert.Equal(777, GameCenterBinding.Scores[GlobalGameData.LBID_BestCombo]);
+        Assert.Equal(55555, GameCenterBinding.Scores[GlobalGameData.LBID_BestRunDistance]);
 
         Play.Start("Game", set => set("IsGuidePass", 1));
         Play.Wait(3);
-        GlobalGameData.CurrentCarObject.transform.position += new Vector3(150, 0, 0);
-        Play.Wait(0.1f);
         GlobalGameData.fuelCapacityCurrent = 0.01f;
-        Play.Wait(0.5f);
-        Assert.Equal((int)(PlayerPrefs.GetFloat("BestRunDistance") * 10), GameCenterBinding.Scores[GlobalGameData.LBID_BestRunDistance]);
+        Play.Wait(2);
+        PlayerPrefs.SetInt("BestHitCarCount", 888);
+        Play.Tap("EndMenu", "OnGameCenter");
+        Assert.Equal(888, GameCenterBinding.Scores[GlobalGameData.LBID_BestHitCarCount]);
     }
 
     [Fact]

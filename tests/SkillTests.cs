@@ -20,6 +20,16 @@ public class SkillTests
         return RecycleAllResources.Instance.GetAPrefabResource(key, new Vector3(Car.transform.position.x + ahead, 0, z)).GetComponent<CarEnemyControl>();
     }
 
+    /// <summary>Small cars one after another in the car's lane, each hit before the next comes: a combo as a run makes it.</summary>
+    static void HitCars(int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            Spawn("Car_Normal_A", 0.48f, Car.transform.position.z);
+            Play.Wait(0.6f);
+        }
+    }
+
     static float HP { get { return 1 - Play.Get<Renderer>("GameUI/HPObject").material.mainTextureOffset.x; } }
 
     [Fact]
@@ -117,7 +127,9 @@ public class SkillTests
     {
         StartRun(CarType.LBJN);
         Assert.True(GlobalGameData.HaveComboLine);
-        for (int i = 0; i < 5; i++) Car.CheckCombo(true);
+        HitCars(4);
+        Assert.False(GlobalGameData.isCarDashing);
+        HitCars(1);
         Assert.True(GlobalGameData.isCarDashing);
         Play.Wait(12);
         Assert.False(GlobalGameData.isCarDashing);
@@ -128,22 +140,21 @@ public class SkillTests
     {
         StartRun(CarType.Bat, set => set("Bat_Upgrade2", 1));
         Assert.True(GlobalGameData.HaveComboLine);
-        for (int i = 0; i < 5; i++) Car.CheckCombo(true);
+        HitCars(5);
         Assert.Equal(1, Play.Get<ComboLineControl>("ComboLine").round);
-        Spawn("Car_Bus", 1);
+        Spawn("Car_Bus", 1, Car.transform.position.z);
         Play.Wait(0.5f);
         Assert.Equal(1f, HP);
-        Assert.Equal(0, GlobalGameData.ThisTimeHitCarCount);
+        Assert.Equal(5, GlobalGameData.ThisTimeHitCarCount);
     }
 
     [Fact]
     public void Car7EarnsMoreCoinsPerHit()
     {
         StartRun(CarType.Car7, set => set("Car7_Upgrade1", 3));
-        Assert.Equal(3, Car.theCoinAdd);
-        Spawn("Car_Normal_A", 1.5f);
-        Play.Wait(2.5f);
-        Assert.True(GlobalGameData.ThisTimeCoin >= 4);
+        HitCars(1);
+        Play.Wait(2);
+        Assert.InRange(GlobalGameData.ThisTimeCoin, 1 + 3, 2 + 3);
     }
 
     [Fact]

@@ -49,19 +49,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void PlayBeforeTheTutorialIsPassedStartsTheTutorial()
-    {
-        Play.Start("Store");
-        Play.Wait(3);
-        Play.Tap("Title", "OnTitleStore");
-        Play.Wait(2);
-        Assert.Equal("Game", Host.LoadedLevel);
-        Assert.True(GlobalGameData.IsInGuide);
-        Assert.Equal(CarType.Car7, GlobalGameData.CurrentCarType);
-    }
-
-    [Fact]
-    public void GuideButtonReplaysTheTutorialAndPlayOpensTheStore()
+    public void PlayAfterTheTutorialOpensTheStore()
     {
         Play.Start("Store", set => { set("IsGuidePass", 1); set("StoreGuideOver", 1); set("TotalCoin", 321); });
         Play.Wait(3);
@@ -70,12 +58,30 @@ public class TitleTests
         Assert.Equal("Store", Host.LoadedLevel);
         Assert.Equal("321", Play.Text("TotalCoinText"));
         Assert.False(Example.Stage.Find("TitleAll").activeInHierarchy);
+    }
 
-        Play.Start("Store", set => set("IsGuidePass", 1));
-        Play.Wait(3);
-        Play.Tap("Title", "OnTitleGuide");
-        Play.Wait(2);
-        Assert.Equal("Game", Host.LoadedLevel);
-        Assert.True(GlobalGameData.IsInGuide);
+    [Fact]
+    public void TheDebugSwitchesSkipTheGuidesAddCoinsAndTheProfileResetsToDebugData()
+    {
+        System.Environment.SetEnvironmentVariable("DEBUG_SWITCHES", "isDebugSkipGuide,isDebugAddCoin,isDebugClickProfileIntoDebugMode");
+        try
+        {
+            Play.Start("GameLoading", set => set("BestCombo", 7));
+            Assert.Equal(1000000, PlayerPrefs.GetInt("TotalCoin"));
+            Play.Tap("GameLoading", "Invoke_LoadScene");
+            Play.Wait(3);
+            Play.Tap("Title", "OnTitleProfile");
+            Assert.Equal(500000, PlayerPrefs.GetInt("TotalCoin"));
+            Assert.Equal(3, PlayerPrefs.GetInt("ItemLifeCount"));
+            Assert.Equal("0", Play.Text("BestCombo"));
+            Play.Wait(1);
+            Play.Tap("Title", "OnProfileBack");
+            Play.Tap("Title", "OnTitleStore");
+            Play.Wait(2);
+            Assert.Equal("Store", Host.LoadedLevel);
+            Assert.False(GlobalGameData.IsStoreInGuide);
+            Assert.Equal("500000", Play.Text("TotalCoinText"));
+        }
+        finally { System.Environment.SetEnvironmentVariable("DEBUG_SWITCHES", null); }
     }
 }

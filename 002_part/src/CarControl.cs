@@ -431,6 +431,12 @@ public class CarControl : MonoBehaviour
             }
             else if (other.tag == "Car")
             {
+                // A knocked car that the car touches again is still the same hit: its coins are paid once.
+                if (enemy.IsCoinBeCollected)
+                {
+                    return;
+                }
+                enemy.IsCoinBeCollected = true;
                 CheckCombo(true);
                 AddCoin(Random.Range(enemy.CoinCountMin_1, enemy.CoinCountMax_1) + theCoinAdd, other.transform.position, false, true);
                 enemy.OnHit(transform.position, 1.0f, true);

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float aspect = 0.6666667f;
+        public float aspect = (float)Screen.width / Screen.height;
         /// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
         public static Camera main
         {
@@ -46,13 +46,12 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
         internal override bool Box(out Vector3 min, out Vector3 max)
         {
             Vector3 s = transform.lossyScale;
             Vector3 half = new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), Math.Abs(size.z * s.z)) / 2;
-            Vector3 c = transform.TransformPoint(center);
+            Vector3 c = transform.position;
             min = c - half; max = c + half;
             return true;
         }
@@ -62,7 +61,6 @@ namespace UnityEngine
     {
         public bool isKinematic;
         public bool useGravity;
-        public float mass = 1;
         public Vector3 velocity;
         internal Vector3 force;
         /// <summary>Force in Unity's default mode: applied over the next physics step.</summary>
@@ -78,7 +76,6 @@ namespace UnityEngine
     public class Collision
     {
         public ContactPoint[] contacts;
-        public Collider collider;
     }
 
     public static class Physics
@@ -108,7 +105,7 @@ namespace UnityEngine
             {
                 if (r.isKinematic) { r.force = Vector3.zero; continue; }
                 if (dt <= 0) continue;
-                r.velocity += r.force / r.mass * dt;
+                r.velocity += r.force * dt;
                 if (r.useGravity) r.velocity += gravity * dt;
                 r.force = Vector3.zero;
                 r.transform.position += r.velocity * dt;
@@ -149,7 +146,7 @@ namespace UnityEngine
         static void Send(Collider self, Collider other, Vector3 point)
         {
             if (self.destroyed || !self.gameObject.activeInHierarchy) return;
-            Collision c = new Collision { collider = other, contacts = new[] { new ContactPoint { point = point, otherCollider = other } } };
+            Collision c = new Collision { contacts = new[] { new ContactPoint { point = point, otherCollider = other } } };
             self.gameObject.SendMessage("OnCollisionEnter", c, SendMessageOptions.DontRequireReceiver);
             Rigidbody body = BodyOf(self);
             if (body != null && body.gameObject != self.gameObject)
@@ -201,7 +198,6 @@ namespace UnityEngine
         public bool isPlaying { get { return Time.time < until; } }
         public bool Play() { return Play(clip); }
         public bool Play(string name) { clip = name; until = Time.time + length; return true; }
-        public void Stop() { until = -1; }
     }
 
     public class AudioSource : Behaviour

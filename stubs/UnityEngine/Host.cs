@@ -158,12 +158,6 @@ namespace UnityEngine
                 }
         }
 
-        internal static void EnabledChanged(Behaviour b)
-        {
-            if (b.isEnabled) { if (b.go.activeInHierarchy && deferDepth == 0) Wake(b); }
-            else Sleep(b);
-        }
-
         internal static void ScheduleDestroy(Object obj, float t)
         {
             if (t > 0) timedDestroy.Add(new KeyValuePair<float, Object>(Time.time + t, obj));

@@ -35,7 +35,6 @@ namespace UnityEngine
             shownNow.Add("[" + text + "]");
             return clicks.Remove(text);
         }
-        public static string TextField(Rect position, string text) { return TextField(position, text, int.MaxValue); }
         public static string TextField(Rect position, string text, int maxLength)
         {
             string value;
@@ -61,11 +60,9 @@ namespace UnityEngine
     {
         readonly System.Threading.Tasks.Task task;
         string body, failure;
-        public readonly string url;
 
         public WWW(string url)
         {
-            this.url = url;
             string proxy = Environment.GetEnvironmentVariable("http_proxy") ?? Environment.GetEnvironmentVariable("HTTP_PROXY");
             HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = proxy != null, Proxy = proxy == null ? null : new System.Net.WebProxy(proxy) }) { Timeout = TimeSpan.FromSeconds(10) };
             task = System.Threading.Tasks.Task.Run(async () =>

@@ -72,7 +72,6 @@ namespace UnityEngine
         internal bool activeSelf = true;
         internal bool asset;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject(string name)
         {
@@ -179,26 +178,14 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponent<T>() where T : class { return go.GetComponent<T>(); }
         public Component GetComponent(string type) { return go.GetComponent(type); }
-        public T GetComponentInChildren<T>() where T : class { return go.GetComponentInChildren<T>(); }
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
     {
         internal bool isEnabled = true;
         internal bool awoken, started, live;
-        public bool enabled
-        {
-            get { return isEnabled; }
-            set
-            {
-                if (isEnabled == value) return;
-                isEnabled = value;
-                Host.EnabledChanged(this);
-            }
-        }
+        public bool enabled { get { return isEnabled; } }
         public bool isActiveAndEnabled { get { return isEnabled && go.activeInHierarchy; } }
     }
 
@@ -362,7 +349,6 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(from.name);
             go.tag = from.gameObject.tag;
-            go.layer = from.gameObject.layer;
             go.activeSelf = from.gameObject.activeSelf;
             Transform t = go.transform;
             t.SetParentLocal(parent);
