@@ -26,6 +26,7 @@ public static class Play
         System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "race-tests-" + Guid.NewGuid().ToString("N") + ".txt"));
         foreach (var f in initial) f.Key.SetValue(null, f.Value is Array ? ((Array)f.Value).Clone() : f.Value);
+        GameRunningData.isGetWebTime = false;
         Time.timeScale = 1;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         UnityEngine.Random.InitState(7);

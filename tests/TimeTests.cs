@@ -4,10 +4,21 @@ using Xunit;
 
 public class TimeTests
 {
-    static void OpenStore(int lives, double lastMinutesAgo, bool online = true)
+    static string serverUp;
+
+    static void OpenStore(int lives, double lastMinutesAgo, bool online = true, bool serverDown = false)
     {
         Play.Start("Store", set =>
         {
+            serverUp = Environment.GetEnvironmentVariable("http_proxy");
+            if (serverDown)
+            {
+                // The time server stops answering: its port is closed.
+                System.Net.Sockets.TcpListener closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+                closed.Start();
+                Environment.SetEnvironmentVariable("http_proxy", "http://" + closed.LocalEndpoint);
+                closed.Stop();
+            }
             set("IsGuidePass", 1); set("StoreGuideOver", 1); set("LastOpenDay", DateTime.Now.DayOfYear); set("LifeCurrent", lives);
             if (lastMinutesAgo >= 0) PlayerPrefs.SetString("LastTime", DateTime.Now.AddMinutes(-lastMinutesAgo).ToString());
             if (!online) Application.internetReachability = NetworkReachability.NotReachable;
@@ -47,6 +58,35 @@ public class TimeTests
         Assert.Equal(5, PlayerPrefs.GetInt("LifeCurrent"));
         Assert.True(Example.Stage.Find("iconMinus").activeInHierarchy);
         Assert.InRange((DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("LastTime"))).TotalSeconds, -2, 10);
+    }
+
+    [Fact]
+    public void WithTheTimeServerDownARunStartsNoClockAndTheNextStartCountsFromTheServersTime()
+    {
+        OpenStore(6, -1, serverDown: true);
+        Play.Tap("Title", "OnTitleStore");
+        Play.Wait(2);
+        Play.Tap("Store", "OnPlay");
+        Play.Wait(0.5f);
+        Assert.Equal(5, PlayerPrefs.GetInt("LifeCurrent"));
+        Assert.False(PlayerPrefs.HasKey("LastTime"));
+
+        Environment.SetEnvironmentVariable("http_proxy", serverUp);
+        Example.Scenes.Register();
+        Host.Start("Store");
+        Play.Wait(3);
+        Assert.Equal(5, PlayerPrefs.GetInt("LifeCurrent"));
+        Assert.StartsWith("07:5", Play.Text("timeCountDown"));
+    }
+
+    [Fact]
+    public void TheLocalTimeSwitchCountsDownWithNoServer()
+    {
+        Environment.SetEnvironmentVariable("DEBUG_SWITCHES", "isDebugUseLocalTime");
+        try { OpenStore(4, 3, serverDown: true); }
+        finally { Environment.SetEnvironmentVariable("DEBUG_SWITCHES", null); }
+        Assert.Equal(4, PlayerPrefs.GetInt("LifeCurrent"));
+        Assert.StartsWith("04:5", Play.Text("timeCountDown"));
     }
 
     [Fact]

@@ -25,6 +25,8 @@ public class GameLifeTimeCounter : MonoBehaviour
 	
 	private bool isGetNetTimeOver;
 	
+	private bool isWebTimeStored;
+	
 	public static GameLifeTimeCounter instance;
 	
 	private float timeUnity;
@@ -51,6 +53,8 @@ public class GameLifeTimeCounter : MonoBehaviour
 		{
 			timeNow = System.DateTime.Now;
 			isGetNetTimeOver = true;
+			timeUnity = Time.time;
+			GetLastTime();
 		}
 		else
 		{
@@ -82,12 +86,14 @@ public class GameLifeTimeCounter : MonoBehaviour
 			timeCountDown.Text = string.Empty;
 			return;
 		}
-		// Below the cap the server's time is fetched once; until it is known no life comes back.
-		if(www == null && Application.internetReachability != NetworkReachability.NotReachable)
+		// Below the cap the server's time is fetched once; until GetWebTime has stored it no life comes back.
+		// With the local-time switch the counter runs on the local clock and asks no server.
+		bool isLocalTime = DebugLogic.instance != null && DebugLogic.instance.isDebugUseLocalTime;
+		if(!isLocalTime && www == null && Application.internetReachability != NetworkReachability.NotReachable)
 		{
 			StartCoroutine(GetWebTime());
 		}
-		if(www == null || !www.isDone || www.error != null || !isGetNetTimeOver)
+		if(!isLocalTime && !isWebTimeStored)
 		{
 			return;
 		}
@@ -127,6 +133,11 @@ public class GameLifeTimeCounter : MonoBehaviour
 		string tempLastTime = PlayerPrefs.GetString("LastTime","01/01/0001");
 		if(tempLastTime == "01/01/0001")
 		{
+			// No start time is made from a server time that was never fetched; the clock starts once it is known.
+			if(!GameRunningData.isGetWebTime)
+			{
+				return;
+			}
 			// Estimates server time as the last synced network time plus the local time elapsed
 			// since that sync. For example, synced 10:00 at local 09:58, local now 10:05 gives
 			// 10:07.
@@ -193,6 +204,7 @@ public class GameLifeTimeCounter : MonoBehaviour
 		{
 			timeNow = GetCurrentDateTime(www);
 			isGetNetTimeOver = true;
+			isWebTimeStored = true;
 				
 			timeUnity = Time.time;
 		}
