@@ -56,6 +56,23 @@ public class GuideTests
     }
 
     [Fact]
+    public void TheFlyStepGivesItsMPBackOnLandingSoAMissedFlightCanBeTriedAgain()
+    {
+        Play.Start("Game", set => { GlobalGameData.IsInGuide = true; GlobalGameData.GuideCarStep = 1; });
+        foreach (GameObject g in Host.Objects().Where(g => g.name.StartsWith("Gen_"))) g.SetActive(false);
+        Play.Wait(3);
+        FingerGestures.Swipe(FingerGestures.SwipeDirection.Up);
+        Play.Wait(5);
+        Assert.False(Car.isFlying);
+
+        FingerGestures.Swipe(FingerGestures.SwipeDirection.Up);
+        Spawn("Car_Normal_B", 1.5f);
+        Spawn("Car_Normal_C", 2.5f);
+        Play.Wait(1.5f);
+        Assert.Equal(2, GlobalGameData.GuideCarStep);
+    }
+
+    [Fact]
     public void DyingInTheTutorialEndsItWithTheDialog()
     {
         Play.Start("Store", set => set("IsGuidePass", 1));

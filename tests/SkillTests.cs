@@ -123,29 +123,41 @@ public class SkillTests
     }
 
     [Fact]
-    public void LBJNDashesWhenItsComboLineIsFullUntilTheLineRunsDown()
+    public void LBJNDashesWhenItsComboLineIsFullLongerWithAHigherSkillStar()
     {
-        StartRun(CarType.LBJN);
-        Assert.True(GlobalGameData.HaveComboLine);
-        HitCars(4);
-        Assert.False(GlobalGameData.isCarDashing);
-        HitCars(1);
-        Assert.True(GlobalGameData.isCarDashing);
-        Play.Wait(12);
-        Assert.False(GlobalGameData.isCarDashing);
+        foreach (int star in new[] { 1, 3 })
+        {
+            StartRun(CarType.LBJN, set => set("LBJN_Upgrade1", star));
+            Assert.True(GlobalGameData.HaveComboLine);
+            HitCars(4);
+            Assert.False(GlobalGameData.isCarDashing);
+            HitCars(1);
+            Assert.True(GlobalGameData.isCarDashing);
+            Play.Wait(4);
+            Assert.Equal(star == 3, GlobalGameData.isCarDashing);
+            Play.Wait(3);
+            Assert.False(GlobalGameData.isCarDashing);
+        }
     }
 
     [Fact]
-    public void BatTurnsPhantomWhenItsComboLineIsFull()
+    public void BatTurnsPhantomWhenItsComboLineIsFullLongerWithAHigherSkillStar()
     {
-        StartRun(CarType.Bat, set => set("Bat_Upgrade2", 1));
-        Assert.True(GlobalGameData.HaveComboLine);
-        HitCars(5);
-        Assert.Equal(1, Play.Get<ComboLineControl>("ComboLine").round);
-        Spawn("Car_Bus", 1, Car.transform.position.z);
-        Play.Wait(0.5f);
-        Assert.Equal(1f, HP);
-        Assert.Equal(5, GlobalGameData.ThisTimeHitCarCount);
+        foreach (int star in new[] { 1, 3 })
+        {
+            StartRun(CarType.Bat, set => { set("Bat_Upgrade1", star); set("Bat_Upgrade2", 1); });
+            Assert.True(GlobalGameData.HaveComboLine);
+            HitCars(5);
+            Assert.Equal(1, Play.Get<ComboLineControl>("ComboLine").round);
+            Spawn("Car_Bus", 1, Car.transform.position.z);
+            Play.Wait(0.5f);
+            Assert.Equal(1f, HP);
+            Assert.Equal(5, GlobalGameData.ThisTimeHitCarCount);
+            Play.Wait(3);
+            Spawn("Car_Bus", 1, Car.transform.position.z);
+            Play.Wait(0.5f);
+            Assert.Equal(star == 3, HP == 1f);
+        }
     }
 
     [Fact]
@@ -191,9 +203,12 @@ public class SkillTests
     public void TheUFOCatchesTheCarOrIsLeftBehind()
     {
         StartRun(CarType.Car7);
-        RecycleAllResources.Instance.GetAPrefabResource("FeiDie", Car.transform.position - new Vector3(2, 0, 0));
+        GameObject ufo = RecycleAllResources.Instance.GetAPrefabResource("FeiDie", Car.transform.position - new Vector3(2, 0, 0));
         Play.Wait(3);
         Assert.True(Car.IsDead);
+        Play.Wait(3);
+        Assert.Equal(0, GlobalGameData.ThisTimeEscapeUFOCount);
+        Assert.Equal(1, RecycleAllResources.Instance.RecycleResouces_Dic["FeiDie"].Count(g => g == ufo));
 
         StartRun(CarType.Car7);
         RecycleAllResources.Instance.GetAPrefabResource("FeiDie", Car.transform.position - new Vector3(2, 0, 0));

@@ -36,7 +36,7 @@ public class CarControl : MonoBehaviour
     public float FlyHeight = 0.25f;
     public float FlyMPCost = 40f;
     public float LaserMPCost = 50f;
-    public float PhantomTime = 2.0f;
+    public float SkillMPCost = 40f;
     public float ShellCD = 0.5f;
     public Vector3 ShellForce = new Vector3(600, 150, 0);
     public int GuideHitCount = 5;
@@ -308,6 +308,11 @@ public class CarControl : MonoBehaviour
         {
             isFlying = false;
             speedY = 0;
+            // The tutorial's Fly step may be tried again however often: the car gets its MP back when it lands.
+            if (GlobalGameData.IsInGuide && GlobalGameData.GuideCarStep == 1)
+            {
+                MP = MPMax;
+            }
             return 0;
         }
         return y;
@@ -622,19 +627,19 @@ public class CarControl : MonoBehaviour
     }
 
     /// <summary>
-    /// The combo line is full: LBJN dashes until the line runs down (ShortDashOver); Bat turns phantom for a while,
-    /// longer each round, and recovers HP by its upgrade.
+    /// The combo line is full: LBJN dashes; Bat turns phantom, longer each round, and recovers HP by its upgrade. Each
+    /// lasts as long as the car's MP burns at SkillMPCost, as a flight does: a higher skill star, more MP, a longer skill.
     /// </summary>
     public void OnComboFull(float round)
     {
         if (GlobalGameData.CurrentCarType == CarType.LBJN)
         {
-            dashTime = 0;
+            dashTime = MPMax / SkillMPCost;
             StartDash();
         }
         else if (GlobalGameData.CurrentCarType == CarType.Bat)
         {
-            phantomTime = PhantomTime * Mathf.Max(1, round);
+            phantomTime = MPMax / SkillMPCost * Mathf.Max(1, round);
             HP = Mathf.Min(HPMax, HP + theRecoverAdd * 10);
         }
     }

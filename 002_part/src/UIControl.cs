@@ -144,6 +144,8 @@ public class UIControl : MonoBehaviour
 			if (GlobalGameData.CurrentCarObject.IsDead)
 			{
 				RecycleAllResources.Instance.RecycleInsResource(GlobalGameData.CurFeiDie);
+				GlobalGameData.CurFeiDie = null;
+				return;
 			}
 			int num2 = (int)((GlobalGameData.CurrentCarObject.transform.position.x - GlobalGameData.CurFeiDie.transform.position.x) * 10f);
 			// An empty label means it is hidden, so the slide-in starts only once per chase.
