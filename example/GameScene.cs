@@ -61,6 +61,8 @@ namespace Example
             {
                 MoveTo m = Add<MoveTo>(item + "Item", c.transform, x => x.CurItemType = item);
                 m.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+                m.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.1f, 0.1f, 0.1f);
+                m.transform.localPosition = new Vector3(0, 0.3f, 0);
                 c.TheItem = m.gameObject;
             }).gameObject;
         }

@@ -48,15 +48,47 @@ public class RunTests
         Assert.InRange(int.Parse(Play.Text("UI/Distance")), (int)(GlobalGameData.CurrentRunDistance * 10) - 5, (int)(GlobalGameData.CurrentRunDistance * 10));
     }
 
+    /// <summary>Puts the car at this distance of the run, with fuel for the way.</summary>
+    static void DriveTo(float distance)
+    {
+        GlobalGameData.fuelCapacityCurrent = 10000;
+        Car.transform.position += new Vector3(distance - GlobalGameData.CurrentRunDistance, 0, 0);
+    }
+
+    static float Alpha(string obj) { return Play.Get<Renderer>(obj).material.color.a; }
+
     [Fact]
-    public void TheRoadLoopsTrafficComesAndTheSpeedStepsUp()
+    public void TheRoadLoopsTrafficComesAndTheSpeedStepsUpWithItsTips()
     {
         StartRun(traffic: true);
+        Play.Wait(4);
+        string[] traffic = Play.Get<GeneratePrefabLogic>("Gen_Normal").PrefabObjs.Select(p => p.name + "(Clone)").ToArray();
+        Assert.Contains(Play.Get<EnemyManager>("EnemyManager").EnemyCarList, c => traffic.Contains(c.name));
+        foreach (GameObject g in Host.Objects().Where(g => g.name.StartsWith("Gen_"))) g.SetActive(false);
+
         float min = Car.MinSpeedX;
-        Play.Wait(40);
-        Assert.True(Example.Stage.Find("Road0").transform.position.x > 100);
-        Assert.True(GlobalGameData.ThisTimeHitCarCount > 0 || Car.IsDead);
-        Assert.True(Car.MinSpeedX > min || GlobalGameData.CurrentRunDistance < 200);
+        DriveTo(200.5f);
+        Play.Wait(0.5f);
+        Assert.Equal(min + GlobalGameData.addSpeedRatio_Car7, Car.MinSpeedX, 3);
+        Assert.True(Alpha("UI/TipSpeedUp") > 0);
+        Assert.Equal(0f, Alpha("UI/TipSpeedMax"));
+        Play.Wait(2);
+        Assert.Equal(0f, Alpha("UI/TipSpeedUp"));
+        float[] road = Enumerable.Range(0, 3).Select(i => Example.Stage.Find("Road" + i).transform.position.x).OrderBy(x => x).ToArray();
+        Assert.InRange(road[0], Camera.main.transform.position.x - 7.16f, Camera.main.transform.position.x - 2f);
+        Assert.Equal(5.16f, road[1] - road[0], 3);
+        Assert.Equal(5.16f, road[2] - road[1], 3);
+
+        DriveTo(1000.5f);
+        Play.Wait(0.5f);
+        Assert.Equal(Car.orignMaxSpeedX, Car.MinSpeedX, 3);
+        Assert.True(Alpha("UI/TipSpeedMax") > 0);
+        Play.Wait(2);
+        Assert.Equal(0f, Alpha("UI/TipSpeedMax"));
+        DriveTo(1200.5f);
+        Play.Wait(0.5f);
+        Assert.Equal(0f, Alpha("UI/TipSpeedMax"));
+        Assert.Equal(0f, Alpha("UI/TipSpeedUp"));
     }
 
     [Fact]
@@ -122,20 +154,40 @@ public class RunTests
     [Fact]
     public void FuelBurnsAGasCarRefillsItAndTheStageAdvances()
     {
-        StartRun(more: set => GlobalGameData.addFuelDistanceFirst = 50);
-        Play.Wait(0.5f);
-        Assert.True(GlobalGameData.fuelCapacityCurrent < GlobalGameData.fuelCapacityMax);
+        StartRun();
+        Assert.Equal(100, GlobalGameData.fuelCapacityMax);
+        Car.transform.position += new Vector3(130 - GlobalGameData.CurrentRunDistance, 0, 0);
+        Play.Wait(0.1f);
+        Assert.InRange(GlobalGameData.fuelCapacityCurrent, 5, 10);
+        Play.Wait(6);
+        Assert.False(Car.IsDead);
+        Assert.True(GlobalGameData.distanceCurrent > 1500);
+        Assert.True(GlobalGameData.fuelCapacityCurrent > 80);
         Assert.Equal(2, GlobalGameData.currentDistanceIndex);
         Assert.True(GlobalGameData.isMeteorNormal);
-        float low = GlobalGameData.fuelCapacityCurrent;
-        Play.Wait(3);
-        Assert.True(GlobalGameData.fuelCapacityCurrent > low - 1 || GlobalGameData.currentDistanceIndex > 2);
+    }
 
-        GlobalGameData.addFuelDistanceNext = int.MaxValue;
-        GlobalGameData.fuelCapacityCurrent = 0.01f;
-        Play.Wait(0.2f);
-        Assert.True(Car.IsDead);
-        Assert.True(Example.Stage.Find("EndMenu").activeInHierarchy);
+    [Fact]
+    public void ADroppedItemAndRoadCoinsAreCollectedAndTheMagnetPullsCoinsIn()
+    {
+        StartRun();
+        DriveTo(29.9f);
+        Play.Wait(3);
+        // The distance bonuses are hundreds; the road's silver coins are one each.
+        Assert.Equal(GlobalGameData.dropCoinNumb, GlobalGameData.ThisTimeCoin % 100);
+
+        Car.transform.position += new Vector3(0, 0, 0.3f);
+        GameObject itemCar = (GameObject)UnityEngine.Object.Instantiate(Example.Scenes.pool["ItemCar_Magnet"], Car.transform.position + new Vector3(4, 0, 0), Quaternion.identity);
+        Play.Wait(0.1f);
+        itemCar.GetComponent<CarEnemyControl>().OnHit(itemCar.transform.position - new Vector3(0, 0, 0.1f), 1, false);
+        Play.Wait(2);
+        Assert.True(Car.HaveCoinCollectionTime > 0);
+
+        DriveTo(59.9f);
+        Play.Wait(0.1f);
+        Car.transform.position -= new Vector3(0, 0, 0.3f);
+        Play.Wait(3);
+        Assert.Equal(2 * GlobalGameData.dropCoinNumb, GlobalGameData.ThisTimeCoin % 100);
     }
 
     [Fact]
@@ -198,25 +250,35 @@ public class RunTests
     [Fact]
     public void TheEndOfTheRunSavesRecordsAndCoinsAndChecksMissions()
     {
-        StartRun(more: set => set("TotalCoin", 1000));
-        Car.transform.position += new Vector3(10, 0, 0);
+        StartRun(more: set => { set("TotalCoin", 1000); set("BestCombo", 40); });
+        Car.transform.position += new Vector3(20 - GlobalGameData.CurrentRunDistance, 0, 0);
         Play.Wait(0.1f);
         GlobalGameData.ThisTimeCoin = 25;
         GlobalGameData.fuelCapacityCurrent = 0.01f;
-        Play.Wait(0.5f);
+        Play.Wait(2);
         Assert.Equal(GlobalGameData.CurrentRunDistance, PlayerPrefs.GetFloat("BestRunDistance"), 3);
-        Assert.Equal(1025, PlayerPrefs.GetInt("TotalCoin"));
+        Assert.Equal(40, PlayerPrefs.GetInt("BestCombo"));
+        Assert.Equal(1125, PlayerPrefs.GetInt("TotalCoin"));
         Assert.True(Example.Stage.Find("EndMenu").activeInHierarchy);
         Assert.Equal(((int)(GlobalGameData.CurrentRunDistance * 10)).ToString(), Play.Text("EndMenu/CurDistanceText"));
         Play.Wait(8);
         Assert.Equal(0, PlayerPrefs.GetInt("CurTask1"));
         Assert.Equal(3, PlayerPrefs.GetInt("CurTask2"));
-        Assert.True(PlayerPrefs.GetInt("TotalCoin") + PlayerPrefs.GetInt("TotalGoldCoin") + PlayerPrefs.GetInt("ItemOpenDashCount") > 1025);
+        Assert.Equal(PlayerPrefs.GetInt("TotalCoin").ToString(), Play.Text("EndMenu/EndTotalCoin"));
+        Assert.True(PlayerPrefs.GetInt("TotalCoin") + PlayerPrefs.GetInt("TotalGoldCoin") + PlayerPrefs.GetInt("ItemOpenDashCount") > 1125);
+
 
         Play.Tap("EndMenu", "OnPlayAgain");
         Play.Wait(1.5f);
         Assert.Equal("Game", Host.LoadedLevel);
         Assert.Equal(5, PlayerPrefs.GetInt("LifeCurrent"));
+
+        // A shorter run after a longer one leaves the saved bests as they were.
+        StartRun(more: set => { set("BestCombo", 40); PlayerPrefs.SetFloat("BestRunDistance", 500); });
+        GlobalGameData.fuelCapacityCurrent = 0.01f;
+        Play.Wait(2);
+        Assert.Equal(500, PlayerPrefs.GetFloat("BestRunDistance"));
+        Assert.Equal(40, PlayerPrefs.GetInt("BestCombo"));
     }
 
     [Fact]
@@ -233,12 +295,18 @@ public class RunTests
     public void RestartSpendsALifeAndQuitGoesToTheStore()
     {
         StartRun(more: set => set("LifeCurrent", 6));
+        Input.Touch(true);
+        Play.Wait(1);
+        Input.Touch(false);
+        GlobalGameData.CurGamingState = GamingState.JingChe;
         Play.Tap("GameUI", "OnPause");
         Play.Wait(0.2f);
         Play.Tap("GameUI", "OnRestart");
         Assert.Equal("Game", Host.LoadedLevel);
         Assert.Equal(5, PlayerPrefs.GetInt("LifeCurrent"));
         Play.Wait(3);
+        Assert.Equal(GamingState.Normal, GlobalGameData.CurGamingState);
+        Assert.Equal(0, GlobalGameData.ThisTimeOneTimeBoostRunDistance);
         Play.Tap("GameUI", "OnPause");
         Play.Wait(0.2f);
         Play.Tap("GameUI", "OnQuit");

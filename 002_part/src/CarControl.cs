@@ -66,6 +66,9 @@ public class CarControl : MonoBehaviour
     private float phantomTime;
     private float shellCD;
     private Vector3 colliderSize;
+    private float dropCoinNext;
+    private int coinSaved;
+    private int goldSaved;
 
     void Start()
     {
@@ -78,14 +81,17 @@ public class CarControl : MonoBehaviour
         GlobalGameData.IsWakeFlowDashing = false;
         GlobalGameData.TotalSmallTime = 0;
         GlobalGameData.TotalSmallSpeed = 0;
+        // The saved bests, which this run's record is compared with at its end.
+        GlobalGameData.BestRunDistance = PlayerPrefs.GetFloat("BestRunDistance", 0);
+        GlobalGameData.BestCombo = PlayerPrefs.GetInt("BestCombo", 0);
+        GlobalGameData.BestHitCarCount = PlayerPrefs.GetInt("BestHitCarCount", 0);
+        dropCoinNext = GlobalGameData.dropCoinDistanceBase;
 
         SetSpeedRange();
         colliderSize = (GetComponent<Collider>() as BoxCollider).size;
-        if (GlobalGameData.IsInGuide)
-        {
-            GlobalGameData.CurGamingState = GlobalGameData.GuideCarStep == 1 ? GamingState.Guide_FlyPress
-                : GlobalGameData.GuideCarStep == 2 ? GamingState.Guide_UFO : GamingState.Normal;
-        }
+        // A run starts on the plain road; the tutorial's steps on their own.
+        GlobalGameData.CurGamingState = !GlobalGameData.IsInGuide ? GamingState.Normal : GlobalGameData.GuideCarStep == 1 ? GamingState.Guide_FlyPress
+            : GlobalGameData.GuideCarStep == 2 ? GamingState.Guide_UFO : GamingState.Normal;
         if (WakeFlowEffect != null)
         {
             WakeFlowEffect.SetActiveRecursively(false);
@@ -113,11 +119,15 @@ public class CarControl : MonoBehaviour
     }
 
     /// <summary>
-    /// One of the four steps from the starting speed to the top speed, every 200 units of the run.
+    /// One of the four equal steps of the car's speed range (GlobalGameData.addSpeedRatio_*) from the starting speed
+    /// towards the top speed, every 200 units of the run.
     /// </summary>
     public void SetMinSpeed()
     {
-        MinSpeedX = Mathf.Min(MinSpeedX + (orignMaxSpeedX - MinSpeedX) / 4f + 0.01f, orignMaxSpeedX);
+        float step = new[] { GlobalGameData.addSpeedRatio_Car7, GlobalGameData.addSpeedRatio_PiLi, GlobalGameData.addSpeedRatio_Muscle, GlobalGameData.addSpeedRatio_Fly,
+            GlobalGameData.addSpeedRatio_End, GlobalGameData.addSpeedRatio_LBJN, GlobalGameData.addSpeedRatio_Bat, GlobalGameData.addSpeedRatio_Tank,
+            GlobalGameData.addSpeedRatio_Last }[(int)GlobalGameData.CurrentCarType];
+        MinSpeedX = Mathf.Min(MinSpeedX + step, orignMaxSpeedX);
     }
 
     public void SetHP(int hp, float fuelCapacity)
@@ -271,6 +281,7 @@ public class CarControl : MonoBehaviour
             HaveCoinCollectionTime -= dt;
         }
         UpdateFuel();
+        DropRoadCoins();
 
         if (SpeedParticle != null)
         {
@@ -374,13 +385,31 @@ public class CarControl : MonoBehaviour
             GlobalGameData.isMeteorNormal = true;
             if (GasCar != null)
             {
-                Instantiate(GasCar, new Vector3(Camera.main.transform.position.x + 8, 0, transform.position.z), Quaternion.identity);
+                // Close ahead in the car's lane, so a car at its minimum speed reaches it before the tank is empty.
+                Instantiate(GasCar, new Vector3(transform.position.x + 2, 0, transform.position.z), Quaternion.identity);
             }
         }
         if (GlobalGameData.fuelCapacityCurrent <= 0)
         {
             GlobalGameData.fuelCapacityCurrent = 0;
             Crash();
+        }
+    }
+
+    /// <summary>
+    /// Every dropCoinDistanceBase of the displayed distance, dropCoinNumb silver coins lie on the road ahead in the car's
+    /// lane, dropCoinOffset apart: driven over they are taken, and a magnet pulls them in (GoldControl).
+    /// </summary>
+    void DropRoadCoins()
+    {
+        if (GlobalGameData.IsInGuide || GlobalGameData.distanceCurrent < dropCoinNext)
+        {
+            return;
+        }
+        dropCoinNext += GlobalGameData.dropCoinDistanceBase;
+        for (int i = 0; i < GlobalGameData.dropCoinNumb; i++)
+        {
+            RecycleAllResources.Instance.GetAPrefabResource("CoinSilver", new Vector3(Camera.main.transform.position.x + 8 + i * GlobalGameData.dropCoinOffset, 0, transform.position.z));
         }
     }
 
@@ -467,6 +496,11 @@ public class CarControl : MonoBehaviour
             GlobalGameData.ThisTimeHitByYunShiCount++;
             contact.otherCollider.enabled = false;
             Hurt(DamageYunShi);
+        }
+        else if (other.GetComponent<MoveTo>() != null)
+        {
+            // An item knocked off its car onto the road: driving into it collects it, as a hit on its car does.
+            other.GetComponent<MoveTo>().SetTarget(transform);
         }
         else if (other.tag == "LuZhang")
         {
@@ -720,15 +754,32 @@ public class CarControl : MonoBehaviour
             return;
         }
         GlobalGameData.UpdateBestRecord();
-        GlobalGameData.TotalCoin = PlayerPrefs.GetInt("TotalCoin", 0) + GlobalGameData.ThisTimeCoin;
-        GlobalGameData.TotalGoldCoin = PlayerPrefs.GetInt("TotalGoldCoin", 0) + GlobalGameData.thisTimeCoinGold;
-        PlayerPrefs.SetInt("TotalCoin", GlobalGameData.TotalCoin);
-        PlayerPrefs.SetInt("TotalGoldCoin", GlobalGameData.TotalGoldCoin);
-        EndMenu.SetActiveRecursively(true);
+        SaveCoins();
         if (HighScoreController.instance != null)
         {
             HighScoreController.instance.SubmitScore(GlobalGameData.CurrentRunDistance, GlobalGameData.BestRunDistance);
         }
+        // The coins still flying in and the last distance bonus (paid when its tween ends, a second later) land first.
+        Invoke("ShowEndMenu", 1.5f);
+    }
+
+    /// <summary>
+    /// Adds the run's coins not yet saved to the saved totals.
+    /// </summary>
+    void SaveCoins()
+    {
+        GlobalGameData.TotalCoin = PlayerPrefs.GetInt("TotalCoin", 0) + GlobalGameData.ThisTimeCoin - coinSaved;
+        GlobalGameData.TotalGoldCoin = PlayerPrefs.GetInt("TotalGoldCoin", 0) + GlobalGameData.thisTimeCoinGold - goldSaved;
+        PlayerPrefs.SetInt("TotalCoin", GlobalGameData.TotalCoin);
+        PlayerPrefs.SetInt("TotalGoldCoin", GlobalGameData.TotalGoldCoin);
+        coinSaved = GlobalGameData.ThisTimeCoin;
+        goldSaved = GlobalGameData.thisTimeCoinGold;
+    }
+
+    void ShowEndMenu()
+    {
+        SaveCoins();
+        EndMenu.SetActiveRecursively(true);
     }
 
     public void EndGuide()

@@ -16,6 +16,7 @@ public static class GlobalGameData
         ThisTimeTankBulletKill = 0;
         CurrentRunDistance = 0.0f;
         ThisTimeBoostRunDistance = 0.0f;
+        ThisTimeOneTimeBoostRunDistance = 0.0f;
         DeltaDistance = 0;
         ThisTimeCoin = 0;
         ThisTimeHitCarCount = 0;

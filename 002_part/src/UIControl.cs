@@ -135,6 +135,11 @@ public class UIControl : MonoBehaviour
 			{
 				this.targetSpeedUpDis += this.targetSpeedUpDisStep;
 				GlobalGameData.CurrentCarObject.SetMinSpeed();
+				// Each step shows the speed-up tip; the one that reaches the car's top speed shows the max tip and ends the steps.
+				this.isReachMaxSpeed = GlobalGameData.CurrentCarObject.MinSpeedX >= GlobalGameData.CurrentCarObject.orignMaxSpeedX;
+				GameObject tip = this.isReachMaxSpeed ? this.TipSpeedMax : this.TipSpeedUp;
+				iTween.ColorTo(tip, iTween.Hash(new object[] { "a", 1, "time", 0.5f }));
+				iTween.PunchScale(tip, iTween.Hash(new object[] { "x", 2f, "y", 2f, "time", 1.5f, "oncomplete", this.isReachMaxSpeed ? "TipSpeedMaxShaked" : "TipSpeedUpShaked", "oncompletetarget", base.gameObject }));
 			}
 		}
 		// This applies while the saucer is behind the car or less than 1 unit ahead. The gap shown
