@@ -1,8 +1,8 @@
 // Stand-in for the high-score plug-in and its server (a game's server, not rebuilt): a server with players, scores per
 // mode, ranks and top X, its data kept in a file (the setting HIGHSCORE_DATA names it, else <PlayerPrefs file>.scores.json
-// beside the saved data), read on first use and written after each change. Answers are JSON strings that HighscoreTools parses into Score rows; results reach the
-// scripts' handlers (RegisterSuccessfull / RegisterFailed, GetUserRank / GetUserRankFaild) as Unity messages. Offline
-// (Application.internetReachability NotReachable) every request fails.
+// beside the saved data), read on first use and written after each change. Answers are JSON strings that HighscoreTools
+// parses into Score rows; results reach the scripts' handlers (RegisterSuccessfull / RegisterFailed, GetUserRank /
+// GetUserRankFaild) as Unity messages. Offline (Application.internetReachability NotReachable) every request fails.
 using System;
 using System.Collections;
 using System.Collections.Generic;
