@@ -87,6 +87,25 @@ public class TimeTests
         finally { Environment.SetEnvironmentVariable("DEBUG_SWITCHES", null); }
         Assert.Equal(4, PlayerPrefs.GetInt("LifeCurrent"));
         Assert.StartsWith("04:5", Play.Text("timeCountDown"));
+
+        // With the set-time switch too, the start is 2013-01-29 09:00: every life comes back at once.
+        Environment.SetEnvironmentVariable("DEBUG_SWITCHES", "isDebugUseLocalTime,isDebugUseSetTime");
+        try { OpenStore(3, -1, serverDown: true); }
+        finally { Environment.SetEnvironmentVariable("DEBUG_SWITCHES", null); }
+        Assert.Equal(6, PlayerPrefs.GetInt("LifeCurrent"));
+    }
+
+    [Fact]
+    public void ARunAfterAWhileInTheStoreStartsTheFullCountdown()
+    {
+        Environment.SetEnvironmentVariable("DEBUG_SWITCHES", "isDebugUseLocalTime");
+        try { OpenStore(6, -1, serverDown: true); }
+        finally { Environment.SetEnvironmentVariable("DEBUG_SWITCHES", null); }
+        Play.Tap("Title", "OnTitleStore");
+        Play.Wait(30);
+        Play.Tap("Store", "OnPlay");
+        Play.Wait(0.5f);
+        Assert.Equal("07:59", Play.Text("timeCountDown"));
     }
 
     [Fact]

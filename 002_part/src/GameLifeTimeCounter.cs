@@ -54,6 +54,11 @@ public class GameLifeTimeCounter : MonoBehaviour
 			timeNow = System.DateTime.Now;
 			isGetNetTimeOver = true;
 			timeUnity = Time.time;
+			// The set time is the start time: it is saved, so neither the load nor Update's first start replaces it.
+			if(DebugLogic.instance.isDebugUseSetTime)
+			{
+				PlayerPrefs.SetString("LastTime",timeLast.ToString());
+			}
 			GetLastTime();
 		}
 		else
@@ -99,6 +104,9 @@ public class GameLifeTimeCounter : MonoBehaviour
 		}
 		if(!PlayerPrefs.HasKey("LastTime"))
 		{
+			// The clock starts now: the last synced time moves on by the local time since the sync.
+			timeNow = timeNow.AddSeconds(Time.time - timeUnity);
+			timeUnity = Time.time;
 			SetLastTime();
 		}
 		// One life every timeSpanGetLife minutes from the saved start, which then moves on by one period.
