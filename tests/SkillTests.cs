@@ -123,19 +123,22 @@ public class SkillTests
     }
 
     [Fact]
-    public void LBJNDashesWhenItsComboLineIsFullLongerWithAHigherSkillStar()
+    public void LBJNDashesAsLongAsItsFullComboLineLastsAtAnySkillStar()
     {
-        foreach (int star in new[] { 1, 3 })
+        foreach (int star in new[] { 1, 5 })
         {
             StartRun(CarType.LBJN, set => set("LBJN_Upgrade1", star));
             Assert.True(GlobalGameData.HaveComboLine);
             HitCars(4);
             Assert.False(GlobalGameData.isCarDashing);
             HitCars(1);
-            Assert.True(GlobalGameData.isCarDashing);
-            Play.Wait(4);
-            Assert.Equal(star == 3, GlobalGameData.isCarDashing);
-            Play.Wait(3);
+            ComboLineControl line = Play.Get<ComboLineControl>("ComboLine");
+            for (int i = 0; i < 200 && line.IsFullState; i++)
+            {
+                Assert.True(GlobalGameData.isCarDashing);
+                Play.Wait(0.05f);
+            }
+            Assert.False(line.IsFullState);
             Assert.False(GlobalGameData.isCarDashing);
         }
     }
@@ -158,6 +161,17 @@ public class SkillTests
             Play.Wait(0.5f);
             Assert.Equal(star == 3, HP == 1f);
         }
+    }
+
+    [Fact]
+    public void APhantomBatAtTheFuelMarkStillRefuelsFromTheGasCar()
+    {
+        StartRun(CarType.Bat, set => { set("Bat_Upgrade1", 1); set("Bat_Upgrade2", 1); });
+        HitCars(5);
+        GlobalGameData.fuelCapacityCurrent = 10;
+        GlobalGameData.addFuelDistanceNext = GlobalGameData.distanceCurrent;
+        Play.Wait(1.5f);
+        Assert.InRange(GlobalGameData.fuelCapacityCurrent, GlobalGameData.fuelCapacityMax - 5, GlobalGameData.fuelCapacityMax);
     }
 
     [Fact]
@@ -203,11 +217,16 @@ public class SkillTests
     public void TheUFOCatchesTheCarOrIsLeftBehind()
     {
         StartRun(CarType.Car7);
-        GameObject ufo = RecycleAllResources.Instance.GetAPrefabResource("FeiDie", Car.transform.position - new Vector3(2, 0, 0));
-        Play.Wait(3);
+        GameObject ufo = GlobalGameData.CurFeiDie = RecycleAllResources.Instance.GetAPrefabResource("FeiDie", Car.transform.position - new Vector3(2, 0, 0));
+        float escapeShown = 0;
+        for (int i = 0; i < 60; i++)
+        {
+            Play.Wait(0.1f);
+            escapeShown = Mathf.Max(escapeShown, Play.Get<Renderer>("UI/EscapeUFO").material.color.a);
+        }
         Assert.True(Car.IsDead);
-        Play.Wait(3);
         Assert.Equal(0, GlobalGameData.ThisTimeEscapeUFOCount);
+        Assert.Equal(0f, escapeShown);
         Assert.Equal(1, RecycleAllResources.Instance.RecycleResouces_Dic["FeiDie"].Count(g => g == ufo));
 
         StartRun(CarType.Car7);

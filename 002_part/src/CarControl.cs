@@ -440,7 +440,17 @@ public class CarControl : MonoBehaviour
         bool isTank = GlobalGameData.CurrentCarType == CarType.Tank;
         if (phantomTime > 0)
         {
-            return;
+            // A phantom passes through all but an item: the one an item car carries, or one lying on the road.
+            CarEnemyControl carrier = other.GetComponent<CarEnemyControl>();
+            if (carrier != null && carrier.TheEnemyCarType == EnemyCarType.ItemCar && carrier.TheItem != null && carrier.TheItem.transform.parent != null)
+            {
+                carrier.TheItem.transform.parent = null;
+                carrier.TheItem.GetComponent<MoveTo>().SetTarget(transform);
+            }
+            if (other.GetComponent<MoveTo>() == null)
+            {
+                return;
+            }
         }
 
         if (other.tag == "Car" || other.tag == "BigCar" || other.tag == "BoxCar")
@@ -661,14 +671,15 @@ public class CarControl : MonoBehaviour
     }
 
     /// <summary>
-    /// The combo line is full: LBJN dashes; Bat turns phantom, longer each round, and recovers HP by its upgrade. Each
-    /// lasts as long as the car's MP burns at SkillMPCost, as a flight does: a higher skill star, more MP, a longer skill.
+    /// The combo line is full: LBJN dashes until the line runs down (ShortDashOver); Bat turns phantom, longer each round,
+    /// and recovers HP by its upgrade. The phantom lasts as long as the car's MP burns at SkillMPCost, as a flight does:
+    /// a higher skill star, more MP, a longer phantom.
     /// </summary>
     public void OnComboFull(float round)
     {
         if (GlobalGameData.CurrentCarType == CarType.LBJN)
         {
-            dashTime = MPMax / SkillMPCost;
+            dashTime = 0;
             StartDash();
         }
         else if (GlobalGameData.CurrentCarType == CarType.Bat)

@@ -150,6 +150,7 @@ public class UIControl : MonoBehaviour
 			{
 				RecycleAllResources.Instance.RecycleInsResource(GlobalGameData.CurFeiDie);
 				GlobalGameData.CurFeiDie = null;
+				this.FeiDieDistance.Text = string.Empty;
 				return;
 			}
 			int num2 = (int)((GlobalGameData.CurrentCarObject.transform.position.x - GlobalGameData.CurFeiDie.transform.position.x) * 10f);
