@@ -318,6 +318,29 @@ public class RunTests
     }
 
     [Fact]
+    public void ARunRestartedPast2000InTheUFOPhaseOpensAtZeroOnThePlainRoad()
+    {
+        StartRun();
+        DriveTo(210);
+        Play.Wait(0.5f);
+        GlobalGameData.CurGamingState = GamingState.FeiDie;
+        Play.Tap("GameUI", "OnPause");
+        Play.Wait(0.2f);
+        Play.Tap("GameUI", "OnRestart");
+        Play.Wait(0.5f);
+        Assert.Equal("0", Play.Text("UI/Distance"));
+        Assert.DoesNotContain(Host.Objects(), g => g.name == "FeiDie(Clone)" && g.activeInHierarchy);
+
+        Play.Wait(2.5f);
+        float min = Car.MinSpeedX;
+        DriveTo(205);
+        Play.Wait(0.5f);
+        Assert.True(Car.MinSpeedX > min);
+        Assert.True(Alpha("UI/TipSpeedUp") > 0);
+        Assert.Equal(0, GlobalGameData.ThisTimeEscapeUFOCount);
+    }
+
+    [Fact]
     public void EachPhaseSpawnsItsKindAndMeteorsFallFromTheSecondStage()
     {
         StartRun();

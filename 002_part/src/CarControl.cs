@@ -70,7 +70,10 @@ public class CarControl : MonoBehaviour
     private int coinSaved;
     private int goldSaved;
 
-    void Start()
+    /// <summary>
+    /// The run's state is reset when the Game scene starts, as the camera picks this car, before the opening's first frame.
+    /// </summary>
+    void Awake()
     {
         GlobalGameData.ResetValue();
         GlobalGameData.currentDistanceIndex = 1;
@@ -89,9 +92,18 @@ public class CarControl : MonoBehaviour
 
         SetSpeedRange();
         colliderSize = (GetComponent<Collider>() as BoxCollider).size;
-        // A run starts on the plain road; the tutorial's steps on their own.
-        GlobalGameData.CurGamingState = !GlobalGameData.IsInGuide ? GamingState.Normal : GlobalGameData.GuideCarStep == 1 ? GamingState.Guide_FlyPress
-            : GlobalGameData.GuideCarStep == 2 ? GamingState.Guide_UFO : GamingState.Normal;
+        // A run starts on the plain road.
+        GlobalGameData.CurGamingState = GamingState.Normal;
+    }
+
+    void Start()
+    {
+        // The tutorial's steps start their own when the car appears after the opening.
+        if (GlobalGameData.IsInGuide)
+        {
+            GlobalGameData.CurGamingState = GlobalGameData.GuideCarStep == 1 ? GamingState.Guide_FlyPress
+                : GlobalGameData.GuideCarStep == 2 ? GamingState.Guide_UFO : GamingState.Normal;
+        }
         if (WakeFlowEffect != null)
         {
             WakeFlowEffect.SetActiveRecursively(false);
