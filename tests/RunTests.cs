@@ -168,6 +168,19 @@ public class RunTests
     }
 
     [Fact]
+    public void TheGasCarComesClearOfATruckStandingOnItsSpot()
+    {
+        StartRun();
+        DriveTo(GlobalGameData.addFuelDistanceNext / 10f - 0.4f);
+        Play.Wait(0.05f);
+        GlobalGameData.fuelCapacityCurrent = 10;
+        Spawn("Car_KaChe", 2, Car.transform.position.z);
+        Play.Wait(4);
+        Assert.False(Car.IsDead);
+        Assert.True(GlobalGameData.fuelCapacityCurrent > 80);
+    }
+
+    [Fact]
     public void ADroppedItemAndRoadCoinsAreCollectedAndTheMagnetPullsCoinsIn()
     {
         StartRun();

@@ -397,8 +397,14 @@ public class CarControl : MonoBehaviour
             GlobalGameData.isMeteorNormal = true;
             if (GasCar != null)
             {
-                // Close ahead in the car's lane, so a car at its minimum speed reaches it before the tank is empty.
-                Instantiate(GasCar, new Vector3(transform.position.x + 2, 0, transform.position.z), Quaternion.identity);
+                // Close ahead in the car's lane, so a car at its minimum speed reaches it before the tank is empty; further on
+                // while traffic stands on the spot (two rays along its sides), as a car there would wreck it at once.
+                Vector3 spot = new Vector3(transform.position.x + 2, 0, transform.position.z);
+                while (Physics.Raycast(new Ray(spot + new Vector3(-1, 0, -0.1f), Vector3.right), 2) || Physics.Raycast(new Ray(spot + new Vector3(-1, 0, 0.1f), Vector3.right), 2))
+                {
+                    spot.x += 1;
+                }
+                Instantiate(GasCar, spot, Quaternion.identity);
             }
         }
         if (GlobalGameData.fuelCapacityCurrent <= 0)
