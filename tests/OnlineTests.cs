@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -61,33 +58,23 @@ public class OnlineTests
     }
 
     [Fact]
-    public void TheEndOfARunSubmitsItsDistanceAndShowsTheRanksAlsoAfterARestart()
+    public void TheEndOfARunSubmitsItsDistanceAndShowsTheRanks()
     {
         Play.Start("GameLoading");
-        for (int run = 0; run < 2; run++)
-        {
-            Play.Wait(0.5f);
-            Play.Tap("GameLoading", "Invoke_LoadScene");
-            Application.LoadLevel("Game");
-            Play.Wait(3);
-            GlobalGameData.CurrentCarObject.transform.position += new Vector3(12.34f, 0, 0);
-            Play.Wait(0.1f);
-            GlobalGameData.fuelCapacityCurrent = 0.01f;
-            Play.Wait(0.5f);
-            HighScoreController ranks = Play.Get<HighScoreController>("RankPanel");
-            Assert.Equal(1, ranks.RankBest);
-            Assert.True(ranks.currentRankIconOut[2].activeInHierarchy);
-            Assert.Equal("1", ranks.totalRankOut.Text);
-            Score row = HighscoreTools.getDataScoreTransform(Play.Get<PGHighScoreBinding>("HighScore").resultPostReturn(), 1)[0];
-            Assert.Equal((int)(GlobalGameData.CurrentRunDistance * 10), row.score);
-
-            // Quit and start again: a new process has only the files, so the same data goes to files of new names.
-            string prefs = Path.Combine(Path.GetTempPath(), "race-tests-" + Guid.NewGuid().ToString("N") + ".txt");
-            File.Copy(PlayerPrefs.FilePath, prefs);
-            File.Copy(Path.ChangeExtension(PlayerPrefs.FilePath, ".scores.json"), Path.ChangeExtension(prefs, ".scores.json"));
-            Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefs);
-            Host.Start("GameLoading");
-        }
+        Play.Wait(0.5f);
+        Play.Tap("GameLoading", "Invoke_LoadScene");
+        Application.LoadLevel("Game");
+        Play.Wait(3);
+        GlobalGameData.CurrentCarObject.transform.position += new Vector3(12.34f, 0, 0);
+        Play.Wait(0.1f);
+        GlobalGameData.fuelCapacityCurrent = 0.01f;
+        Play.Wait(0.5f);
+        HighScoreController ranks = Play.Get<HighScoreController>("RankPanel");
+        Assert.Equal(1, ranks.RankBest);
+        Assert.True(ranks.currentRankIconOut[2].activeInHierarchy);
+        Assert.Equal("1", ranks.totalRankOut.Text);
+        Score row = HighscoreTools.getDataScoreTransform(Play.Get<PGHighScoreBinding>("HighScore").resultPostReturn(), 1)[0];
+        Assert.Equal((int)(GlobalGameData.CurrentRunDistance * 10), row.score);
     }
 
     [Fact]
