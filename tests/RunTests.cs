@@ -170,12 +170,16 @@ public class RunTests
     [Fact]
     public void TheGasCarComesClearOfATruckStandingOnItsSpot()
     {
-        StartRun();
-        DriveTo(GlobalGameData.addFuelDistanceNext / 10f - 0.4f);
+        StartRun(more: set => set("ItemMegaOpenDashCount", 1));
+        Play.Tap("GameUI", "OnUseMegaDash");
+        DriveTo(GlobalGameData.addFuelDistanceNext / 10f - 0.6f);
         Play.Wait(0.05f);
-        GlobalGameData.fuelCapacityCurrent = 10;
-        Spawn("Car_KaChe", 2, Car.transform.position.z);
-        Play.Wait(4);
+        // A mega dash reaches the mark on the base tank's fuel, trucks in the lane just ahead of the nose and a few units on:
+        // the gas car comes between them, clear of both and within the dash's reach.
+        GlobalGameData.fuelCapacityCurrent = 6;
+        Spawn("Car_KaChe", 1.2f, Car.transform.position.z);
+        Spawn("Car_KaChe", 2.9f, Car.transform.position.z);
+        Play.Wait(1);
         Assert.False(Car.IsDead);
         Assert.True(GlobalGameData.fuelCapacityCurrent > 80);
     }

@@ -170,7 +170,7 @@ public class SkillTests
         HitCars(5);
         GlobalGameData.fuelCapacityCurrent = 10;
         GlobalGameData.addFuelDistanceNext = GlobalGameData.distanceCurrent;
-        Play.Wait(1.5f);
+        Play.Wait(1);
         Assert.InRange(GlobalGameData.fuelCapacityCurrent, GlobalGameData.fuelCapacityMax - 5, GlobalGameData.fuelCapacityMax);
     }
 

@@ -397,14 +397,17 @@ public class CarControl : MonoBehaviour
             GlobalGameData.isMeteorNormal = true;
             if (GasCar != null)
             {
-                // Close ahead in the car's lane, so a car at its minimum speed reaches it before the tank is empty; further on
-                // while traffic stands on the spot (two rays along its sides), as a car there would wreck it at once.
-                Vector3 spot = new Vector3(transform.position.x + 2, 0, transform.position.z);
-                while (Physics.Raycast(new Ray(spot + new Vector3(-1, 0, -0.1f), Vector3.right), 2) || Physics.Raycast(new Ray(spot + new Vector3(-1, 0, 0.1f), Vector3.right), 2))
+                // In the car's lane, at the first place from just ahead of its nose where no traffic stands on the gas car's box
+                // (0.45 long and 0.22 wide, with 0.1 behind for the frames it stands before it drives off: two rays along its
+                // sides), as a car there would wreck it at once. Searched in small steps, it comes as close as the traffic allows,
+                // so a car on the fuel left at the mark reaches it, and the item of a dashing car catches up.
+                Vector3 back = new Vector3(transform.position.x + colliderSize.x / 2 + 0.01f, 0, transform.position.z);
+                while (Physics.Raycast(new Ray(back + new Vector3(0, 0, -0.11f), Vector3.right), 0.55f)
+                    || Physics.Raycast(new Ray(back + new Vector3(0, 0, 0.11f), Vector3.right), 0.55f))
                 {
-                    spot.x += 1;
+                    back.x += 0.1f;
                 }
-                Instantiate(GasCar, spot, Quaternion.identity);
+                Instantiate(GasCar, back + new Vector3(0.325f, 0, 0), Quaternion.identity);
             }
         }
         if (GlobalGameData.fuelCapacityCurrent <= 0)
