@@ -271,6 +271,7 @@ public class RunTests
         Car.transform.position += new Vector3(20 - GlobalGameData.CurrentRunDistance, 0, 0);
         Play.Wait(0.1f);
         GlobalGameData.ThisTimeCoin = 25;
+        GlobalGameData.thisTimeCoinGold = 5;
         GlobalGameData.fuelCapacityCurrent = 0.01f;
         Play.Wait(2);
         Assert.Equal(GlobalGameData.CurrentRunDistance, PlayerPrefs.GetFloat("BestRunDistance"), 3);
@@ -282,6 +283,7 @@ public class RunTests
         Assert.Equal(0, PlayerPrefs.GetInt("CurTask1"));
         Assert.Equal(3, PlayerPrefs.GetInt("CurTask2"));
         Assert.Equal(PlayerPrefs.GetInt("TotalCoin").ToString(), Play.Text("EndMenu/EndTotalCoin"));
+        Assert.Equal(PlayerPrefs.GetInt("TotalGoldCoin").ToString(), Play.Text("EndMenu/EndTotalGold"));
         Assert.True(PlayerPrefs.GetInt("TotalCoin") + PlayerPrefs.GetInt("TotalGoldCoin") + PlayerPrefs.GetInt("ItemOpenDashCount") > 1125);
 
 
@@ -363,6 +365,7 @@ public class RunTests
         StartRun();
         Example.Stage.Find("Gen_JingChe").SetActive(true);
         Example.Stage.Find("Gen_YunShi").SetActive(true);
+        Play.Get<GeneratePrefabLogic>("Gen_YunShi").CarManager = Play.Get<EnemyManager>("EnemyManager");
         GlobalGameData.CurGamingState = GamingState.JingChe;
         Play.Wait(1);
         Assert.Contains(Play.Get<EnemyManager>("EnemyManager").EnemyCarList, c => c.name == "Car_JingChe(Clone)");
@@ -373,5 +376,8 @@ public class RunTests
         GlobalGameData.isMeteorNormal = true;
         Play.Wait(2.5f);
         Assert.Contains(Host.Objects(), g => g.name.StartsWith("YunShi") && g.name.EndsWith("(Clone)") && g.activeInHierarchy);
+        // A generator with an enemy list adds no meteor, nor the one before it, to the list.
+        Play.Wait(5);
+        Assert.DoesNotContain(Play.Get<EnemyManager>("EnemyManager").EnemyCarList, c => c.name.StartsWith("YunShi"));
     }
 }

@@ -6,10 +6,11 @@ public class TimeTests
 {
     static string serverUp;
 
-    static void OpenStore(int lives, double lastMinutesAgo, bool online = true, bool serverDown = false)
+    static void OpenStore(int lives, double lastMinutesAgo, bool online = true, bool serverDown = false, bool dayFirst = false)
     {
         Play.Start("Store", set =>
         {
+            if (dayFirst) System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
             serverUp = Environment.GetEnvironmentVariable("http_proxy");
             if (serverDown)
             {
@@ -32,6 +33,11 @@ public class TimeTests
         Play.Start("GameLoading");
         Play.Wait(3);
         Assert.InRange((DateTime.Now - GlobalGameData.curNetworkTime).TotalSeconds, -2, 5);
+
+        // On a device whose dates read day first, the server's month-first date is read all the same.
+        Play.Start("GameLoading", set => System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-GB"));
+        Play.Wait(3);
+        Assert.InRange((DateTime.Now - GlobalGameData.curNetworkTime).TotalSeconds, -2, 5);
     }
 
     [Fact]
@@ -40,6 +46,8 @@ public class TimeTests
         OpenStore(3, 17);
         Assert.Equal("5", Play.Text("LifeCounter/lifeCurrent"));
         Assert.Equal(5, PlayerPrefs.GetInt("LifeCurrent"));
+        Assert.StartsWith("06:5", Play.Text("timeCountDown"));
+        OpenStore(3, 17, dayFirst: true);
         Assert.StartsWith("06:5", Play.Text("timeCountDown"));
 
         OpenStore(5, 60);

@@ -231,7 +231,7 @@ public class EndMenuControl : MonoBehaviour {
 	}
 	/// <summary>
 	/// The current-run count-up has priority; task rewards are counted up here only when this run
-	/// earned no coins.
+	/// earned no coins. The run's gold coins are counted up on their own total.
 	/// </summary>
 	void SetCoinText(){
 		if(GlobalGameData.ThisTimeCoin >0){
@@ -245,6 +245,12 @@ public class EndMenuControl : MonoBehaviour {
 			ThisTimeCoinText.SetUpCount(TaskRawardsCoin, 0);
 			
 			ThisTimeCoinText.HideWhenDone(0.2f);
+		}
+		if(GlobalGameData.thisTimeCoinGold >0){
+			totalCoinTextGold.SetUpCount(GlobalGameData.TotalGoldCoin - GlobalGameData.thisTimeCoinGold, GlobalGameData.TotalGoldCoin);
+			thisTimeCoinTextGold.SetUpCount(GlobalGameData.thisTimeCoinGold, 0);
+			
+			thisTimeCoinTextGold.HideWhenDone(0.2f);
 		}
 
 	}

@@ -177,6 +177,8 @@ public class GeneratePrefabLogic : MonoBehaviour
 			
 			if (usePrefab.name.Contains("YunShi"))
 			{
+				// Nothing is spawned now, so no earlier object is added to the enemy list below.
+				genObj = null;
 				// Meteors are not created right away. They spawn when the warning slide-in
 				// finishes, at the position chosen now.
 				if (YunShiWarning != null && !GlobalGameData.CurrentCarObject.IsDead)
