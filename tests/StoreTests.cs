@@ -58,7 +58,11 @@ public class StoreTests
         Play.Tap("Store", "OnGuideNext");
         Play.Wait(1.5f);
         FingerGestures.Swipe(FingerGestures.SwipeDirection.Left);
-        Play.Wait(1.5f);
+        Play.Wait(0.5f);
+        // Play within the guide's step cooldown leaves the guide at its step and the car locked.
+        Play.Tap("Store", "OnPlay");
+        Assert.Equal(0, PlayerPrefs.GetInt("PiLi_Unlocked"));
+        Play.Wait(1);
         Assert.True(Example.Stage.Find("PagePiLi").activeInHierarchy);
         Play.Tap("Store", "OnPlay");
         Play.Wait(1.5f);

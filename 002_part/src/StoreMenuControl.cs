@@ -611,14 +611,16 @@ public class StoreMenuControl : MonoBehaviour {
 	{
 		if(!IsInputValid)
 		{ return; }
-		// In the store guide, Play only acts at step 3, which advances the guide, and at step 4,
-		// which ends the guide for good by saving StoreGuideOver and then falls through to start a
-		// run.
+		// In the store guide, Play only acts at step 3, which advances the guide and falls through
+		// to buy the locked car, and at step 4, which ends the guide for good by saving
+		// StoreGuideOver and then falls through to start a run.
 		if(GlobalGameData.IsStoreInGuide)
 		{
 			if(GuideStep == 3)
 			{
 				OnGuideNext();	
+				// Within the step cooldown the guide stays at step 3, and Play does nothing.
+				if(GuideStep == 3){ return; }
 			}
 			else if(GuideStep == 4)
 			{
