@@ -197,9 +197,9 @@ public class HighScoreDisplay : MonoBehaviour {
 		// will be setting the references float dataset in the PGHighScoreBinding.cs record is this the top100 for example
 		if(GUI.Button(new Rect( xRef, (yRef+25), widthRef, 20),  "Refesh Actual Easy" ))
 		{
-			// Empty or non-numeric TOPX text makes int.Parse throw, so the request below is never
-			// started.
-			hs.iMaxTOP =  int.Parse(stringToEditTOP);
+			// Empty or non-numeric TOPX text keeps the last top X, and the request is still sent.
+			int top;
+			if(int.TryParse(stringToEditTOP, out top)) hs.iMaxTOP = top;
 			
 			// Id'mode (hs.getModeID(HS_MODE.MODE1), hs.getModeID(HS_MODE.MODE2), hs.getModeID(HS_MODE.MODE3) ...)  getActualTOPX
 			StartCoroutine(hs.getActualTOPX(hs.getModeID(HS_MODE.MODE1)));
@@ -210,7 +210,8 @@ public class HighScoreDisplay : MonoBehaviour {
 		// same of the easy one
 		if(GUI.Button(new Rect( (xRef+widthRef+20), (yRef+25), widthRef, 20),  "Refesh Actual Hard" ))
 		{
-			hs.iMaxTOP =  int.Parse(stringToEditTOP);
+			int top;
+			if(int.TryParse(stringToEditTOP, out top)) hs.iMaxTOP = top;
 			
 			StartCoroutine(hs.getActualTOPX(hs.getModeID(HS_MODE.MODE2)));
 			

@@ -72,12 +72,12 @@ public class AudioManager : MonoBehaviour
 		if(GlobalGameData.IsMuteAudioBG == 1)
 		{
 			MusicRadioBtn.SetState(1);
-			CurBG.volume = 0f;
+			if(CurBG != null) CurBG.volume = 0f;
 		}
 		else
 		{
 			MusicRadioBtn.SetState(0);
-			CurBG.volume = 1f;
+			if(CurBG != null) CurBG.volume = 1f;
 		}
 	}
 		

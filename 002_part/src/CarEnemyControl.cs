@@ -120,7 +120,7 @@ public class CarEnemyControl : MonoBehaviour {
 		CoinCountMax_1 = CoinCountMax;
 		IsOnFire = false;
         IsCoinBeCollected = false;
-		HP = 100;
+		HP = HPMax;
 
 		ChangeDirCD = 1.0f;
 		Turn = 0;

@@ -31,7 +31,7 @@ public class ChangJing : MonoBehaviour {
 		goDistance = mainCamera.transform.position.x;
 
 		SubChangJing [0].transform.localPosition = new Vector3 (0, 0, 0);
-		SubChangJing [1].transform.localPosition = new Vector3 (10.5f, 0, 0);
+		SubChangJing [1].transform.localPosition = new Vector3 (OneLoopLength, 0, 0);
 		IsActive = true;
 	}
 	

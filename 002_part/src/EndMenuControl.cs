@@ -52,7 +52,7 @@ public class EndMenuControl : MonoBehaviour {
 	void Update () {
 		
 		// Escape acts as the shop button, and is ignored until ButtonReady.
-		if(Input.GetKey(KeyCode.Escape)){
+		if(Input.GetKeyDown(KeyCode.Escape)){
 			OnStore();
 		}
 		

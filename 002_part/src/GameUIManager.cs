@@ -373,6 +373,8 @@ public class GameUIManager : MonoBehaviour
 	void OnResume()
 	{
 		SDK.HideMoGoAD();
+		// A pause left within 0.05s must not freeze the game after all.
+		CancelInvoke("LaterRefreshBtnState");
 		Time.timeScale = 1;
 		TaskMan.gameObject.SetActiveRecursively(false);
 		ResumeDlg.SetActiveRecursively(false);
@@ -386,6 +388,7 @@ public class GameUIManager : MonoBehaviour
 	void OnQuit()
 	{
 		TaskMan.RefreshAllGameRun(true);	
+		CancelInvoke("LaterRefreshBtnState");
 		Time.timeScale = 1;
 		
 		BlackMask.SetActiveRecursively(true);

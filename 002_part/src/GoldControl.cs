@@ -39,7 +39,7 @@ public class GoldControl : MonoBehaviour
         {
             isMovingUp = true;
             if (isLocalUp)
-                iTween.MoveTo(this.gameObject, iTween.Hash("y", this.transform.position.y + 0.2f, "time", 0.2f, "islocal", true, "oncomplete", "OnMoveUp", "oncompletetarget", this.gameObject));
+                iTween.MoveTo(this.gameObject, iTween.Hash("y", this.transform.localPosition.y + 0.2f, "time", 0.2f, "islocal", true, "oncomplete", "OnMoveUp", "oncompletetarget", this.gameObject));
             else
                 iTween.MoveTo(this.gameObject, iTween.Hash("y", this.transform.position.y + 0.5f, "time", 0.5f, "oncomplete", "OnMoveUp", "oncompletetarget", this.gameObject));
         }
@@ -66,7 +66,7 @@ public class GoldControl : MonoBehaviour
         {
             isMovingUp = true;
             if (isLocalUp)
-                iTween.MoveTo(this.gameObject, iTween.Hash("y", this.transform.position.y + 0.2f, "time", 0.2f, "islocal", true, "oncomplete", "OnMoveUp", "oncompletetarget", this.gameObject));
+                iTween.MoveTo(this.gameObject, iTween.Hash("y", this.transform.localPosition.y + 0.2f, "time", 0.2f, "islocal", true, "oncomplete", "OnMoveUp", "oncompletetarget", this.gameObject));
             else
                 iTween.MoveTo(this.gameObject, iTween.Hash("y", this.transform.position.y + 0.5f, "time", 0.5f, "oncomplete", "OnMoveUp", "oncompletetarget", this.gameObject));
         }

@@ -136,16 +136,13 @@ public class StoreMenuControl : MonoBehaviour {
 		// replace the normal box, and only until IsGet2012Gift is set.
 		if( day != PlayerPrefs.GetInt("LastOpenDay", 0) && !GlobalGameData.IsStoreInGuide)
 		{
-			if(dayDis == 0)
+			if(dayDis == 0 && PlayerPrefs.GetInt("IsGet2012Gift", 0) != 1)
 			{
-				if(PlayerPrefs.GetInt("IsGet2012Gift", 0) != 1)
-				{
-					// The boxes are queued 0.1s after ShowLastDay so the mask and reward panel are
-					// up first.
-					Invoke("Get3GoldBox", 0.6f);
-					Invoke("ShowLastDay", 0.5f);
-					PlayerPrefs.SetInt("LastOpenDay", day);
-				}
+				// The boxes are queued 0.1s after ShowLastDay so the mask and reward panel are
+				// up first.
+				Invoke("Get3GoldBox", 0.6f);
+				Invoke("ShowLastDay", 0.5f);
+				PlayerPrefs.SetInt("LastOpenDay", day);
 			}
 			else
 			{
@@ -706,6 +703,7 @@ public class StoreMenuControl : MonoBehaviour {
 				if(GlobalGameData.lifeCurrent<1)
 				{
 					//show getLife UI
+					isGoingGameScene = false;
 					OnGetGameLife();
 					return;
 				}

@@ -35,7 +35,7 @@ public class Task : MonoBehaviour {
 		// 0 over 0.5 s, ignoring time scale.
 		if(IsInitMove)
 		{
-			transform.position = new Vector3(-150,transform.position.y,transform.position.z);
+			transform.localPosition = new Vector3(-150,transform.localPosition.y,transform.localPosition.z);
 			iTween.MoveTo(gameObject,iTween.Hash("x",0,"time",0.5f,"islocal",true,"ignoretimescale",true));
 		}
 	}

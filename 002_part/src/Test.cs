@@ -28,13 +28,14 @@ public class Test :MonoBehaviour {
     {
 
         WWW www = new WWW(timeURL);
-        // The body runs at most once, since yield waits until the request finishes; a failed
-        // request still reaches ParseXml with its text.
+        // The body runs at most once, since yield waits until the request finishes; only an
+        // answered request reaches ParseXml.
         while (!www.isDone)
         {
             yield return www;
             Debug.LogWarning("Doneeeeeeeeeeeeee" + www.text);
-            ParseXml(www);
+            if (www.error == null)
+                ParseXml(www);
            
         }
     }

@@ -224,6 +224,10 @@ namespace UnityEngine
         {
             return invokes.Any(i => i.target == target && i.method == method);
         }
+        internal static void CancelInvoke(MonoBehaviour target, string method)
+        {
+            invokes.RemoveAll(i => i.target == target && i.method == method);
+        }
 
         static void RunInvokes()
         {

@@ -203,6 +203,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { Host.ScheduleInvoke(this, methodName, time); }
         public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
+        public void CancelInvoke(string methodName) { Host.CancelInvoke(this, methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
