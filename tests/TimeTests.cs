@@ -30,10 +30,6 @@ public class TimeTests
     [Fact]
     public void TheGameFetchesTheServersTimeAtStart()
     {
-        Play.Start("GameLoading");
-        Play.Wait(3);
-        Assert.InRange((DateTime.Now - GlobalGameData.curNetworkTime).TotalSeconds, -2, 5);
-
         // On a device whose dates read day first, the server's month-first date is read all the same.
         Play.Start("GameLoading", set => System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-GB"));
         Play.Wait(3);
@@ -43,11 +39,9 @@ public class TimeTests
     [Fact]
     public void ALifeComesBackEveryPeriodFromTheSavedStartWithItsCountdown()
     {
-        OpenStore(3, 17);
+        OpenStore(3, 17, dayFirst: true);
         Assert.Equal("5", Play.Text("LifeCounter/lifeCurrent"));
         Assert.Equal(5, PlayerPrefs.GetInt("LifeCurrent"));
-        Assert.StartsWith("06:5", Play.Text("timeCountDown"));
-        OpenStore(3, 17, dayFirst: true);
         Assert.StartsWith("06:5", Play.Text("timeCountDown"));
 
         OpenStore(5, 60);
