@@ -486,7 +486,7 @@ public class CarControl : MonoBehaviour
             if (isFlying && (other.tag == "Car" || pressLargeCar > 0))
             {
                 CheckCombo(true);
-                AddCoin(Random.Range(enemy.CoinCountMin_1, enemy.CoinCountMax_1) + theCoinAdd, other.transform.position, false, true);
+                AddCoin(Random.Range(enemy.CurCoinCountMin, enemy.CurCoinCountMax) + theCoinAdd, other.transform.position, false, true);
                 enemy.OnUpPress();
             }
             else if (isDashing || isTank || (other.tag == "Car" && GlobalGameData.CurrentCarType == CarType.End))
@@ -503,7 +503,7 @@ public class CarControl : MonoBehaviour
                 }
                 enemy.IsCoinBeCollected = true;
                 CheckCombo(true);
-                AddCoin(Random.Range(enemy.CoinCountMin_1, enemy.CoinCountMax_1) + theCoinAdd, other.transform.position, false, true);
+                AddCoin(Random.Range(enemy.CurCoinCountMin, enemy.CurCoinCountMax) + theCoinAdd, other.transform.position, false, true);
                 enemy.OnHit(transform.position, 1.0f, true);
             }
             else if (other.tag == "BoxCar")
@@ -599,7 +599,7 @@ public class CarControl : MonoBehaviour
             {
                 GoldControl gold = coin.GetComponent<GoldControl>();
                 gold.Target = transform;
-                gold.ResetCoin_1();
+                gold.ResetCoin();
             }
         }
     }

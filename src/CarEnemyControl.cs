@@ -33,8 +33,6 @@ public class CarEnemyControl : MonoBehaviour {
 
 	public GameObject HitEffect;
 
-	private float MinSpeedXOrig;
-
     public bool IsDead = false;
 
 	public float HitRoadCDMax = 0.5f;
@@ -92,11 +90,11 @@ public class CarEnemyControl : MonoBehaviour {
 	private float AutoMoveZSpeed = 0.2f;
 	private float SlowFollowPlayerSpeed = 0.3f;
 
-	private float MinSpeedX_1;
+	private float curMinSpeedX;
 
-	public int CoinCountMin_1;
-	public int CoinCountMax_1;
-	private float MinSpeedXOrig_1 = 0.0f;
+	public int CurCoinCountMin;
+	public int CurCoinCountMax;
+	private float MinSpeedXOrig = 0.0f;
 
 	public bool IsEnemyCarRecycling = false;
     #endregion
@@ -113,11 +111,11 @@ public class CarEnemyControl : MonoBehaviour {
     /// </summary>
     public void ResetEnemyCar(){
 		Speed = new Vector3(0, 0, 0);
-		MinSpeedX_1 = MinSpeedX;
-		MinSpeedXOrig_1 = MinSpeedX_1;
+		curMinSpeedX = MinSpeedX;
+		MinSpeedXOrig = curMinSpeedX;
         IsDead = false;
-		CoinCountMin_1 = CoinCountMin;
-		CoinCountMax_1 = CoinCountMax;
+		CurCoinCountMin = CoinCountMin;
+		CurCoinCountMax = CoinCountMax;
 		IsOnFire = false;
         IsCoinBeCollected = false;
 		HP = HPMax;
@@ -160,11 +158,11 @@ public class CarEnemyControl : MonoBehaviour {
 
 	void Start () {
         HP = HPMax;
-        MinSpeedX_1 = MinSpeedX;
-		MinSpeedXOrig_1 = MinSpeedX_1;
+        curMinSpeedX = MinSpeedX;
+		MinSpeedXOrig = curMinSpeedX;
 
-		CoinCountMin_1 = CoinCountMin;
-		CoinCountMax_1 = CoinCountMax;
+		CurCoinCountMin = CoinCountMin;
+		CurCoinCountMax = CoinCountMax;
 
 		if (IsFollowPlayer) {
 			SlowFollowPlayerSpeed += Random.Range (-0.05f, 0.05f);
@@ -225,18 +223,18 @@ public class CarEnemyControl : MonoBehaviour {
 		// of the player and drops back beyond 10, which gives a hysteresis band. It also probes
 		// for obstacles once per second.
 		if (IsSelfSpeedUp) {
-			if (MinSpeedX_1 < MaxSpeedX) {
+			if (curMinSpeedX < MaxSpeedX) {
 				float dist = (transform.position - GlobalGameData.CurrentCarObject.transform.position).magnitude;
 				if (dist < 1.5f) {
-					MinSpeedX_1 = MaxSpeedX;
+					curMinSpeedX = MaxSpeedX;
 					SpeedUpLeft.emit = true;
 					SpeedUpRight.emit = true;
 				}
 			}
-			if (MinSpeedX_1 > MinSpeedXOrig_1) {
+			if (curMinSpeedX > MinSpeedXOrig) {
 				float dist = (transform.position - GlobalGameData.CurrentCarObject.transform.position).magnitude;
 				if(dist > 10){
-					MinSpeedX_1 = MinSpeedXOrig_1;
+					curMinSpeedX = MinSpeedXOrig;
 				}
 			}
 
@@ -275,17 +273,17 @@ public class CarEnemyControl : MonoBehaviour {
 					}
 				}
 			}else{
-				Speed.x = MinSpeedX_1;
+				Speed.x = curMinSpeedX;
 			}
             Speed.y = 0;
         }else{
 			// A backward knock still keeps the car moving forward at half speed.
 			if (hitSpeed.x < 0) {
-				Speed.x = MinSpeedX_1*0.5f;
+				Speed.x = curMinSpeedX*0.5f;
 			} else {
-				Speed.x = hitSpeed.x * MinSpeedX_1*1.5f;
+				Speed.x = hitSpeed.x * curMinSpeedX*1.5f;
 			}
-			Speed.z = hitSpeed.z * MinSpeedX_1;
+			Speed.z = hitSpeed.z * curMinSpeedX;
             Speed.y = 0;
         }
 
@@ -459,7 +457,7 @@ public class CarEnemyControl : MonoBehaviour {
 				if (isHitedByPlayer) {
 					GlobalGameData.CurrentCarObject.CheckCombo (true);
 				}
-				GlobalGameData.CurrentCarObject.AddCoin (Random.Range (CoinCountMin_1, CoinCountMax_1)+GlobalGameData.CurrentCarObject.theCoinAdd, transform.position, true, true);
+				GlobalGameData.CurrentCarObject.AddCoin (Random.Range (CurCoinCountMin, CurCoinCountMax)+GlobalGameData.CurrentCarObject.theCoinAdd, transform.position, true, true);
 				if(!CheckBoxCarReduceHP(20, true)){
 					ec.OnHit (transform.position, 1.0f, true);
 				}
@@ -546,9 +544,9 @@ public class CarEnemyControl : MonoBehaviour {
 			RefreshGlobalRecord ();
 			// Random.Range on ints excludes the max, so min 1 and max 3 give 1 or 2 coins before
 			// theCoinAdd. Zeroing the counts ensures the coins are paid only once.
-			if (isAddCoin && CoinCountMin_1 > 0) {
-				GlobalGameData.CurrentCarObject.AddCoin (Random.Range (CoinCountMin_1, CoinCountMax_1)+GlobalGameData.CurrentCarObject.theCoinAdd, transform.position, false, true);
-				CoinCountMin_1 = CoinCountMax_1 = 0;
+			if (isAddCoin && CurCoinCountMin > 0) {
+				GlobalGameData.CurrentCarObject.AddCoin (Random.Range (CurCoinCountMin, CurCoinCountMax)+GlobalGameData.CurrentCarObject.theCoinAdd, transform.position, false, true);
+				CurCoinCountMin = CurCoinCountMax = 0;
 			}
 		}
 

@@ -15,9 +15,9 @@ public class FeiDieControl : MonoBehaviour
 				
 				
 				//INNER DATAS
-				private Vector3 OrigSpeed_1 = new Vector3 (0, 0, 0) ;
-				private Vector3 Speed_1 = new Vector3 (0, 0, 0) ;
-				private float SpeedValue_1;
+				private Vector3 curOrigSpeed = new Vector3 (0, 0, 0) ;
+				private Vector3 curSpeed = new Vector3 (0, 0, 0) ;
+				private float curSpeedValue;
 				private float OrigSpeedValue;
 				
 				//PARTICLE SYSTEM
@@ -26,22 +26,22 @@ public class FeiDieControl : MonoBehaviour
 				
 				public void ResetFeiDie(){
 					//INNER DATAS RESET
-					OrigSpeed_1 = OrigSpeed ;
-					Speed_1 = Speed ;
-					SpeedValue_1 = SpeedValue ;
-					OrigSpeed_1 = Speed_1 ;
+					curOrigSpeed = OrigSpeed ;
+					curSpeed = Speed ;
+					curSpeedValue = SpeedValue ;
+					curOrigSpeed = curSpeed ;
 					CarOnUFOFire.emit = false ;
 					
 					GlobalGameData.CurFeiDie = gameObject ;
 					// Division binds first, so this is MinSpeedX + (4 / MaxSpeedX); with min 2 and
 					// max 5 that is 2.8, capped at 3.75, then raised to 5.
-					SpeedValue_1 = GlobalGameData.CurrentCarObject.MinSpeedX + 4 / GlobalGameData.CurrentCarObject.MaxSpeedX ;
-					SpeedValue_1 = Mathf.Min (SpeedValue_1, GlobalGameData.CurrentCarObject.MaxSpeedX * 0.75f) ;
+					curSpeedValue = GlobalGameData.CurrentCarObject.MinSpeedX + 4 / GlobalGameData.CurrentCarObject.MaxSpeedX ;
+					curSpeedValue = Mathf.Min (curSpeedValue, GlobalGameData.CurrentCarObject.MaxSpeedX * 0.75f) ;
 					
-					SpeedValue_1 = Mathf.Max (SpeedValue_1, 5) ;
+					curSpeedValue = Mathf.Max (curSpeedValue, 5) ;
 					
 					// The chase speed is 10% above the computed value.
-					OrigSpeedValue = SpeedValue_1 * 1.1f ;
+					OrigSpeedValue = curSpeedValue * 1.1f ;
 					
 				}
 				
@@ -49,21 +49,21 @@ public class FeiDieControl : MonoBehaviour
 				{
 								//INNER DATAS RESET
 								GlobalGameData.CurFeiDie = gameObject ;
-								OrigSpeed_1 = OrigSpeed ;
-								Speed_1 = Speed ;
-								SpeedValue_1 = SpeedValue ;
+								curOrigSpeed = OrigSpeed ;
+								curSpeed = Speed ;
+								curSpeedValue = SpeedValue ;
 								// The starting velocity is replaced by Speed, so OrigSpeed is
 								// unused after this point.
-								OrigSpeed_1 = Speed_1 ;
+								curOrigSpeed = curSpeed ;
 					
-								SpeedValue_1 = GlobalGameData.CurrentCarObject.MinSpeedX + 4 / GlobalGameData.CurrentCarObject.MaxSpeedX ;
-								SpeedValue_1 = Mathf.Min (SpeedValue_1, GlobalGameData.CurrentCarObject.MaxSpeedX * 0.75f) ;
+								curSpeedValue = GlobalGameData.CurrentCarObject.MinSpeedX + 4 / GlobalGameData.CurrentCarObject.MaxSpeedX ;
+								curSpeedValue = Mathf.Min (curSpeedValue, GlobalGameData.CurrentCarObject.MaxSpeedX * 0.75f) ;
 					
 								// Unlike ResetFeiDie, Start caps the value at 6 instead of raising
 								// it to 5.
-								SpeedValue_1 = Mathf.Min (SpeedValue_1, 6) ;
+								curSpeedValue = Mathf.Min (curSpeedValue, 6) ;
 								//飞碟吸力与飞碟飞行速度
-								OrigSpeedValue = SpeedValue_1 * 1.1f ;
+								OrigSpeedValue = curSpeedValue * 1.1f ;
 
 								//播放飞碟启动音效
 								AudioManager.Instance.PlaySound ("UFOApr") ;
@@ -89,26 +89,26 @@ public class FeiDieControl : MonoBehaviour
 																CarOnUFOFire.transform.position = GlobalGameData.CurrentCarObject.transform.position ;
 
 																//当小车被截获的时候，小车速度立刻降为MinSpeed
-																SpeedValue_1 = GlobalGameData.CurrentCarObject.MinSpeedX - 0.5f ;
+																curSpeedValue = GlobalGameData.CurrentCarObject.MinSpeedX - 0.5f ;
 												} else {
 																GlobalGameData.CurrentCarObject.UFOAway () ;
-																SpeedValue_1 = OrigSpeedValue ;
+																curSpeedValue = OrigSpeedValue ;
 																CarOnUFOFire.emit = false ;
 
 												}
 
-												Speed_1 = thisSpeed.normalized * SpeedValue_1 ; 
+												curSpeed = thisSpeed.normalized * curSpeedValue ; 
 								} else {
 										// FLYING FORWARD 
-												Speed_1 = OrigSpeed_1 ;
+												curSpeed = curOrigSpeed ;
 								}
 				
 				
 								//MOVING AND LEAN
-								this.transform.position += Speed_1 * Time.deltaTime ;
+								this.transform.position += curSpeed * Time.deltaTime ;
 								// Leans the saucer by 6 degrees per unit of horizontal speed,
 								// against the direction of travel.
-								this.transform.eulerAngles = new Vector3 (this.transform.eulerAngles.x, this.transform.eulerAngles.y, -Speed_1.x * 6) ;
+								this.transform.eulerAngles = new Vector3 (this.transform.eulerAngles.x, this.transform.eulerAngles.y, -curSpeed.x * 6) ;
 				
 				}
 				//UFO射击后被消灭时

@@ -10,28 +10,28 @@ public class GoldControl : MonoBehaviour
     public Vector3 Offset;
     public float Speed = 6;
 
-    private float speed_1;
+    private float curSpeed;
     private bool isMovingUp = true;
     public float minHitDistance = 0.1f;
     public bool isLocalUp = true;
 
     public int Value = 1;
-    private int value_1;
+    private int curValue;
     public float ThePitch = 1.0f;
 
     public GameObject Sparks;
 
     /// <summary>
-    /// Prepares a pooled coin for reuse. Homing raises speed_1 every frame and doubling multiplies
-    /// value_1, so both are restored from Speed and Value before doubling is applied once.
+    /// Prepares a pooled coin for reuse. Homing raises curSpeed every frame and doubling multiplies
+    /// curValue, so both are restored from Speed and Value before doubling is applied once.
     /// isLocalUp is forced true, so the short 0.2 rise is always used.
     /// </summary>
-    public void ResetCoin_1()
+    public void ResetCoin()
     {
-        speed_1 = this.Speed;
+        curSpeed = this.Speed;
         this.isMovingUp = true;
         this.isLocalUp = true;
-        this.value_1 = Value;
+        this.curValue = Value;
         this.transform.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
 
 
@@ -46,7 +46,7 @@ public class GoldControl : MonoBehaviour
 
         if (GlobalGameData.IsHaveDoubleCoin)
         {
-            this.value_1 *= 2;
+            this.curValue *= 2;
         }
     }
 
@@ -71,12 +71,12 @@ public class GoldControl : MonoBehaviour
                 iTween.MoveTo(this.gameObject, iTween.Hash("y", this.transform.position.y + 0.5f, "time", 0.5f, "oncomplete", "OnMoveUp", "oncompletetarget", this.gameObject));
         }
 
-        this.speed_1 = this.Speed;
-        this.value_1 = this.Value;
+        this.curSpeed = this.Speed;
+        this.curValue = this.Value;
 
         if (GlobalGameData.IsHaveDoubleCoin)
         {
-            this.value_1 *= 2;
+            this.curValue *= 2;
         }
 	}
 
@@ -121,7 +121,7 @@ public class GoldControl : MonoBehaviour
                 if (((GlobalGameData.CurrentCarObject.transform.position) - transform.position).magnitude <= minHitDistance)
                 {
                     //得到金币
-                    GlobalGameData.ThisTimeCoin+=this.value_1;
+                    GlobalGameData.ThisTimeCoin+=this.curValue;
                     AudioManager.Instance.PlaySound("InGameGetCoin");
                     this.DestroyParticle();
                     return;
@@ -131,7 +131,7 @@ public class GoldControl : MonoBehaviour
             // Once the coin falls behind the camera on x, only silver coins go back to the pool.
             if (this.transform.position.x < Camera.main.transform.position.x)
             {
-                if (((UnityEngine.Object)this.gameObject).name.Contains("CoinSilver"))
+                if (this.gameObject.name.Contains("CoinSilver"))
                 {
                     RecycleAllResources.Instance.RecycleInsResource(this.gameObject);
                 }
@@ -150,11 +150,11 @@ public class GoldControl : MonoBehaviour
             // Speed grows by the frame time plus the remaining distance, so distant coins
             // accelerate hard. At 2 units away and 0.02 s per frame it gains 2.02. The coin snaps
             // to the target once one step would reach it, which avoids overshooting.
-            this.speed_1 += Time.deltaTime + delta.magnitude;
-            if (delta.magnitude <= this.speed_1 * Time.deltaTime)
+            this.curSpeed += Time.deltaTime + delta.magnitude;
+            if (delta.magnitude <= this.curSpeed * Time.deltaTime)
             {
                 this.transform.position = this.Target.position;
-                GlobalGameData.ThisTimeCoin += this.value_1;
+                GlobalGameData.ThisTimeCoin += this.curValue;
                 if (GlobalGameData.IsAudioOn == 1)
                 {
                     // The pitch is truncated into the sound name, so 1.0 plays "InGameGetCoin1".
@@ -164,7 +164,7 @@ public class GoldControl : MonoBehaviour
             }
             else
             {
-                this.transform.position += delta.normalized * this.speed_1 * Time.deltaTime;
+                this.transform.position += delta.normalized * this.curSpeed * Time.deltaTime;
             }
         }    
 	}

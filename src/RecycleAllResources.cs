@@ -433,7 +433,7 @@ public class RecycleAllResources : MonoBehaviour {
 			// error if no script on the object has the named method. More than one branch can fire
 			// for a single object.
 			if(obj.name.Contains("CoinGold")){
-				obj.SendMessage("ResetCoin_1");
+				obj.SendMessage("ResetCoin");
 			}
 			if(obj.name.Contains("CoinSilver")){
 				obj.SendMessage("ResetCoinSilver");
