@@ -73,7 +73,7 @@ public class RecycleAllResources : MonoBehaviour {
 		RecycleResouces_Dic=new Dictionary<string, List<GameObject>>();
 		
 		RecycleResouces_Dic.Add("Sparks",new List<GameObject>());
-		List<GameObject> list=RecycleResouces_Dic["Sparks"];
+		List<GameObject> list_sparks=RecycleResouces_Dic["Sparks"];
 		for(int i=0;i<10;i++){
 			// New instances are parked at y = -500, the same spot RecycleInsResource uses, and
 			// then deactivated so they stay hidden until handed out.
@@ -81,168 +81,168 @@ public class RecycleAllResources : MonoBehaviour {
 			// SetActiveRecursively also sets the active state of every child, so no child stays
 			// visible or running.
 			obj.SetActiveRecursively(false);
-			list.Add(obj);
+			list_sparks.Add(obj);
 		}
 		
 		RecycleResouces_Dic.Add("CoinSilver",new List<GameObject>());
-		List<GameObject> list1=RecycleResouces_Dic["CoinSilver"];
+		List<GameObject> list_silver=RecycleResouces_Dic["CoinSilver"];
 		for(int i=0;i<15;i++){
 			GameObject obj=(GameObject)Instantiate(Coin_Silver,new Vector3(0,-500,0),Quaternion.identity);
 			obj.SetActiveRecursively(false);
-			list1.Add(obj);
+			list_silver.Add(obj);
 		}	
 		
 		
 		RecycleResouces_Dic.Add("FeiDie",new List<GameObject>());
-		List<GameObject> list_len=RecycleResouces_Dic["FeiDie"];
+		List<GameObject> list_feidie=RecycleResouces_Dic["FeiDie"];
 		for(int i=0;i<1;i++){
 			GameObject obj=(GameObject)Instantiate(FeiDie,new Vector3(0,-500,0),Quaternion.identity);
 			obj.SetActiveRecursively(false);
-			list_len.Add(obj);
+			list_feidie.Add(obj);
 		}	
 		
 		
 		RecycleResouces_Dic.Add("HitEffect",new List<GameObject>());
-		List<GameObject> list2=RecycleResouces_Dic["HitEffect"];
+		List<GameObject> list_hiteffect=RecycleResouces_Dic["HitEffect"];
 		for(int i=0;i<8;i++){
 			GameObject obj=(GameObject)Instantiate(HitEffect,new Vector3(0,-500,0),Quaternion.identity);
 			obj.SetActiveRecursively(false);
-			list2.Add(obj);
+			list_hiteffect.Add(obj);
 		}
 		
 		RecycleResouces_Dic.Add("Car_EnemyTank",new List<GameObject>());
-		List<GameObject> list2_len=RecycleResouces_Dic["Car_EnemyTank"];
+		List<GameObject> list_enemytank=RecycleResouces_Dic["Car_EnemyTank"];
 		for(int i=0;i<13;i++){
 			GameObject obj=(GameObject)Instantiate(EnemyCar_Tank,new Vector3(0,-500,0),Quaternion.identity);
 			obj.SetActiveRecursively(false);
-			list2_len.Add(obj);
+			list_enemytank.Add(obj);
 		}	
 		
 		RecycleResouces_Dic.Add("Car_Bus",new List<GameObject>());
-		List<GameObject> list2_len1=RecycleResouces_Dic["Car_Bus"];
+		List<GameObject> list_bus=RecycleResouces_Dic["Car_Bus"];
 		for(int i=0;i<5;i++){
 			GameObject obj=(GameObject)Instantiate(EnemyCar_Bus,new Vector3(0,-500,0),Quaternion.identity);
 			obj.SetActiveRecursively(false);
-			list2_len1.Add(obj);
+			list_bus.Add(obj);
 		}																								
 		
 		RecycleResouces_Dic.Add("Car_HuoChe",new List<GameObject>());
-		List<GameObject> list2_len2=RecycleResouces_Dic["Car_HuoChe"];
+		List<GameObject> list_huoche=RecycleResouces_Dic["Car_HuoChe"];
 		for(int i=0;i<7;i++){
 			GameObject obj=(GameObject)Instantiate(EnemyCar_HuoChe,new Vector3(0,-500,0),Quaternion.identity);
 			obj.SetActiveRecursively(false);
-			list2_len2.Add(obj);
+			list_huoche.Add(obj);
 		}
 		
 		
 		RecycleResouces_Dic.Add("Car_YunChaoChe",new List<GameObject>());
-		List<GameObject> list2_len3=RecycleResouces_Dic["Car_YunChaoChe"];
+		List<GameObject> list_yunchaoche=RecycleResouces_Dic["Car_YunChaoChe"];
 		for(int i=0;i<5;i++){
 			GameObject obj=(GameObject)Instantiate(EnemyCar_YunChaoChe,new Vector3(0,-500,0),Quaternion.identity);
 			obj.SetActiveRecursively(false);
-			list2_len3.Add(obj);
+			list_yunchaoche.Add(obj);
 		}
 		
 		
 		RecycleResouces_Dic.Add("Car_YunChaoCheSmart",new List<GameObject>());
-		List<GameObject> list2_len3_2=RecycleResouces_Dic["Car_YunChaoCheSmart"];
+		List<GameObject> list_yunchaoche_smart=RecycleResouces_Dic["Car_YunChaoCheSmart"];
 		for(int i=0;i<5;i++){
 			GameObject obj=(GameObject)Instantiate(EnemyCar_YunChaoCheSmart,new Vector3(0,-500,0),Quaternion.identity);
 			obj.SetActiveRecursively(false);
-			list2_len3_2.Add(obj);
+			list_yunchaoche_smart.Add(obj);
 		}
 		
 		
 		
 		RecycleResouces_Dic.Add("Car_KaChe",new List<GameObject>());
-		List<GameObject> list2_len4=RecycleResouces_Dic["Car_KaChe"];
+		List<GameObject> list_kache=RecycleResouces_Dic["Car_KaChe"];
 		for(int i=0;i<5;i++){
 			GameObject obj=(GameObject)Instantiate(EnemyCar_KaChe,new Vector3(0,-500,0),Quaternion.identity);
 			obj.SetActiveRecursively(false);
-			list2_len4.Add(obj);
+			list_kache.Add(obj);
 		}
 		
 		
 		RecycleResouces_Dic.Add("Car_Normal_A",new List<GameObject>());
-		List<GameObject> list2_len_1=RecycleResouces_Dic["Car_Normal_A"];
+		List<GameObject> list_normal_a=RecycleResouces_Dic["Car_Normal_A"];
 		for(int i=0;i<4;i++){
 			GameObject obj=(GameObject)Instantiate(Car_Normal_A,new Vector3(0,-500,0),Quaternion.identity);
 			obj.SetActiveRecursively(false);
-			list2_len_1.Add(obj);
+			list_normal_a.Add(obj);
 		}
 		
 		RecycleResouces_Dic.Add("Car_Normal_B",new List<GameObject>());
-		List<GameObject> list2_len_2=RecycleResouces_Dic["Car_Normal_B"];
+		List<GameObject> list_normal_b=RecycleResouces_Dic["Car_Normal_B"];
 		for(int i=0;i<4;i++){
 			GameObject obj=(GameObject)Instantiate(Car_Normal_B,new Vector3(0,-500,0),Quaternion.identity);
 			obj.SetActiveRecursively(false);
-			list2_len_2.Add(obj);
+			list_normal_b.Add(obj);
 		}
 		
 		
 		RecycleResouces_Dic.Add("Car_Normal_C",new List<GameObject>());
-		List<GameObject> list2_len_3=RecycleResouces_Dic["Car_Normal_C"];
+		List<GameObject> list_normal_c=RecycleResouces_Dic["Car_Normal_C"];
 		for(int i=0;i<4;i++){
 			GameObject obj=(GameObject)Instantiate(Car_Normal_C,new Vector3(0,-500,0),Quaternion.identity);
 			obj.SetActiveRecursively(false);
-			list2_len_3.Add(obj);
+			list_normal_c.Add(obj);
 		}
 		
 		
 		RecycleResouces_Dic.Add("Car_Normal_D",new List<GameObject>());
-		List<GameObject> list2_len_4=RecycleResouces_Dic["Car_Normal_D"];
+		List<GameObject> list_normal_d=RecycleResouces_Dic["Car_Normal_D"];
 		for(int i=0;i<4;i++){
 			GameObject obj=(GameObject)Instantiate(Car_Normal_D,new Vector3(0,-500,0),Quaternion.identity);
 			obj.SetActiveRecursively(false);
-			list2_len_4.Add(obj);
+			list_normal_d.Add(obj);
 		}
 		
 		
 		
 		RecycleResouces_Dic.Add("Car_MianBaoChe_A",new List<GameObject>());
-		List<GameObject> list2_len_5=RecycleResouces_Dic["Car_MianBaoChe_A"];
+		List<GameObject> list_mianbaoche_a=RecycleResouces_Dic["Car_MianBaoChe_A"];
 		for(int i=0;i<8;i++){
 			GameObject obj=(GameObject)Instantiate(Car_MianBaoChe_A,new Vector3(0,-500,0),Quaternion.identity);
 			obj.SetActiveRecursively(false);
-			list2_len_5.Add(obj);
+			list_mianbaoche_a.Add(obj);
 		}
 		
 		
 		RecycleResouces_Dic.Add("Car_MianBaoChe_B",new List<GameObject>());
-		List<GameObject> list2_len_6=RecycleResouces_Dic["Car_MianBaoChe_B"];
+		List<GameObject> list_mianbaoche_b=RecycleResouces_Dic["Car_MianBaoChe_B"];
 		for(int i=0;i<8;i++){
 			GameObject obj=(GameObject)Instantiate(Car_MianBaoChe_B,new Vector3(0,-500,0),Quaternion.identity);
 			obj.SetActiveRecursively(false);
-			list2_len_6.Add(obj);
+			list_mianbaoche_b.Add(obj);
 		}
 		
 		
 
 		
 		RecycleResouces_Dic.Add("Car_JingChe",new List<GameObject>());
-		List<GameObject> list2_len_11=RecycleResouces_Dic["Car_JingChe"];
+		List<GameObject> list_jingche=RecycleResouces_Dic["Car_JingChe"];
 		for(int i=0;i<5;i++){
 			GameObject obj=(GameObject)Instantiate(Car_JingChe,new Vector3(0,-500,0),Quaternion.identity);
 			obj.SetActiveRecursively(false);
-			list2_len_11.Add(obj);
+			list_jingche.Add(obj);
 		}
 		
 		
 		RecycleResouces_Dic.Add("Car_JingCheSmart",new List<GameObject>());
-		List<GameObject> list2_len_11_2=RecycleResouces_Dic["Car_JingCheSmart"];
+		List<GameObject> list_jingche_smart=RecycleResouces_Dic["Car_JingCheSmart"];
 		for(int i=0;i<5;i++){
 			GameObject obj=(GameObject)Instantiate(Car_JingCheSmart,new Vector3(0,-500,0),Quaternion.identity);
 			obj.SetActiveRecursively(false);
-			list2_len_11_2.Add(obj);
+			list_jingche_smart.Add(obj);
 		}
 		
 		
 		RecycleResouces_Dic.Add("Car_ShiXiChe",new List<GameObject>());
-		List<GameObject> list2_len_9=RecycleResouces_Dic["Car_ShiXiChe"];
+		List<GameObject> list_shixiche=RecycleResouces_Dic["Car_ShiXiChe"];
 		for(int i=0;i<5;i++){
 			GameObject obj=(GameObject)Instantiate(Car_ShiXiChe,new Vector3(0,-500,0),Quaternion.identity);
 			obj.SetActiveRecursively(false);
-			list2_len_9.Add(obj);
+			list_shixiche.Add(obj);
 		}
 		
 				
@@ -280,15 +280,15 @@ public class RecycleAllResources : MonoBehaviour {
 		// The two tank explosion pools get 8 each; the other explosion pools get 5.
 		RecycleResouces_Dic.Add("Explode_EnemyTank1",new List<GameObject>());
 		RecycleResouces_Dic.Add("Explode_EnemyTank2",new List<GameObject>());
-		List<GameObject> list2_1=RecycleResouces_Dic["Explode_EnemyTank1"];
-		List<GameObject> list2_2=RecycleResouces_Dic["Explode_EnemyTank2"];
+		List<GameObject> list_explode_enemytank1=RecycleResouces_Dic["Explode_EnemyTank1"];
+		List<GameObject> list_explode_enemytank2=RecycleResouces_Dic["Explode_EnemyTank2"];
 		for(int i=0;i<8;i++){
-			GameObject obj_1=(GameObject)Instantiate(Explode_EnemyTank1,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_2=(GameObject)Instantiate(Explode_EnemyTank2,new Vector3(0,-500,0),Quaternion.identity);
-			obj_1.SetActiveRecursively(false);
-			obj_2.SetActiveRecursively(false);
-			list2_1.Add(obj_1);
-			list2_2.Add(obj_2);
+			GameObject obj_explode_enemytank1=(GameObject)Instantiate(Explode_EnemyTank1,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_enemytank2=(GameObject)Instantiate(Explode_EnemyTank2,new Vector3(0,-500,0),Quaternion.identity);
+			obj_explode_enemytank1.SetActiveRecursively(false);
+			obj_explode_enemytank2.SetActiveRecursively(false);
+			list_explode_enemytank1.Add(obj_explode_enemytank1);
+			list_explode_enemytank2.Add(obj_explode_enemytank2);
 		}
 		
 		
@@ -296,23 +296,23 @@ public class RecycleAllResources : MonoBehaviour {
 		RecycleResouces_Dic.Add("Explode_HuoChe",new List<GameObject>());
 		RecycleResouces_Dic.Add("Explode_KaChe1",new List<GameObject>());
 		RecycleResouces_Dic.Add("Explode_KaChe2",new List<GameObject>());
-		List<GameObject> list2_1_1=RecycleResouces_Dic["Explode_Bus"];
-		List<GameObject> list2_1_2=RecycleResouces_Dic["Explode_HuoChe"];
-		List<GameObject> list2_1_3=RecycleResouces_Dic["Explode_KaChe1"];
-		List<GameObject> list2_1_4=RecycleResouces_Dic["Explode_KaChe2"];
+		List<GameObject> list_explode_bus=RecycleResouces_Dic["Explode_Bus"];
+		List<GameObject> list_explode_huoche=RecycleResouces_Dic["Explode_HuoChe"];
+		List<GameObject> list_explode_kache1=RecycleResouces_Dic["Explode_KaChe1"];
+		List<GameObject> list_explode_kache2=RecycleResouces_Dic["Explode_KaChe2"];
 		for(int i=0;i<5;i++){
-			GameObject obj_1=(GameObject)Instantiate(Explode_Bus,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_2=(GameObject)Instantiate(Explode_HuoChe,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_3=(GameObject)Instantiate(Explode_KaChe1,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_4=(GameObject)Instantiate(Explode_KaChe2,new Vector3(0,-500,0),Quaternion.identity);
-			obj_1.SetActiveRecursively(false);
-			obj_2.SetActiveRecursively(false);
-			obj_3.SetActiveRecursively(false);
-			obj_4.SetActiveRecursively(false);
-			list2_1_1.Add(obj_1);
-			list2_1_2.Add(obj_2);
-			list2_1_3.Add(obj_3);
-			list2_1_4.Add(obj_4);
+			GameObject obj_explode_bus=(GameObject)Instantiate(Explode_Bus,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_huoche=(GameObject)Instantiate(Explode_HuoChe,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_kache1=(GameObject)Instantiate(Explode_KaChe1,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_kache2=(GameObject)Instantiate(Explode_KaChe2,new Vector3(0,-500,0),Quaternion.identity);
+			obj_explode_bus.SetActiveRecursively(false);
+			obj_explode_huoche.SetActiveRecursively(false);
+			obj_explode_kache1.SetActiveRecursively(false);
+			obj_explode_kache2.SetActiveRecursively(false);
+			list_explode_bus.Add(obj_explode_bus);
+			list_explode_huoche.Add(obj_explode_huoche);
+			list_explode_kache1.Add(obj_explode_kache1);
+			list_explode_kache2.Add(obj_explode_kache2);
 		}
 		
 		
@@ -333,75 +333,75 @@ public class RecycleAllResources : MonoBehaviour {
 		RecycleResouces_Dic.Add("Explode_ShiXiChe2",new List<GameObject>());
 		RecycleResouces_Dic.Add("Explode_YunChaoChe_A",new List<GameObject>());
 		RecycleResouces_Dic.Add("Explode_YunChaoChe_B",new List<GameObject>());
-		List<GameObject> list2_1_5=RecycleResouces_Dic["Explode_JingChe"];
-		List<GameObject> list2_1_6=RecycleResouces_Dic["Explode_MianBaoChe_A"];
-		List<GameObject> list2_1_7=RecycleResouces_Dic["Explode_MianBaoChe_A2"];
-		List<GameObject> list2_1_8=RecycleResouces_Dic["Explode_MianBaoChe_B"];
-		List<GameObject> list2_1_9=RecycleResouces_Dic["Explode_MianBaoChe_B2"];
-		List<GameObject> list2_1_10=RecycleResouces_Dic["Explode_Normal_A"];
-		List<GameObject> list2_1_11=RecycleResouces_Dic["Explode_Normal_A2"];
-		List<GameObject> list2_1_12=RecycleResouces_Dic["Explode_Normal_B"];
-		List<GameObject> list2_1_13=RecycleResouces_Dic["Explode_Normal_B2"];
-		List<GameObject> list2_1_14=RecycleResouces_Dic["Explode_Normal_C"];
-		List<GameObject> list2_1_15=RecycleResouces_Dic["Explode_Normal_C2"];
-		List<GameObject> list2_1_16=RecycleResouces_Dic["Explode_Normal_D"];
-		List<GameObject> list2_1_17=RecycleResouces_Dic["Explode_Normal_D2"];
-		List<GameObject> list2_1_18=RecycleResouces_Dic["Explode_ShiXiChe1"];
-		List<GameObject> list2_1_19=RecycleResouces_Dic["Explode_ShiXiChe2"];
-		List<GameObject> list2_1_20=RecycleResouces_Dic["Explode_YunChaoChe_A"];
-		List<GameObject> list2_1_21=RecycleResouces_Dic["Explode_YunChaoChe_B"];
+		List<GameObject> list_explode_jingche=RecycleResouces_Dic["Explode_JingChe"];
+		List<GameObject> list_explode_mianbaoche_a=RecycleResouces_Dic["Explode_MianBaoChe_A"];
+		List<GameObject> list_explode_mianbaoche_a2=RecycleResouces_Dic["Explode_MianBaoChe_A2"];
+		List<GameObject> list_explode_mianbaoche_b=RecycleResouces_Dic["Explode_MianBaoChe_B"];
+		List<GameObject> list_explode_mianbaoche_b2=RecycleResouces_Dic["Explode_MianBaoChe_B2"];
+		List<GameObject> list_explode_normal_a=RecycleResouces_Dic["Explode_Normal_A"];
+		List<GameObject> list_explode_normal_a2=RecycleResouces_Dic["Explode_Normal_A2"];
+		List<GameObject> list_explode_normal_b=RecycleResouces_Dic["Explode_Normal_B"];
+		List<GameObject> list_explode_normal_b2=RecycleResouces_Dic["Explode_Normal_B2"];
+		List<GameObject> list_explode_normal_c=RecycleResouces_Dic["Explode_Normal_C"];
+		List<GameObject> list_explode_normal_c2=RecycleResouces_Dic["Explode_Normal_C2"];
+		List<GameObject> list_explode_normal_d=RecycleResouces_Dic["Explode_Normal_D"];
+		List<GameObject> list_explode_normal_d2=RecycleResouces_Dic["Explode_Normal_D2"];
+		List<GameObject> list_explode_shixiche1=RecycleResouces_Dic["Explode_ShiXiChe1"];
+		List<GameObject> list_explode_shixiche2=RecycleResouces_Dic["Explode_ShiXiChe2"];
+		List<GameObject> list_explode_yunchaoche_a=RecycleResouces_Dic["Explode_YunChaoChe_A"];
+		List<GameObject> list_explode_yunchaoche_b=RecycleResouces_Dic["Explode_YunChaoChe_B"];
 		for(int i=0;i<5;i++){
-			GameObject obj_1=(GameObject)Instantiate(Explode_JingChe,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_2=(GameObject)Instantiate(Explode_MianBaoChe_A,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_3=(GameObject)Instantiate(Explode_MianBaoChe_A2,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_4=(GameObject)Instantiate(Explode_MianBaoChe_B,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_5=(GameObject)Instantiate(Explode_MianBaoChe_B2,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_6=(GameObject)Instantiate(Explode_Normal_A,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_7=(GameObject)Instantiate(Explode_Normal_A2,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_8=(GameObject)Instantiate(Explode_Normal_B,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_9=(GameObject)Instantiate(Explode_Normal_B2,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_10=(GameObject)Instantiate(Explode_Normal_C,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_11=(GameObject)Instantiate(Explode_Normal_C2,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_12=(GameObject)Instantiate(Explode_Normal_D,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_13=(GameObject)Instantiate(Explode_Normal_D2,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_14=(GameObject)Instantiate(Explode_ShiXiChe1,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_15=(GameObject)Instantiate(Explode_ShiXiChe2,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_16=(GameObject)Instantiate(Explode_YunChaoChe_A,new Vector3(0,-500,0),Quaternion.identity);
-			GameObject obj_17=(GameObject)Instantiate(Explode_YunChaoChe_B,new Vector3(0,-500,0),Quaternion.identity);
-			obj_1.SetActiveRecursively(false);
-			obj_2.SetActiveRecursively(false);
-			obj_3.SetActiveRecursively(false);
-			obj_4.SetActiveRecursively(false);
-			obj_5.SetActiveRecursively(false);
-			obj_6.SetActiveRecursively(false);
-			obj_7.SetActiveRecursively(false);
-			obj_8.SetActiveRecursively(false);
-			obj_9.SetActiveRecursively(false);
-			obj_10.SetActiveRecursively(false);
-			obj_11.SetActiveRecursively(false);
-			obj_12.SetActiveRecursively(false);
-			obj_13.SetActiveRecursively(false);
-			obj_14.SetActiveRecursively(false);
-			obj_15.SetActiveRecursively(false);
-			obj_16.SetActiveRecursively(false);
-			obj_17.SetActiveRecursively(false);
-			list2_1_5.Add(obj_1);
-			list2_1_6.Add(obj_2);
-			list2_1_7.Add(obj_3);
-			list2_1_8.Add(obj_4);
-			list2_1_9.Add(obj_5);
-			list2_1_10.Add(obj_6);
-			list2_1_11.Add(obj_7);
-			list2_1_12.Add(obj_8);
-			list2_1_13.Add(obj_9);
-			list2_1_14.Add(obj_10);
-			list2_1_15.Add(obj_11);
-			list2_1_16.Add(obj_12);
-			list2_1_17.Add(obj_13);
-			list2_1_18.Add(obj_14);
-			list2_1_19.Add(obj_15);
-			list2_1_20.Add(obj_16);
-			list2_1_21.Add(obj_17);
+			GameObject obj_explode_jingche=(GameObject)Instantiate(Explode_JingChe,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_mianbaoche_a=(GameObject)Instantiate(Explode_MianBaoChe_A,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_mianbaoche_a2=(GameObject)Instantiate(Explode_MianBaoChe_A2,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_mianbaoche_b=(GameObject)Instantiate(Explode_MianBaoChe_B,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_mianbaoche_b2=(GameObject)Instantiate(Explode_MianBaoChe_B2,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_normal_a=(GameObject)Instantiate(Explode_Normal_A,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_normal_a2=(GameObject)Instantiate(Explode_Normal_A2,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_normal_b=(GameObject)Instantiate(Explode_Normal_B,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_normal_b2=(GameObject)Instantiate(Explode_Normal_B2,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_normal_c=(GameObject)Instantiate(Explode_Normal_C,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_normal_c2=(GameObject)Instantiate(Explode_Normal_C2,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_normal_d=(GameObject)Instantiate(Explode_Normal_D,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_normal_d2=(GameObject)Instantiate(Explode_Normal_D2,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_shixiche1=(GameObject)Instantiate(Explode_ShiXiChe1,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_shixiche2=(GameObject)Instantiate(Explode_ShiXiChe2,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_yunchaoche_a=(GameObject)Instantiate(Explode_YunChaoChe_A,new Vector3(0,-500,0),Quaternion.identity);
+			GameObject obj_explode_yunchaoche_b=(GameObject)Instantiate(Explode_YunChaoChe_B,new Vector3(0,-500,0),Quaternion.identity);
+			obj_explode_jingche.SetActiveRecursively(false);
+			obj_explode_mianbaoche_a.SetActiveRecursively(false);
+			obj_explode_mianbaoche_a2.SetActiveRecursively(false);
+			obj_explode_mianbaoche_b.SetActiveRecursively(false);
+			obj_explode_mianbaoche_b2.SetActiveRecursively(false);
+			obj_explode_normal_a.SetActiveRecursively(false);
+			obj_explode_normal_a2.SetActiveRecursively(false);
+			obj_explode_normal_b.SetActiveRecursively(false);
+			obj_explode_normal_b2.SetActiveRecursively(false);
+			obj_explode_normal_c.SetActiveRecursively(false);
+			obj_explode_normal_c2.SetActiveRecursively(false);
+			obj_explode_normal_d.SetActiveRecursively(false);
+			obj_explode_normal_d2.SetActiveRecursively(false);
+			obj_explode_shixiche1.SetActiveRecursively(false);
+			obj_explode_shixiche2.SetActiveRecursively(false);
+			obj_explode_yunchaoche_a.SetActiveRecursively(false);
+			obj_explode_yunchaoche_b.SetActiveRecursively(false);
+			list_explode_jingche.Add(obj_explode_jingche);
+			list_explode_mianbaoche_a.Add(obj_explode_mianbaoche_a);
+			list_explode_mianbaoche_a2.Add(obj_explode_mianbaoche_a2);
+			list_explode_mianbaoche_b.Add(obj_explode_mianbaoche_b);
+			list_explode_mianbaoche_b2.Add(obj_explode_mianbaoche_b2);
+			list_explode_normal_a.Add(obj_explode_normal_a);
+			list_explode_normal_a2.Add(obj_explode_normal_a2);
+			list_explode_normal_b.Add(obj_explode_normal_b);
+			list_explode_normal_b2.Add(obj_explode_normal_b2);
+			list_explode_normal_c.Add(obj_explode_normal_c);
+			list_explode_normal_c2.Add(obj_explode_normal_c2);
+			list_explode_normal_d.Add(obj_explode_normal_d);
+			list_explode_normal_d2.Add(obj_explode_normal_d2);
+			list_explode_shixiche1.Add(obj_explode_shixiche1);
+			list_explode_shixiche2.Add(obj_explode_shixiche2);
+			list_explode_yunchaoche_a.Add(obj_explode_yunchaoche_a);
+			list_explode_yunchaoche_b.Add(obj_explode_yunchaoche_b);
 		}
 		
 		
