@@ -72,8 +72,7 @@ public class UIControl : MonoBehaviour
 		this.bestRecord = PlayerPrefs.GetFloat("BestRunDistance", 0f);
 		// The best record is stored in world units but shown at ten times its value and truncated,
 		// so 123.45 displays as 1234.
-		int num = (int)(this.bestRecord * 10f);
-		this.BestDistance.Text = num.ToString();
+		this.BestDistance.Text = ((int)(this.bestRecord * 10f)).ToString();
 		// The popups start fully transparent at once, and later tweens fade them in and out.
 		iTween.ColorTo(this.EscapeUFO, iTween.Hash(new object[]
 		{
@@ -112,17 +111,17 @@ public class UIControl : MonoBehaviour
 		if (!GlobalGameData.IsInGuide)
 		{
 			this.CoinCountText.Text = GlobalGameData.ThisTimeCoin.ToString();
-			int num = (int)(GlobalGameData.CurrentRunDistance * 10f);
+			int distanceCurrent = (int)(GlobalGameData.CurrentRunDistance * 10f);
 			// Milestones are in displayed units, and each marker spawns 100 displayed units early,
 			// 11 units ahead of the camera. At most one spawns per frame. DistanceShowGround needs
 			// at least as many entries as DistanceShow.
-			if (this.curDistanceShow <= this.DistanceShow.Length - 1 && (float)num >= this.DistanceShow[this.curDistanceShow] - 100f)
+			if (this.curDistanceShow <= this.DistanceShow.Length - 1 && distanceCurrent >= this.DistanceShow[this.curDistanceShow] - 100f)
 			{
 				UnityEngine.Object.Instantiate(this.DistanceShowGround[this.curDistanceShow], new Vector3(Camera.main.transform.position.x + 11f, 0f, 0f), Quaternion.identity);
 				this.curDistanceShow++;
 			}
-			this.Distance.Text = num.ToString();
-			GlobalGameData.distanceCurrent = num;
+			this.Distance.Text = distanceCurrent.ToString();
+			GlobalGameData.distanceCurrent = distanceCurrent;
 			// This compares world units. The best label follows the current text, but bestRecord
 			// itself is not changed here.
 			if (GlobalGameData.CurrentRunDistance > this.bestRecord)
@@ -153,7 +152,7 @@ public class UIControl : MonoBehaviour
 				this.FeiDieDistance.Text = string.Empty;
 				return;
 			}
-			int num2 = (int)((GlobalGameData.CurrentCarObject.transform.position.x - GlobalGameData.CurFeiDie.transform.position.x) * 10f);
+			int feiDieGap = (int)((GlobalGameData.CurrentCarObject.transform.position.x - GlobalGameData.CurFeiDie.transform.position.x) * 10f);
 			// An empty label means it is hidden, so the slide-in starts only once per chase.
 			if (this.FeiDieDistance.Text == string.Empty)
 			{
@@ -167,10 +166,10 @@ public class UIControl : MonoBehaviour
 					true
 				}));
 			}
-			this.FeiDieDistance.Text = num2.ToString();
+			this.FeiDieDistance.Text = feiDieGap.ToString();
 			// A gap of 100 displayed units (10 world units) counts as an escape. Clearing
 			// CurFeiDie makes the escape count only once.
-			if (num2 >= 100)
+			if (feiDieGap >= 100)
 			{
 				GlobalGameData.ThisTimeEscapeUFOCount++;
 				RecycleAllResources.Instance.RecycleInsResource(GlobalGameData.CurFeiDie);

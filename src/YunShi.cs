@@ -53,12 +53,12 @@ public class YunShi : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = Camera.main.transform.parent.GetComponent<CameraSmoothFollow>().CurrentFollow.gameObject;
-		if (gameObject == null)
+		GameObject follow = Camera.main.transform.parent.GetComponent<CameraSmoothFollow>().CurrentFollow.gameObject;
+		if (follow == null)
 		{
 			return;
 		}
-		this.Target = gameObject.transform;
+		this.Target = follow.transform;
 		this.TargetShadow.position = new Vector3(this.Target.position.x + this.Offset.x, 0.05f, this.Offset.z);
 		// The shadow moves at no less than 1.5 plus up to 0.4 of jitter. A car at speed 1.0 gives
 		// 1.5 to 1.9.
@@ -75,12 +75,12 @@ public class YunShi : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = Camera.main.transform.parent.GetComponent<CameraSmoothFollow>().CurrentFollow.gameObject;
-		if (gameObject == null)
+		GameObject follow = Camera.main.transform.parent.GetComponent<CameraSmoothFollow>().CurrentFollow.gameObject;
+		if (follow == null)
 		{
 			return;
 		}
-		this.Target = gameObject.transform;
+		this.Target = follow.transform;
 		this.TargetShadow.position = new Vector3(this.Target.position.x + this.Offset.x, 0.05f, this.Offset.z);
 		this.TargetSpeed = Mathf.Max(1.5f, GlobalGameData.CurrentCarObject.Speed.x) + UnityEngine.Random.Range(0f, this.TargetSpeedFloat);
 		base.Invoke("LaterSound", 0.5f);
@@ -126,8 +126,8 @@ public class YunShi : MonoBehaviour
 			if (!this.isExploded)
 			{
 				this.isExploded = true;
-				Transform transform = UnityEngine.Object.Instantiate(this.YunShiExplode, base.transform.position, Quaternion.identity).transform;
-				transform.eulerAngles = new Vector3(0f, (float)UnityEngine.Random.Range(0, 360), 0f);
+				Transform explode = UnityEngine.Object.Instantiate(this.YunShiExplode, base.transform.position, Quaternion.identity).transform;
+				explode.eulerAngles = new Vector3(0f, UnityEngine.Random.Range(0, 360), 0f);
 			}
 			if (this.Trailer != null)
 			{
@@ -140,8 +140,8 @@ public class YunShi : MonoBehaviour
 		{
 			// The shadow grows as the meteor falls: height 1 gives scale 0.15, and height 0.1
 			// gives 0.6.
-			float num = 0.1f + this.TargetShadow.position.y / base.transform.position.y;
-			this.TargetShadow.localScale = new Vector3(num, num, num);
+			float shadowScale = 0.1f + this.TargetShadow.position.y / base.transform.position.y;
+			this.TargetShadow.localScale = new Vector3(shadowScale, shadowScale, shadowScale);
 		}
 	}
 }
