@@ -417,7 +417,7 @@ public static class GlobalGameData
 
         // Distance is sent as a whole number of tenths: 123.45 becomes (int)1234.5 = 1234. All
         // three scores are sent on every call, even when unchanged.
-        GameCenterBinding.reportScore((long)((int)(BestRunDistance * 10.0f)), LBID_BestRunDistance);
+        GameCenterBinding.reportScore((int)(BestRunDistance * 10.0f), LBID_BestRunDistance);
         GameCenterBinding.reportScore(BestCombo, LBID_BestCombo);
         GameCenterBinding.reportScore(BestHitCarCount, LBID_BestHitCarCount);
 

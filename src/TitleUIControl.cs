@@ -462,8 +462,7 @@ public class TitleUIControl : MonoBehaviour
         
         // The stats refresh runs before the early returns, so it happens even when the panel
         // cannot open.
-        int s = (int)(PlayerPrefs.GetFloat("TotalRunDistance", 0f)*10);
-        TotalRun.Text =  s.ToString();
+        TotalRun.Text =  ((int)(PlayerPrefs.GetFloat("TotalRunDistance", 0f)*10)).ToString();
         OneTimeRun.Text =  ((int)(PlayerPrefs.GetFloat("BestRunDistance", 0)*10)).ToString();
         TotalDestroy.Text =  PlayerPrefs.GetInt("TotalHitCar").ToString();
         OneTileDestroy.Text =  PlayerPrefs.GetInt("BestHitCarCount").ToString();
@@ -626,7 +625,7 @@ public class TitleUIControl : MonoBehaviour
         GlobalGameData.BestHitCarCount = PlayerPrefs.GetInt("BestHitCarCount", 0);
 
         // 分数相应的转为0.1，跑酷的距离数据提交GC时，换算回km
-        GameCenterBinding.reportScore((long)((int)(GlobalGameData.BestRunDistance * 10)), GlobalGameData.LBID_BestRunDistance);       
+        GameCenterBinding.reportScore((int)(GlobalGameData.BestRunDistance * 10), GlobalGameData.LBID_BestRunDistance);       
         
         GameCenterBinding.reportScore(GlobalGameData.BestCombo, GlobalGameData.LBID_BestCombo);
         
