@@ -101,7 +101,6 @@ public class AudioManager : MonoBehaviour
 	
 	public AudioSource GetSound(string name)
 	{
-		AudioSource source = transform.FindChild(name).GetComponent<AudioSource>();
-		return source;
+		return transform.FindChild(name).GetComponent<AudioSource>();
 	}
 }

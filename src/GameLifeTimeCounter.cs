@@ -290,8 +290,7 @@ public class GameLifeTimeCounter : MonoBehaviour
 	
 	public System.DateTime StringToDateTime (string dateTimeString)
 	{
-		System.DateTime dateTime = System.Convert.ToDateTime(dateTimeString, System.Globalization.CultureInfo.InvariantCulture);
-		return dateTime;
+		return System.Convert.ToDateTime(dateTimeString, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	

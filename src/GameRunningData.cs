@@ -140,8 +140,7 @@ public class GameRunningData : MonoBehaviour
 	
 	public System.DateTime StringToDateTime (string dateTimeString)
 	{
-		System.DateTime dateTime = System.Convert.ToDateTime(dateTimeString, System.Globalization.CultureInfo.InvariantCulture);
-		return dateTime;
+		return System.Convert.ToDateTime(dateTimeString, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	

@@ -26,7 +26,6 @@ public class RefreshDistance : MonoBehaviour {
 		GlobalGameData.DeltaDistance = 0;
 		GlobalGameData.CurrentRunDistance = 0;
 		Time.timeScale = 1;
-		float Test1 = PlayerPrefs.GetFloat("BsetDistance",0);
 		
 		ChangeStateDistance = 300;
 		
@@ -73,19 +72,16 @@ public class RefreshDistance : MonoBehaviour {
 			}
 			
 			// Half of the switches go back to Normal for 1500; the other half pick a hazard phase.
-			float R1 = Random.Range(0,1.0f);
-			if(R1 < 0.5f) {
+			if(Random.Range(0,1.0f) < 0.5f) {
 				
 				GlobalGameData.CurGamingState = GamingState.Normal;
 				ChangeStateDistance = 1500;
 			}
 			else  {
 				
-				int RR = 8;
-				
 				// The int overload of Random.Range excludes the upper bound, so this picks enum
 				// values 1 to 7 and never 0.
-				GlobalGameData.CurGamingState = (GamingState)Random.Range(1,RR);
+				GlobalGameData.CurGamingState = (GamingState)Random.Range(1,8);
 				
 				if(GlobalGameData.CurGamingState == GamingState.LuZhang)
 				ChangeStateDistance = 400;
